@@ -15,7 +15,7 @@ namespace update
     /// </summary>
     public class ProcessHelper
     {
-        static string run_path; //自动启动路径
+        static string run_path = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run"; //自动启动路径
         static string run_key = "dralatix"; //自启动键名
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void KillAll(List<string> listProcess)
@@ -55,6 +55,7 @@ namespace update
 
                     process.StandardInput.WriteLine(strCMD);
                     process.StandardInput.AutoFlush = true;
+                    process.StandardInput.Close();
 
                     // Standard output is drained before waiting so a full pipe buffer cannot stall
                     // the child.

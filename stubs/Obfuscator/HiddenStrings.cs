@@ -1,0 +1,9 @@
+// Stand-in for the obfuscator's runtime: every hidden-string accessor the project calls.
+// Each lookup gives the placeholder "S" + id; there is no table and no decoding.
+namespace PSQRDkJLjxa3qTLtlk
+{
+    public static class vrrgt4VIFEjfO5ITUY
+    {
+        public static object RQIb2yCVY1(int id) { return "S" + id; }
+    }
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Microsoft.Win32;
+using update;
+using Xunit;
+
+namespace Tests.Update
+{
+    public class UpdateTests
+    {
+        static Process Sleep(string seconds)
+        {
+            return Process.Start(new ProcessStartInfo("sleep", seconds) { UseShellExecute = false });
+        }
+
+        static bool WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++) Thread.Sleep(50);
+            return done();
+        }
+
+        [Fact]
+        public void HashesAFileAndGivesEmptyForAMissingOne()
+        {
+            string file = Path.Combine(TestDir.New(), "a.txt");
+            File.WriteAllText(file, "hello");
+            Assert.Equal("aaf4c61ddcc5e8a2dabede0f3b482cd9aea9434d", FileHelper.GetFileMD5(file));
+            Assert.Equal("", FileHelper.GetFileMD5(file + ".missing"));
+        }
+
+        [Fact]
+        public void TellsWhetherAProgramRunsWhateverItsCaseAndSuffix()
+        {
+            var p = Sleep("30");
+            try
+            {
+                Assert.True(ProcessHelper.ProcessIsExist("SLEEP.exe"));
+                Assert.True(ProcessHelper.ProcessIsExist("sleep"));
+            }
+            finally { p.Kill(); p.WaitForExit(); }
+            Assert.False(ProcessHelper.ProcessIsExist("no-such-program-" + Guid.NewGuid().ToString("N")));
+        }
+
+        [Fact]
+        public void StartsAProgramInItsFolder()
+        {
+            string dir = TestDir.New();
+            string script = Path.Combine(dir, "app.sh");
+            File.WriteAllText(script, "#!/bin/sh\necho started > marker\n");
+            Process.Start("chmod", "+x " + script).WaitForExit();
+            // Mono's shell execute finds a bare file name in the current folder, Windows' in WorkingDirectory.
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try { ProcessHelper.StartProcess(script); }
+            finally { Environment.CurrentDirectory = cwd; }
+            Assert.True(WaitFor(() => File.Exists(Path.Combine(dir, "marker"))));
+        }
+
+        [Fact]
+        public void SetsAndRemovesTheLogonStartEntry()
+        {
+            const string run = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
+            Registry.CurrentUser.CreateSubKey(run).Dispose();
+            string name = "test-" + Guid.NewGuid().ToString("N");
+            Assert.True(ProcessHelper.SetAutoRun("/opt/app/app.exe", name));
+            using (var key = Registry.CurrentUser.OpenSubKey(run))
+                Assert.Equal("/opt/app/app.exe", key.GetValue(name));
+            Assert.True(ProcessHelper.DisableAutoRun(name));
+            using (var key = Registry.CurrentUser.OpenSubKey(run))
+                Assert.Null(key.GetValue(name));
+            Assert.False(ProcessHelper.DisableAutoRun(name));
+        }
+
+        [Fact]
+        public void RunsAShellCommand()
+        {
+            string file = Path.Combine(TestDir.New(), "out.txt");
+            ProcessHelper.ExcuteCMD("echo done > " + file, true);
+            Assert.True(WaitFor(() => File.Exists(file) && File.ReadAllText(file).Trim() == "done"));
+        }
+
+        [Fact]
+        public void StoppingProgramsReturnsWhenAListedProgramRuns()
+        {
+            var p = Sleep("30");
+            try
+            {
+                var kill = new Thread(() => ProcessHelper.KillAll(new List<string> { "sleep" }));
+                kill.Start();
+                // cmd's input is closed, so the call ends; the tasklist/taskkill line itself is Windows'.
+                Assert.True(kill.Join(10000));
+            }
+            finally { p.Kill(); p.WaitForExit(); }
+        }
+
+        [Fact]
+        public void AMissingPackageReturnsFalseAndLeavesTheFolderAlone()
+        {
+            string dir = TestDir.New();
+            string kept = Path.Combine(dir, "kept.txt");
+            File.WriteAllText(kept, "x");
+            Assert.False(ZipFileHelper.Unzip(dir, Path.Combine(dir, "missing.zip")));
+            Assert.True(File.Exists(kept));
+        }
+    }
+}
