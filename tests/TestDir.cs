@@ -12,5 +12,14 @@ namespace Tests
             Directory.CreateDirectory(dir);
             return dir;
         }
+
+        /// <summary>A fresh folder that the Windows stand-in writes its device and printer files into.</summary>
+        public static string NewStubDir()
+        {
+            string dir = New();
+            Environment.SetEnvironmentVariable("WIN32_STUB_DIR", dir);
+            return dir;
+        }
+
     }
 }

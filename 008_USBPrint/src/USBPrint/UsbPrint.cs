@@ -90,9 +90,6 @@ namespace USBPrint
       if (string.IsNullOrWhiteSpace(model))
         return;
 
-      // Round-trips the text through the system default code page and decodes those bytes as
-      // GB2312.
-      model = encoding.GetString(Encoding.Default.GetBytes(model));
       model = model + PrintSuffix;
       // Escape sequences such as \n are expanded after the suffix is added, so the suffix may
       // contain them too.
