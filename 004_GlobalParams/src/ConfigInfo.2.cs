@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CSkin;
 using System.Windows.Forms;
 using System.Timers;
 using System.Xml;
@@ -24,7 +23,7 @@ namespace GlobalParams
 
                 List<string> SetUps = new List<string>();
                 XmlDocument xmlDoc = GetXmlDoc();
-                XmlNode xmlNode = xmlDoc.SelectSingleNode("setups");//查询节点
+                XmlNode xmlNode = xmlDoc.SelectSingleNode("/ConfigInfo/ScoketPayWay");//查询节点
                 if (xmlNode != null)
                 {
                     foreach (XmlNode node in xmlNode.ChildNodes)
@@ -43,7 +42,7 @@ namespace GlobalParams
                     // The document is read again so that the three entries just written are picked
                     // up; the same node walk follows.
                     xmlDoc = GetXmlDoc();
-                    xmlNode = xmlDoc.SelectSingleNode("setups");//查询节点
+                    xmlNode = xmlDoc.SelectSingleNode("/ConfigInfo/ScoketPayWay");//查询节点
                     if (xmlNode != null)
                     {
                         foreach (XmlNode node in xmlNode.ChildNodes)
@@ -68,7 +67,7 @@ namespace GlobalParams
             int result = _default;
 
             strSetUp = GetSetUpIni(nodeName);
-            result = Convert.ToInt32(strSetUp);
+            int.TryParse(strSetUp, out result);
             // A stored value of 0 cannot be told apart from a missing one, so zero also falls back
             // to the default; Convert.ToInt32 turns a null string into 0.
             if (result == 0)
@@ -91,12 +90,12 @@ namespace GlobalParams
                 return;
             }
             //取得要复制的文件夹名
-            string strFolderName = strFromPath.Substring(strFromPath.LastIndexOf("\\") + 1, strFromPath.Length - strFromPath.LastIndexOf("\\") - 1);
+            string strFolderName = strFromPath.Substring(strFromPath.LastIndexOf(Path.DirectorySeparatorChar) + 1, strFromPath.Length - strFromPath.LastIndexOf(Path.DirectorySeparatorChar) - 1);
 
             //如果目的文件夹不存在，则创建
-            if (!Directory.Exists(strToPath + "\\" + strFolderName))
+            if (!Directory.Exists(strToPath + Path.DirectorySeparatorChar + strFolderName))
             {
-                Directory.CreateDirectory(strToPath + "\\" + strFolderName);
+                Directory.CreateDirectory(strToPath + Path.DirectorySeparatorChar + strFolderName);
             }
 
             string[] files = System.IO.Directory.GetFiles(strFromPath);
@@ -105,9 +104,9 @@ namespace GlobalParams
 
             for (k = 0; k < files.Length; k++)
             {
-                fileName = files[k].Substring(files[k].LastIndexOf("\\") + 1, files[k].Length - files[k].LastIndexOf("\\") - 1);
+                fileName = files[k].Substring(files[k].LastIndexOf(Path.DirectorySeparatorChar) + 1, files[k].Length - files[k].LastIndexOf(Path.DirectorySeparatorChar) - 1);
                 // Existing files in the target are overwritten.
-                File.Copy(files[k], strToPath + "\\" + strFolderName + "\\" + fileName, true);
+                File.Copy(files[k], strToPath + Path.DirectorySeparatorChar + strFolderName + Path.DirectorySeparatorChar + fileName, true);
             }
 
             DirectoryInfo di = new DirectoryInfo(strFromPath);
@@ -116,10 +115,10 @@ namespace GlobalParams
             string sourceFolderPath = "";
             for (i = 0; i < rootDirectory.Length; i++)
             {
-                sourceFolderPath = strFromPath + "\\" + rootDirectory[i].ToString();
+                sourceFolderPath = strFromPath + Path.DirectorySeparatorChar + rootDirectory[i].ToString();
 
                 ///递归子实现
-                CopyFolder(sourceFolderPath, strToPath + "\\" + strFolderName);
+                CopyFolder(sourceFolderPath, strToPath + Path.DirectorySeparatorChar + strFolderName);
             }
         }
         /// <summary>
@@ -130,9 +129,9 @@ namespace GlobalParams
             // Only empty values are filled from settings, so values already set in memory are
             // kept.
             if (String.IsNullOrEmpty(GlobalStatic._UserName))
-                GlobalStatic._UserName = GetSetUpIni("_UserName");
+                GlobalStatic._UserName = GetSetUpIni("UserName");
             if (String.IsNullOrEmpty(GlobalStatic._UserPwd))
-                GlobalStatic._UserPwd = GetSetUpIni("_UserPwd");
+                GlobalStatic._UserPwd = GetSetUpIni("UserPwd");
         }
     }
 }

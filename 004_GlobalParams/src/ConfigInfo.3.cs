@@ -58,6 +58,7 @@ namespace GlobalParams
 			// base directory.
 			iniPath = appDataIniPath;
 			backupIniPath = appDataBackupIniPath;
+			setUpDocument = null;
 			// This is recorded after the copy attempts, so it is true only when no source file
 			// could be copied in.
 			SetConfigMissing(!FileExists(iniPath));

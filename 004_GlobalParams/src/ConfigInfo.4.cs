@@ -124,7 +124,7 @@ namespace GlobalParams
         {
             XmlDocument doc = GetAllSetUpIni;
             XmlNode root = doc.SelectSingleNode(GlobalStatic.ROOT);
-            XmlNode m_HotKey_maps_node = doc.SelectSingleNode("M_HotKey_Maps");
+            XmlNode m_HotKey_maps_node = root.SelectSingleNode("M_HotKey_Maps");
 
             if (m_HotKey_maps_node == null)
             {
@@ -197,7 +197,7 @@ namespace GlobalParams
         {
             XmlDocument doc = GetAllSetUpIni;
             XmlNode root = doc.SelectSingleNode(GlobalStatic.ROOT);
-            XmlNode m_ScanCodeKey_Map_node = doc.SelectSingleNode("m_ScanCodeKey_Map_node");
+            XmlNode m_ScanCodeKey_Map_node = root.SelectSingleNode("m_ScanCodeKey_Map_node");
             if (m_ScanCodeKey_Map_node == null)
             {
                 m_ScanCodeKey_Map_node = doc.CreateElement("m_ScanCodeKey_Map_node");

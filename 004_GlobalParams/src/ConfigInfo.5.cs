@@ -1,7 +1,6 @@
 using System.Net.NetworkInformation;
 using System.Xml;
 using M_Model;
-using CSkin;
 using System.Windows.Forms;
 
 namespace GlobalParams

@@ -30,9 +30,9 @@ namespace GlobalParams
             get
             {
                 string PrinterTemplatePath = Path.Combine((string)GetAppDataHulu(), "PrinterTemplate.xml");//模板路径
-                if (!Directory.Exists(PrinterTemplatePath))
+                if (!Directory.Exists(Path.Combine(PrinterTemplatePath, "MyTemplate")))
                 {
-                    Directory.CreateDirectory(PrinterTemplatePath);
+                    Directory.CreateDirectory(Path.Combine(PrinterTemplatePath, "MyTemplate"));
                 }
                 return PrinterTemplatePath;
             }
@@ -146,18 +146,18 @@ namespace GlobalParams
                                         catch
                                         {
                                             LogError("配置文件：" + Process.GetCurrentProcess().Id + "拷贝失败", ex);
-                                            RunInitialization();
+                                            RebuildDocument();
                                         }
                                     }
                                     else
                                     {
-                                        RunInitialization();
+                                        RebuildDocument();
                                     }
                                 }
                             }
                             else
                             {
-                                RunInitialization();
+                                RebuildDocument();
                             }
                         }
                     }

@@ -44,7 +44,7 @@ namespace GlobalParams
         }
         static EncryptApp()
         {
-            sKey = "2IPFwz&9KeH37";
+            sKey = "2IPFwz&9KeH37".Substring(0, 8);
         }
 
         /// <summary>

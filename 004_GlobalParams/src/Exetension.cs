@@ -199,7 +199,7 @@ namespace GlobalParams
             // "RETURN" is mapped to "Enter"; this relies on Keys.Return and Keys.Enter sharing one
             // value, since the loop compares against enum names.
             if ((string)d == "Return".ToUpper())
-                d = "Enter";
+                return Keys.Enter;
 
             // Matching is by upper-cased enum name, so numeric text such as "65" matches nothing
             // and yields Keys.None; unknown names also give Keys.None.
@@ -226,7 +226,7 @@ namespace GlobalParams
             {
                 // The enum name is upper-cased but the input is not, so only upper-case input such
                 // as "ALT" can match.
-                if ((enumStr = Enum.GetName(typeof(KeyModifiers), d).ToUpper()) == _txt)
+                if ((enumStr = Enum.GetName(typeof(KeyModifiers), d).ToUpper()) == _txt?.ToUpper())
                 {
                     mkey = (KeyModifiers)d;
                     return mkey;

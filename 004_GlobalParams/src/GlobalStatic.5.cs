@@ -144,7 +144,7 @@ namespace GlobalParams
                 // the default.
                 if (string.IsNullOrEmpty(cachedSettingOne))
                 {
-                    string _path = Path.Combine(GetPrinterTemplatePath(), "MyTemplate/退款模板.txt");
+                    string _path = Path.Combine((string)GetPrinterTemplatePath(), "MyTemplate/退款模板.txt");
                     if (!File.Exists(_path))
                         cachedSettingOne = "";
                     else
@@ -166,7 +166,7 @@ namespace GlobalParams
                 // follows GetPrinterTemplatePath() at the moment of saving.
                 if (cachedSettingOne != value)
                 {
-                    string _path = Path.Combine(GetPrinterTemplatePath(), "MyTemplate/退款模板.txt");
+                    string _path = Path.Combine((string)GetPrinterTemplatePath(), "MyTemplate/退款模板.txt");
                     cachedSettingOne = value;
                     File.WriteAllText(_path, value);
                 }
@@ -182,7 +182,7 @@ namespace GlobalParams
                 {
                     // Same load, default and save-back rules as RefundMoneyTemplate, using its own
                     // file and cache field.
-                    string _path = Path.Combine(GetPrinterTemplatePath(), "MyTemplate/结账成功模板.txt");
+                    string _path = Path.Combine((string)GetPrinterTemplatePath(), "MyTemplate/结账成功模板.txt");
                     if (!File.Exists(_path))
                         cachedSettingTwo = "";
                     else
@@ -199,7 +199,7 @@ namespace GlobalParams
             {
                 if (cachedSettingTwo != value)
                 {
-                    string _path = Path.Combine(GetPrinterTemplatePath(), "MyTemplate/结账成功模板.txt");
+                    string _path = Path.Combine((string)GetPrinterTemplatePath(), "MyTemplate/结账成功模板.txt");
                     cachedSettingTwo = value;
                     File.WriteAllText(_path, value);
                 }
@@ -215,7 +215,7 @@ namespace GlobalParams
                 {
                     // Same rules as RefundMoneyTemplate. The placeholders in braces are the only
                     // parts filled in at print time; the rest of the default prints as written.
-                    string _path = Path.Combine(GetPrinterTemplatePath(), "MyTemplate/下班模板.txt");
+                    string _path = Path.Combine((string)GetPrinterTemplatePath(), "MyTemplate/下班模板.txt");
                     if (!File.Exists(_path))
                         cachedSettingThree = "";
                     else
@@ -232,7 +232,7 @@ namespace GlobalParams
             {
                 if (cachedSettingThree != value)
                 {
-                    string _path = Path.Combine(GetPrinterTemplatePath(), "MyTemplate/下班模板.txt");
+                    string _path = Path.Combine((string)GetPrinterTemplatePath(), "MyTemplate/下班模板.txt");
                     cachedSettingThree = value;
                     File.WriteAllText(_path, value);
                 }
@@ -246,7 +246,7 @@ namespace GlobalParams
                 if (string.IsNullOrEmpty(cachedSettingFour))
                 {
                     // Same rules as ShiftTemplate, with its own file and cache field.
-                    string _path = Path.Combine(GetPrinterTemplatePath(), "MyTemplate/下班汇总结算单.txt");
+                    string _path = Path.Combine((string)GetPrinterTemplatePath(), "MyTemplate/下班汇总结算单.txt");
                     if (!File.Exists(_path))
                         cachedSettingFour = "";
                     else
@@ -263,7 +263,7 @@ namespace GlobalParams
             {
                 if (cachedSettingFour != value)
                 {
-                    string _path = Path.Combine(GetPrinterTemplatePath(), "MyTemplate/下班汇总结算单.txt");
+                    string _path = Path.Combine((string)GetPrinterTemplatePath(), "MyTemplate/下班汇总结算单.txt");
                     cachedSettingFour = value;
                     File.WriteAllText(_path, value);
                 }

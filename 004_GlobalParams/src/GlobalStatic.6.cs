@@ -142,7 +142,7 @@ namespace GlobalParams
                 // true and nothing is written to the INI file.
                 if (value)
                 {
-                    GlobalStatic.SkipVersion = "";
+                    GlobalStatic.IgnoreVersion = "";
                 }
                 if (value != GlobalStatic._IsUpdateNext)
                 {
@@ -156,7 +156,7 @@ namespace GlobalParams
         {
             get
             {
-                return GlobalStatic.SbF5jlia5;
+                return GlobalStatic._LastOCRHwnd;
             }
             set
             {
@@ -165,7 +165,7 @@ namespace GlobalParams
                 // 64-bit process when the handle does not fit in 32 bits.
                 if (value.ToInt32() > 0)
                 {
-                    GlobalStatic.SbF5jlia5 = value;
+                    GlobalStatic._LastOCRHwnd = value;
                 }
             }
         }

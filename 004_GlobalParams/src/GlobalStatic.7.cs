@@ -1,4 +1,3 @@
-using CSkin;
 using LogFileHelper;
 using M_Model;
 using System;
@@ -179,7 +178,7 @@ namespace GlobalParams
             isPayEnd = true;
             // Stays null until it is set elsewhere; readers must check for null.
             _ColorMoney_OCR = null;
-            _IsTalletia6 = false;
+            _IsChengyi6 = false;
             _USBScanCodeAtPayment = false;
             _IgnoreScanCodeRegex = "";
             _DelayedStartUP = false;

@@ -237,12 +237,12 @@ namespace GlobalParams
 
         internal static object PassThroughObject(object value)
         {
-            return GryUUnflw(value);
+            return ReadXmltoTicketSetArrayJson(value);
         }
 
         internal static bool AreObjectsEqual(object first, object second)
         {
-            return WriteTicketSetXml(first, second);
+            return WriteTicketSetXml(first, (M_TicketSet)second);
         }
 
         internal static void SetIgnoreVersion(object version)

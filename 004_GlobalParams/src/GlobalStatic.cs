@@ -832,7 +832,7 @@ namespace GlobalParams
         /// <summary>
         /// Seeded with the current second, so it starts somewhere from 0 to 59.
         /// </summary>
-        private static int counterValue = DataHelper.GetNow().Second;
+        private static int counterValue = GetNow().Second;
 
         /// <summary>
         /// 当Led屏幕设置了客户输入码监听时，每次读取到客户输入的码之后会多震荡一下Led上的码，比如刚开始显示“￥1元！”
