@@ -9,6 +9,7 @@ namespace Example
         static readonly Dictionary<string, Action> parts = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase)
         {
             { "USBPrint", USBPrint },
+            { "GlobalParams", GlobalParams },
         };
 
         public static int Main(string[] args)
@@ -21,6 +22,20 @@ namespace Example
             }
             run();
             return 0;
+        }
+
+        /// <summary>Loads the settings from a folder under the current one, changes one and prints the setup file.</summary>
+        static void GlobalParams()
+        {
+            string dir = System.IO.Path.GetFullPath("GlobalParams-example");
+            global::GlobalParams.GlobalStatic.AppStartFile = System.IO.Path.Combine(dir, "app.exe");
+            global::GlobalParams.GlobalStatic.AppData = System.IO.Path.Combine(dir, "data");
+            global::GlobalParams.ConfigInfo.IsSave = true;
+            global::GlobalParams.ConfigInfo.InitalParm();
+            global::GlobalParams.GlobalStatic.ProxyIP = "127.0.0.1";
+            string file = System.IO.Path.Combine(dir, "data", "Welbeno", "S876");
+            Console.WriteLine(file);
+            Console.WriteLine(System.IO.File.ReadAllText(file));
         }
 
         /// <summary>Lists the USB printers and prints a line to the first.</summary>

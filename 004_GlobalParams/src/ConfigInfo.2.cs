@@ -115,7 +115,7 @@ namespace GlobalParams
             string sourceFolderPath = "";
             for (i = 0; i < rootDirectory.Length; i++)
             {
-                sourceFolderPath = strFromPath + Path.DirectorySeparatorChar + rootDirectory[i].ToString();
+                sourceFolderPath = strFromPath + Path.DirectorySeparatorChar + rootDirectory[i].Name;
 
                 ///递归子实现
                 CopyFolder(sourceFolderPath, strToPath + Path.DirectorySeparatorChar + strFolderName);
