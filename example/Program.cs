@@ -10,6 +10,7 @@ namespace Example
         {
             { "USBPrint", USBPrint },
             { "GlobalParams", GlobalParams },
+            { "CommonHelper", CommonHelper },
         };
 
         public static int Main(string[] args)
@@ -36,6 +37,17 @@ namespace Example
             string file = System.IO.Path.Combine(dir, "data", "Welbeno", "S876");
             Console.WriteLine(file);
             Console.WriteLine(System.IO.File.ReadAllText(file));
+        }
+
+        /// <summary>Encrypts and hashes a text, prints its QR code as text and sends it raw to a printer.</summary>
+        static void CommonHelper()
+        {
+            string secret = global::CommonHelper.EncryptHelper.AESEncrypt("hello", "1234567890abcdef");
+            Console.WriteLine("AES: " + secret + " -> " + global::CommonHelper.EncryptHelper.AESDecrypt(secret, "1234567890abcdef"));
+            Console.WriteLine("MD5: " + global::CommonHelper.EncryptHelper.Md5Hex("hello"));
+            byte[] qr = global::CommonHelper.PublicHelper.qrcode2("hello", 2);
+            Console.WriteLine(System.Text.Encoding.GetEncoding(437).GetString(qr));
+            Console.WriteLine("printed: " + global::CommonHelper.PrinterHookWinAPI.RawPrint("Example Printer", qr));
         }
 
         /// <summary>Lists the USB printers and prints a line to the first.</summary>

@@ -11,7 +11,6 @@ using System.Globalization;
 using System.Management;
 using System.Threading;
 using System.Collections.Concurrent;
-using CommonInterface;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using LogFileHelper;
@@ -309,7 +308,7 @@ namespace CommonHelper
             {
                 // Columns are added by name only, so all columns become string typed and
                 // constraints and keys are not carried over.
-                dtNew.Columns.Add(dc.ColumnName);
+                dtNew.Columns.Add(dc.ColumnName, dc.DataType);
             }
 
             return dtNew;
@@ -323,7 +322,7 @@ namespace CommonHelper
             dtNew = new DataTable();
             foreach (DataColumn dc in dt.Columns)
             {
-                dtNew.Columns.Add(dc.ColumnName);
+                dtNew.Columns.Add(dc.ColumnName, dc.DataType);
             }
             foreach (DataRow item in dt.Rows)
             {
@@ -695,18 +694,18 @@ namespace CommonHelper
         {
             if (!string.IsNullOrWhiteSpace(str))
             {
-                string[] ipPart = str.Split(new string[1] { "." }, StringSplitOptions.RemoveEmptyEntries);
+                string[] ipPart = str.Split(new string[1] { "." }, StringSplitOptions.None);
                 if (ipPart.Length == 4)
                 {
                     // The first octet must be 1–255, so "0.x.x.x" is rejected; non-numeric parts
                     // parse as 0, so "1.a.0.0" passes.
-                    if (ipPart[0].ToInt() > 0 && ipPart[0].ToInt() <= 255)
+                    if (ipPart[0].ToInt(-1) > 0 && ipPart[0].ToInt(-1) <= 255)
                     {
-                        if (ipPart[1].ToInt() >= 0 && ipPart[1].ToInt() <= 255)
+                        if (ipPart[1].ToInt(-1) >= 0 && ipPart[1].ToInt(-1) <= 255)
                         {
-                            if (ipPart[2].ToInt() >= 0 && ipPart[2].ToInt() <= 255)
+                            if (ipPart[2].ToInt(-1) >= 0 && ipPart[2].ToInt(-1) <= 255)
                             {
-                                if (ipPart[3].ToInt() >= 0 && ipPart[3].ToInt() <= 255)
+                                if (ipPart[3].ToInt(-1) >= 0 && ipPart[3].ToInt(-1) <= 255)
                                 {
                                     return true;
                                 }
@@ -891,10 +890,13 @@ namespace CommonHelper
         public static void TryDequeueNew<T>(this ConcurrentQueue<T> list, int _index)
         {
 
-            // The element found at the index is passed along, but the dequeue that follows always
-            // removes the head of the queue.
-            T obj = GetConcurrentIndex<T>(list, _index);
-            TryDequeueNew<T>(list, obj);
+            // Every element goes round the queue once; the one at the index is not put back.
+            int count = list.Count;
+            for (int i = 0; i < count; i++)
+            {
+                T obj;
+                if (list.TryDequeue(out obj) && i != _index) list.Enqueue(obj);
+            }
 
         }
 
@@ -986,7 +988,7 @@ namespace CommonHelper
             // The bound also demands one element past the range, so a range ending exactly at the
             // array's end returns false; for a 5-element array, firstIndex 2 with count 3 is
             // rejected.
-            if (firstIndex + count + 1 > cArray.Length)
+            if (firstIndex + count > cArray.Length)
                 return false;
 
             var list = new List<char>();

@@ -134,6 +134,7 @@ namespace CommonHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DrawRegion(Rectangle rct, IntPtr handle)
         {
+            DrawRegion(CreateRectangleRegion(rct, 3), handle);
         }
 
 

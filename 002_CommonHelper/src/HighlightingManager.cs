@@ -94,10 +94,10 @@ namespace CommonHelper
             {
                 if (enbaleSelectionMode == value)
                     return;
-                enbaleSelectionMode = value;
                 // Switching modes clears the current area, so a frame drawn under one mode is
                 // never erased under the other mode's rule.
                 Target = Rectangle.Empty;
+                enbaleSelectionMode = value;
             }
             get
             {
@@ -165,6 +165,7 @@ namespace CommonHelper
             if (rectTarget != Rectangle.Empty)
             {
                 GdiHelper.DrawRegion(rectTarget, SelectHandle);
+                notCorrectExpession++;
                 return;
             }
 

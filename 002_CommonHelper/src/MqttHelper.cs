@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
-using M_Model;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Drawing;

@@ -306,7 +306,7 @@ namespace CommonHelper
 				foreach (XmlNode iTarNode in tarNode.ChildNodes)
 				{// 获取每课子节点
 					string iTarNodeName = iTarNode.Name;
-					XmlElement iOrgElemnt = (XmlElement)xmlOrg.SelectSingleNode("Configs_" + iTarNodeName);
+					XmlElement iOrgElemnt = (XmlElement)orgNode.SelectSingleNode(iTarNodeName);
 					if (iOrgElemnt == null)
 					{
 						XmlElement newElemnt = xmlOrg.CreateElement(iTarNodeName);
@@ -336,7 +336,7 @@ namespace CommonHelper
 						foreach (XmlNode inode in iTarNode.ChildNodes)
 						{
 							string nodeName = inode.Name;
-							XmlElement iOrgnodeElemnt = (XmlElement)xmlOrg.SelectSingleNode("Configs_" + iTarNodeName + "_" + nodeName); // 获取单个子属性
+							XmlElement iOrgnodeElemnt = (XmlElement)iOrgElemnt.SelectSingleNode(nodeName); // 获取单个子属性
 							if (iOrgnodeElemnt == null)
 							{
 								XmlElement newElemnt = xmlOrg.CreateElement(nodeName);
@@ -362,7 +362,7 @@ namespace CommonHelper
 								foreach (XmlNode jnode in inode.ChildNodes)
 								{
 									string iOrgNodeName = jnode.Name;
-									XmlElement iOrgElement = (XmlElement)xmlOrg.SelectSingleNode("Configs_" + iTarNodeName + "_" + nodeName + "_" + iOrgNodeName);
+									XmlElement iOrgElement = (XmlElement)iOrgnodeElemnt.SelectSingleNode(iOrgNodeName);
 									if (iOrgElement == null)
 									{
 										XmlElement newElemnt = xmlOrg.CreateElement(iOrgNodeName);

@@ -7,3 +7,11 @@ namespace PSQRDkJLjxa3qTLtlk
         public static object RQIb2yCVY1(int id) { return "S" + id; }
     }
 }
+
+namespace Localization
+{
+    public static class ResourceStrings
+    {
+        public static string ujyKrtMOih(int id) { return "S" + id; }
+    }
+}

@@ -233,7 +233,7 @@ namespace CommonHelper.SingleClass
             // Filepath from GetAllShortCut already holds the full .lnk path, so combining it with
             // the name again points to a file that does not exist. The result is true whether or
             // not anything was deleted.
-            string filepath = Path.Combine(desktop, name + ".lnk");
+            string filepath = desktop;
 
             //桌面快捷方式保存路径
             if (System.IO.File.Exists(filepath))
