@@ -11,6 +11,8 @@ namespace Example
             { "USBPrint", USBPrint },
             { "GlobalParams", GlobalParams },
             { "CommonHelper", CommonHelper },
+            { "RenteRa", RenteRa },
+            { "TeltaBex", TeltaBex },
         };
 
         public static int Main(string[] args)
@@ -48,6 +50,40 @@ namespace Example
             byte[] qr = global::CommonHelper.PublicHelper.qrcode2("hello", 2);
             Console.WriteLine(System.Text.Encoding.GetEncoding(437).GetString(qr));
             Console.WriteLine("printed: " + global::CommonHelper.PrinterHookWinAPI.RawPrint("Example Printer", qr));
+        }
+
+        /// <summary>Prints the sample receipt to a network printer on this machine and to LPT1.</summary>
+        static void RenteRa()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var printer = new global::RenteRa.NetPrinterHelper();
+            printer.Model = new global::RenteRa.M_NetPrinter { IP = "127.0.0.1", RemotePort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port };
+            var gbk = System.Text.Encoding.GetEncoding("GBK");
+            Console.WriteLine("network printer: " + printer.Print(global::RenteRa.PrinterContent.GetTestPrinterContent, gbk));
+            printer.Close();
+            using (var client = listener.AcceptTcpClient())
+            {
+                var received = new System.IO.MemoryStream();
+                client.GetStream().CopyTo(received);
+                Console.WriteLine(gbk.GetString(received.ToArray()));
+            }
+            var lpt = new global::RenteRa.LPTPrinterHelper { Model = "LPT1" };
+            Console.WriteLine("LPT1: " + lpt.Print("receipt\\x0A", gbk));
+        }
+
+        /// <summary>Writes an amount as Chinese text and speaks it (into a wave file when there is no sound device).</summary>
+        static void TeltaBex()
+        {
+            string dir = System.IO.Path.GetFullPath("TeltaBex-example");
+            global::GlobalParams.GlobalStatic.AppStartFile = System.IO.Path.Combine(dir, "app.exe");
+            global::GlobalParams.GlobalStatic.AppData = System.IO.Path.Combine(dir, "data");
+            Console.WriteLine(new global::TeltaBex.ConvertMoney().ConvertSum(12.5m));
+            var sound = new global::TeltaBex.SoundHelper();
+            global::GlobalParams.GlobalStatic.SoundType = 1;
+            sound.PlayReceiveMoney(12.5m);
+            sound.PlaySoundTest("", 1, 0);
+            System.Threading.Thread.Sleep(3000);
         }
 
         /// <summary>Lists the USB printers and prints a line to the first.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using LogFileHelper;
 
 namespace GlobalParams
 {
@@ -10,6 +11,38 @@ namespace GlobalParams
 
         protected internal static string _LastReadText;
         protected internal static IntPtr _FormControlParentHandle;
+
+        /// <summary>
+        /// 物联网语音播报类型
+        /// </summary>
+        public static int IotSoundType
+        {
+            get { return GlobalStatic._IotSoundType; }
+            set
+            {
+                if (GlobalStatic._IotSoundType != value)
+                {
+                    LogInfor.LogHelper.UpdateXml("物联网语音播放类型", value);
+                    GlobalStatic._IotSoundType = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 物联网语音播报速度
+        /// </summary>
+        public static int IotSoundSpeed
+        {
+            get { return GlobalStatic._IotSoundSpeed; }
+            set
+            {
+                if (GlobalStatic._IotSoundSpeed != value)
+                {
+                    LogInfor.LogHelper.UpdateXml("物联网语音播报速度", value);
+                    GlobalStatic._IotSoundSpeed = value;
+                }
+            }
+        }
 
         /// <summary>The folder of log images, under AppDataHulu.</summary>
         public static string AppLogImagePath

@@ -53,7 +53,7 @@ namespace RenteRa
             int val = 0;
             // Each failure path below closes exactly what was already opened, in reverse order:
             // page, then document, then printer handle.
-            if (!PrinterHookWinAPI.OpenPrinter(printerName.Normalize(), ref printerHandle, IntPtr.Zero))
+            if (!PrinterHookWinAPI.OpenPrinter(printerName.Normalize(), out printerHandle, IntPtr.Zero))
             {
                 int lastWin32Lrror = Marshal.GetLastWin32Error();
                 return bStatus;
@@ -78,7 +78,7 @@ namespace RenteRa
             }
             // The End and Close calls run whether or not the write succeeded, so the handle is
             // always released once the page has started.
-            bStatus = PrinterHookWinAPI.WritePrinter(printerHandle, data, data.Length, ref val);
+            bStatus = PrinterHookWinAPI.WritePrinter(printerHandle, data, data.Length, out val);
             PrinterHookWinAPI.EndPagePrinter(printerHandle);
             PrinterHookWinAPI.EndDocPrinter(printerHandle);
             PrinterHookWinAPI.ClosePrinter(printerHandle);

@@ -32,7 +32,7 @@ namespace RenteRa
         {
             var device = this._Printer;
             //Open the printer for printing
-            var handle = LPTWinAPI.CreateFile("LPT:" + device, 0x40000000u, 0, IntPtr.Zero, 3u, 0, IntPtr.Zero);
+            var handle = LPTWinAPI.CreateFile(device, 0x40000000u, 0, IntPtr.Zero, 3u, 0, IntPtr.Zero);
             // A value of -1 means the port could not be opened, and nothing is written.
             if (handle == -1)
             {

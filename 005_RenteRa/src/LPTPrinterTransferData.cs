@@ -94,6 +94,7 @@ public partial class LPTPrinterTransferData : ITransDataPrinter
                 // The token goes to the Task as well, so a cancel before the task starts means th
                 // never runs. Once running, th checks the same token each pass and closes the port
                 // itself.
+                cts = new CancellationTokenSource();
                 task = new Task(() => { th(serialPort, cts.Token); }, cts.Token);
                 task.Start();
                 return true;
@@ -177,7 +178,7 @@ public partial class LPTPrinterTransferData : ITransDataPrinter
                 }
                 // This sleep runs on every pass, including after errors, so a failing port is
                 // retried about once per second instead of spinning.
-                Thread.Sleep(sleepTime);
+                cts.WaitHandle.WaitOne(sleepTime);
             }
         }
         public event ReceiveByteHandle ReceiveByteEvent
@@ -262,7 +263,7 @@ public partial class LPTPrinterTransferData : ITransDataPrinter
                             result = true;
                             break;
                         }
-                        if (task.Status == TaskStatus.Canceled)
+                        if (task.Status == TaskStatus.Canceled || task.Status == TaskStatus.RanToCompletion)
                         {
                             result = true;
                             break;

@@ -104,8 +104,7 @@ namespace RenteRa
                 printer = GetSocket();//此方法返回的printer可能为null；
                 // The result of this second attempt is ignored, so this method returns true even
                 // if it also failed. Only a connect exception makes it return false.
-                PrintNew(data);//应对打印机重新连接
-                return true;
+                return PrintNew(data);//应对打印机重新连接
             }
             catch (Exception ex)
             {

@@ -15,9 +15,6 @@ namespace RenteRa
     {
         public static byte[] GetByte(string _content, Encoding _Encode)
         {
-            // Converts the text to bytes with the system default encoding and reads them back in
-            // the target encoding, before the marks are searched.
-            _content = _Encode.GetString(Encoding.Default.GetBytes(_content));
 
             // The start and end marks are the same constant. The first occurrence opens the block
             // and the last one closes it, so each code may appear only once.
@@ -30,31 +27,33 @@ namespace RenteRa
             string tailer = null;
             string barContent = null;
             string qrContent = null;
+            string middle = null;
 
-            // A mark at index 0 counts as absent. Text must come before the first code.
-            if (qrCodeStartIndex > 0)
+            if (qrCodeStartIndex >= 0)
             {
                 header = _content.Substring(0, qrCodeStartIndex);
                 // 15 is taken as the length of the QR mark. The payload runs from after the first
                 // mark to the start of the last one.
                 qrContent = _content.Substring(qrCodeStartIndex + 15, qrCodeEndIndex - qrCodeStartIndex - 15);
             }
-            else if (barCodeStartIndex > 0)
+            else if (barCodeStartIndex >= 0)
             {
                 // With only a barcode, the header ends at the barcode mark.
                 header = _content.Substring(0, barCodeStartIndex);
             }
 
-            // When both codes are present, the tail follows the barcode. Any text between the QR
-            // code and the barcode is dropped.
-            if (barCodeStartIndex > 0)
+            // When both codes are present, the tail follows the barcode and the text between the
+            // QR code and the barcode goes between them.
+            if (barCodeStartIndex >= 0)
             {
                 // 16 is taken as the length of the barcode mark. For example, a mark at 100 and
                 // its last occurrence at 130 gives a 14-character payload.
                 barContent = _content.Substring(barCodeStartIndex + 16, barCodeEndIndex - barCodeStartIndex - 16);
                 tailer = _content.Substring(barCodeEndIndex + 16);
+                if (qrCodeStartIndex >= 0)
+                    middle = _content.Substring(qrCodeEndIndex + 15, barCodeStartIndex - qrCodeEndIndex - 15);
             }
-            else if (qrCodeStartIndex > 0)
+            else if (qrCodeStartIndex >= 0)
             {
                 tailer = _content.Substring(qrCodeEndIndex + 15);
             }
@@ -66,11 +65,15 @@ namespace RenteRa
                 // characters before encoding. A malformed escape throws.
                 retValue.AddRange(_Encode.GetBytes(Regex.Unescape(header)));
             }
-            // The output order is always header, QR code, barcode, tail, whatever order they have
-            // in the text.
+            // The output order is always header, QR code, middle text, barcode, tail, whatever
+            // order they have in the text.
             if (!string.IsNullOrWhiteSpace(qrContent))
             {
                 retValue.AddRange(CommonHelper.BarCodes.GetQrCode(qrContent, 25));
+            }
+            if (!string.IsNullOrWhiteSpace(middle))
+            {
+                retValue.AddRange(_Encode.GetBytes(Regex.Unescape(middle)));
             }
             if (!string.IsNullOrWhiteSpace(barContent))
             {

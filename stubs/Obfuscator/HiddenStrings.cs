@@ -15,3 +15,11 @@ namespace Localization
         public static string ujyKrtMOih(int id) { return "S" + id; }
     }
 }
+
+namespace ECA8FACy11eFZ6rhfx
+{
+    public static class C0900LwD3WJ7aqeNuN
+    {
+        public static object sUhVyDkJB(int id) { return "S" + id; }
+    }
+}
