@@ -23,3 +23,28 @@ namespace ECA8FACy11eFZ6rhfx
         public static object sUhVyDkJB(int id) { return "S" + id; }
     }
 }
+
+namespace RuntimeStrings
+{
+    public static class StringTable
+    {
+        public static string GetString(int id) { return "S" + id; }
+    }
+}
+
+namespace RuntimeSupport
+{
+    /// <summary>Resolves hidden type tokens: placeholder, the handle of object.</summary>
+    public static class TypeHandleResolver
+    {
+        public static System.RuntimeTypeHandle Resolve(int token) { return typeof(object).TypeHandle; }
+    }
+}
+
+/// <summary>The obfuscator's start-up call: does nothing.</summary>
+public class NativeHost
+{
+    public static NativeHost Current { get; } = new NativeHost();
+
+    public void Initialize() { }
+}

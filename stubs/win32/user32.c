@@ -32,10 +32,32 @@ static WNDPROC *window_proc(HANDLE wnd, int add)
     return &windows[window_count++].proc;
 }
 
+/* Other window longs (GWL_EXSTYLE, ...) are kept per window and read back by GetWindowLongA. */
+static struct { HANDLE wnd; int32_t index; int32_t value; } longs[256];
+static int long_count;
+
+int32_t GetWindowLongA(HANDLE wnd, int32_t index)
+{
+    for (int i = 0; i < long_count; i++)
+        if (longs[i].wnd == wnd && longs[i].index == index) return longs[i].value;
+    return 0;
+}
+
 int32_t SetWindowLongA(HANDLE wnd, int32_t index, intptr_t value)
 {
     WNDPROC *slot, previous;
-    if (index != -4 || !wnd) return 0;
+    if (index != -4) {
+        int32_t old = GetWindowLongA(wnd, index);
+        int i = 0;
+        while (i < long_count && !(longs[i].wnd == wnd && longs[i].index == index)) i++;
+        if (i == 256) return 0;
+        if (i == long_count) long_count++;
+        longs[i].wnd = wnd;
+        longs[i].index = index;
+        longs[i].value = (int32_t)value;
+        return old;
+    }
+    if (!wnd) return 0;
     slot = window_proc(wnd, 1);
     previous = *slot;
     *slot = known_proc(value, 1);
