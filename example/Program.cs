@@ -13,6 +13,7 @@ namespace Example
             { "CommonHelper", CommonHelper },
             { "RenteRa", RenteRa },
             { "TeltaBex", TeltaBex },
+            { "CCWin", CCWin },
         };
 
         public static int Main(string[] args)

@@ -48,3 +48,42 @@ public class NativeHost
 
     public void Initialize() { }
 }
+
+namespace ResourceAccess
+{
+    public static class ResourceLoader
+    {
+        public static string GetString(int id) { return "S" + id; }
+    }
+}
+
+namespace Lookups
+{
+    /// <summary>Cached hidden strings: the placeholder of their number.</summary>
+    public static class ResourceCache
+    {
+        public static object CachedResource01 { get { return "S1"; } }
+        public static object CachedResource02 { get { return "S2"; } }
+        public static object CachedResource03 { get { return "S3"; } }
+        public static object CachedResource04 { get { return "S4"; } }
+        public static object CachedResource05 { get { return "S5"; } }
+        public static object CachedResource06 { get { return "S6"; } }
+        public static object CachedResource07 { get { return "S7"; } }
+    }
+}
+
+namespace Bootstrap2
+{
+    public static class StartupHelper
+    {
+        public static void GFFAUm2zWPuME() { }
+    }
+}
+
+namespace StaticBootstrap
+{
+    public static class StaticInitializer
+    {
+        public static void kLjw4iIsCLsZtxc4lksN0j() { }
+    }
+}

@@ -15,7 +15,9 @@ typedef struct { float x, y, width, height; } RECTF;
 
 static void *screen_dc;
 static void *clip_region;
-static HANDLE selected_object;
+/* Each DC starts with a stock object selected, as a new DC has its default bitmap and brush. */
+#define STOCK_OBJECT ((HANDLE)(intptr_t)0x80000001)
+static struct { HANDLE dc, object; } selected[256];
 
 static void *gdiplus(const char *name)
 {
@@ -33,17 +35,95 @@ static void screen_log(const char *line)
     if (f) { fputs(line, f); fclose(f); }
 }
 
+/* A bitmap (GpBitmap) of the given size, and a graphics object (GpGraphics) over it. */
+static void *new_bitmap(int width, int height)
+{
+    int (*create_bitmap)(int, int, int, int, void *, void **) = (int (*)(int, int, int, int, void *, void **))gdiplus("GdipCreateBitmapFromScan0");
+    void *bitmap = NULL;
+    /* 0x26200A is PixelFormat32bppARGB */
+    if (create_bitmap) create_bitmap(width > 0 ? width : 1, height > 0 ? height : 1, 0, 0x26200A, NULL, &bitmap);
+    return bitmap;
+}
+
+static void *new_dc(int width, int height)
+{
+    int (*context)(void *, void **) = (int (*)(void *, void **))gdiplus("GdipGetImageGraphicsContext");
+    void *bitmap = new_bitmap(width, height), *dc = NULL;
+    if (bitmap && context) context(bitmap, &dc);
+    return dc;
+}
+
+/* Objects this stand-in made (memory DCs, bitmaps, brushes), so that only they are freed. */
+enum { DC = 1, BITMAP, BRUSH };
+#define MAX_OBJECTS 1024
+static struct { void *object; int kind; } objects[MAX_OBJECTS];
+
+static void *keep(void *object, int kind)
+{
+    for (int i = 0; object && i < MAX_OBJECTS; i++)
+        if (!objects[i].object) { objects[i].object = object; objects[i].kind = kind; break; }
+    return object;
+}
+
+static int forget(void *object)
+{
+    for (int i = 0; object && i < MAX_OBJECTS; i++)
+        if (objects[i].object == object) { objects[i].object = NULL; return objects[i].kind; }
+    return 0;
+}
+
 HANDLE GetDC(HANDLE wnd)
 {
-    if (!screen_dc) {
-        int (*create_bitmap)(int, int, int, int, void *, void **) = (int (*)(int, int, int, int, void *, void **))gdiplus("GdipCreateBitmapFromScan0");
-        int (*context)(void *, void **) = (int (*)(void *, void **))gdiplus("GdipGetImageGraphicsContext");
-        void *bitmap = NULL;
-        /* 0x26200A is PixelFormat32bppARGB */
-        if (create_bitmap && context && create_bitmap(SCREEN_WIDTH, SCREEN_HEIGHT, 0, 0x26200A, NULL, &bitmap) == 0)
-            context(bitmap, &screen_dc);
-    }
+    if (!screen_dc) screen_dc = new_dc(SCREEN_WIDTH, SCREEN_HEIGHT);
     return screen_dc;
+}
+
+HANDLE GetWindowDC(HANDLE wnd)
+{
+    return GetDC(wnd);
+}
+
+HANDLE CreateDCA(const char *driver, const char *device, const char *output, int32_t init)
+{
+    return GetDC(NULL);
+}
+
+/* A memory DC starts with a one-pixel bitmap, as on Windows. */
+HANDLE CreateCompatibleDC(HANDLE dc)
+{
+    return keep(new_dc(1, 1), DC);
+}
+
+HANDLE CreateCompatibleBitmap(HANDLE dc, int32_t width, int32_t height)
+{
+    return keep(new_bitmap(width, height), BITMAP);
+}
+
+BOOL DeleteDC(HANDLE dc)
+{
+    int (*delete_graphics)(void *) = (int (*)(void *))gdiplus("GdipDeleteGraphics");
+    for (int i = 0; i < 256; i++)
+        if (selected[i].dc == dc) selected[i].dc = NULL;
+    if (forget(dc) == DC && delete_graphics) delete_graphics(dc);
+    return dc != NULL;
+}
+
+/* Frees what this stand-in made; a handle it does not know (or one already freed) is left alone. */
+BOOL DeleteObject(HANDLE object)
+{
+    int (*dispose_image)(void *) = (int (*)(void *))gdiplus("GdipDisposeImage");
+    int kind = forget(object);
+    if (kind == BITMAP && dispose_image) dispose_image(object);
+    if (kind == BRUSH) free(object);
+    return object != NULL;
+}
+
+BOOL BitBlt(HANDLE dst, int32_t x, int32_t y, int32_t width, int32_t height, HANDLE src, int32_t sx, int32_t sy, DWORD rop)
+{
+    char line[128];
+    snprintf(line, sizeof line, "BitBlt %d %d %d %d %08X\n", x, y, width, height, rop);
+    screen_log(line);
+    return dst != NULL && src != NULL;
 }
 
 int32_t ReleaseDC(HANDLE wnd, HANDLE dc)
@@ -70,10 +150,21 @@ int32_t GetClipBox(HANDLE dc, RECT *rect)
     return 2;
 }
 
+
 HANDLE SelectObject(HANDLE dc, HANDLE object)
 {
-    HANDLE previous = selected_object;
-    selected_object = object;
+    int i = 0, free_slot = -1;
+    HANDLE previous;
+    for (; i < 256 && selected[i].dc != dc; i++)
+        if (!selected[i].dc && free_slot < 0) free_slot = i;
+    if (i == 256) {
+        if (free_slot < 0 || !dc) return STOCK_OBJECT;
+        i = free_slot;
+        selected[i].dc = dc;
+        selected[i].object = STOCK_OBJECT;
+    }
+    previous = selected[i].object;
+    selected[i].object = object;
     return previous;
 }
 
@@ -89,5 +180,5 @@ HANDLE CreateSolidBrush(DWORD color)
 {
     DWORD *brush = malloc(sizeof *brush);
     *brush = color;
-    return brush;
+    return keep(brush, BRUSH);
 }

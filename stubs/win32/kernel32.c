@@ -29,6 +29,7 @@ BOOL WriteFile(HANDLE h, const void *buffer, DWORD count, DWORD *written, void *
 
 BOOL CloseHandle(HANDLE h)
 {
+    if (h == NULL || h == INVALID_HANDLE) return 0;
     return stub_close((int)(intptr_t)h) == 0;
 }
 
@@ -50,4 +51,21 @@ void *GetProcAddress(HANDLE lib, const char *name)
 BOOL FreeLibrary(HANDLE lib)
 {
     return lib && dlclose(lib) == 0;
+}
+
+/* No other process is reachable here: there is nothing to open, allocate, read or write. */
+HANDLE OpenProcess(DWORD access, BOOL inherit, DWORD process) { return NULL; }
+void *VirtualAllocEx(HANDLE process, void *address, size_t size, DWORD type, DWORD protect) { return NULL; }
+BOOL VirtualFreeEx(HANDLE process, void *address, size_t size, DWORD type) { return 0; }
+
+BOOL ReadProcessMemory(HANDLE process, const void *address, void *buffer, size_t size, DWORD *read)
+{
+    if (read) *read = 0;
+    return 0;
+}
+
+BOOL WriteProcessMemory(HANDLE process, void *address, const void *buffer, size_t size, DWORD *written)
+{
+    if (written) *written = 0;
+    return 0;
 }

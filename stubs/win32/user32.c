@@ -89,6 +89,58 @@ HANDLE WindowFromPoint(POINT point) { return NULL; }
 
 BOOL GetWindowRect(HANDLE wnd, RECT *rect)
 {
-    rect->left = rect->top = rect->right = rect->bottom = 0;
+    rect->left = rect->top = 0;
+    rect->right = wnd == (HANDLE)(intptr_t)0x10010 ? 1920 : 0;
+    rect->bottom = wnd == (HANDLE)(intptr_t)0x10010 ? 1080 : 0;
     return wnd != NULL;
+}
+
+/* The desktop is one window the size of the stand-in's screen (1920x1080). */
+#define DESKTOP ((HANDLE)(intptr_t)0x10010)
+HANDLE GetDesktopWindow(void) { return DESKTOP; }
+HANDLE ChildWindowFromPointEx(HANDLE parent, POINT point, DWORD flags) { return NULL; }
+BOOL ScreenToClient(HANDLE wnd, POINT *point) { return wnd != NULL; }
+HANDLE FindWindowA(const char *cls, const char *title) { return NULL; }
+BOOL IsWindowVisible(HANDLE wnd) { return 0; }
+
+BOOL GetCursorPos(POINT *point)
+{
+    point->x = point->y = 0;
+    return 1;
+}
+
+/* No cursor is showing. */
+typedef struct { int32_t cbSize, flags; HANDLE cursor; POINT pos; } CURSORINFO;
+BOOL GetCursorInfo(CURSORINFO *info)
+{
+    info->flags = 0;
+    info->cursor = NULL;
+    info->pos.x = info->pos.y = 0;
+    return 1;
+}
+
+BOOL PtInRect(const RECT *rect, POINT point)
+{
+    return point.x >= rect->left && point.x < rect->right && point.y >= rect->top && point.y < rect->bottom;
+}
+
+/* PAINTSTRUCT begins with its DC: the screen's. */
+HANDLE GetDC(HANDLE wnd);
+HANDLE BeginPaint(HANDLE wnd, HANDLE *paint)
+{
+    *paint = GetDC(wnd);
+    return *paint;
+}
+
+BOOL EndPaint(HANDLE wnd, void *paint) { return 1; }
+
+BOOL UpdateLayeredWindow(HANDLE wnd, HANDLE dst, POINT *dst_point, void *size, HANDLE src, POINT *src_point, DWORD key, void *blend, DWORD flags)
+{
+    return wnd != NULL;
+}
+
+DWORD GetWindowThreadProcessId(HANDLE wnd, DWORD *process)
+{
+    if (process) *process = 0;
+    return 0;
 }

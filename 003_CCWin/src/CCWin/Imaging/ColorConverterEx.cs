@@ -13,9 +13,9 @@ namespace CCWin.Imaging
         /// Each weight array holds three channel multipliers followed by a divisor; CalculateGray
         /// reads them in that order.
         /// </summary>
-        private static readonly int[] Bt907Weights;
-        private static readonly int[] RmyWeights;
-        private static readonly int[] YWeights;
+        private static readonly int[] Bt907Weights = { 2125, 7154, 721, 10000 };
+        private static readonly int[] RmyWeights = { 5000, 4190, 810, 10000 };
+        private static readonly int[] YWeights = { 299, 587, 114, 1000 };
 
         /// <summary>
         /// Private constructor for prevent a instance of this class.

@@ -66,7 +66,7 @@ namespace CCWin.SkinControl
                     // 400 = 100, so it is drawn at 200x100.
                     if (m_image.Width > this.Width || m_image.Height > this.Height)
                     {
-                        if (m_image.Width <= this.Width)
+                        if (m_image.Width * this.Height <= m_image.Height * this.Width)
                         {
                             WidthForHeight = (this.Height * m_image.Width) / m_image.Height;
                             _RecImage = new Rectangle(0, 0, WidthForHeight, this.Height);

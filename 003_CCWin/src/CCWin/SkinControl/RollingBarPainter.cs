@@ -42,7 +42,7 @@ namespace CCWin.SkinControl
             {
                 // The background fill does not need anti-aliasing, so the cheaper mode is used and
                 // the previous mode is restored when the scope ends.
-                using (NewSmoothModeGraphics newSmoothModeGraphics = new NewSmoothModeGraphics(g, SmoothingMode.HighSpeed))
+                using (SmoothingModeGraphics newSmoothModeGraphics = new SmoothingModeGraphics(g, SmoothingMode.HighSpeed))
                 {
                     g.FillRectangle(brush, rect);
                 }
@@ -59,7 +59,7 @@ namespace CCWin.SkinControl
             // screen Y axis points down.
             startAngle = (float)(startAngle * 2 * Math.PI / 360);
             //指定抗锯齿的绘制质量
-            using (NewSmoothModeGraphics newSmoothModeGraphics2 = new NewSmoothModeGraphics(g, SmoothingMode.AntiAlias))
+            using (SmoothingModeGraphics newSmoothModeGraphics2 = new SmoothingModeGraphics(g, SmoothingMode.AntiAlias))
             {
                 using (Pen pen = new Pen(Color.White, penWidth))
                 {
@@ -97,7 +97,7 @@ namespace CCWin.SkinControl
         {
             using (SolidBrush brush = new SolidBrush(backColor))
             {
-                using (NewSmoothModeGraphics newSmoothModeGraphics = new NewSmoothModeGraphics(g, SmoothingMode.HighSpeed))
+                using (SmoothingModeGraphics newSmoothModeGraphics = new SmoothingModeGraphics(g, SmoothingMode.HighSpeed))
                 {
                     g.FillRectangle(brush, rect);
                 }
@@ -110,7 +110,7 @@ namespace CCWin.SkinControl
             {
                 pen.StartCap = LineCap.Round;
                 pen.EndCap = LineCap.Round;
-                using (NewSmoothModeGraphics newSmoothModeGraphics2 = new NewSmoothModeGraphics(g, SmoothingMode.AntiAlias))
+                using (SmoothingModeGraphics newSmoothModeGraphics2 = new SmoothingModeGraphics(g, SmoothingMode.AntiAlias))
                 {
                     // Unlike the other renderers, DrawArc takes the angle in degrees directly, so
                     // no conversion is done. The arc always sweeps a fixed 120° clockwise from
@@ -134,7 +134,7 @@ namespace CCWin.SkinControl
         {
             using (SolidBrush brush = new SolidBrush(backColor))
             {
-                using (NewSmoothModeGraphics newSmoothModeGraphics = new NewSmoothModeGraphics(g, SmoothingMode.HighSpeed))
+                using (SmoothingModeGraphics newSmoothModeGraphics = new SmoothingModeGraphics(g, SmoothingMode.HighSpeed))
                 {
                     g.FillRectangle(brush, rect);
                 }
@@ -151,7 +151,7 @@ namespace CCWin.SkinControl
             // The dot is a 4-pixel circle centred on the ring at startAngle, so it sits half
             // inside and half outside the outline.
             RectangleF rectF = new RectangleF(pointF.X - num / 2f, pointF.Y - num / 2f, num, num);
-            using (NewSmoothModeGraphics newSmoothModeGraphics2 = new NewSmoothModeGraphics(g, SmoothingMode.AntiAlias))
+            using (SmoothingModeGraphics newSmoothModeGraphics2 = new SmoothingModeGraphics(g, SmoothingMode.AntiAlias))
             {
                 using (Pen pen = new Pen(baseColor))
                 {

@@ -1036,7 +1036,7 @@ namespace CCWin.SkinControl
         /// <param name="clipRect"></param>
         protected override void OnPaintBackground(Graphics g, Rectangle clipRect)
         {
-            NewSmoothModeGraphics smoothingGrapics = null;
+            SmoothingModeGraphics smoothingGrapics = null;
             base.OnPaintBackground(g, clipRect);
             if (XTheme.DrawBackground)
             {
@@ -1046,7 +1046,7 @@ namespace CCWin.SkinControl
             {
                 try
                 {
-                    smoothingGrapics = new NewSmoothModeGraphics(g, SmoothingMode.HighSpeed);
+                    smoothingGrapics = new SmoothingModeGraphics(g, SmoothingMode.HighSpeed);
                     using (Brush pen = new SolidBrush(XTheme.ExtraMiddleLineColor))
                     {
                         g.FillRectangle(pen, GetExtraLineBoundsReCtangle);

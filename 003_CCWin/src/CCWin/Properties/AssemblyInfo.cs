@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests reach the internal painting scopes and the file-transfer item's button bounds.
+[assembly: InternalsVisibleTo("Tests")]

@@ -1,0 +1,21 @@
+using System.Drawing;
+
+namespace CCWin.SkinClass
+{
+    /// <summary>A button's fore, back and border colours in each state.</summary>
+    public class ButtonColorTable
+    {
+        public Color ForeColorNormal { get; set; }
+        public Color ForeColorHover { get; set; }
+        public Color ForeColorPressed { get; set; }
+        public Color ForeColorDisabled { get; set; }
+        public Color BackColorNormal { get; set; }
+        public Color BackColorHover { get; set; }
+        public Color BackColorPressed { get; set; }
+        public Color BackColorDisabled { get; set; }
+        public Color BorderColorNormal { get; set; }
+        public Color BorderColorHover { get; set; }
+        public Color BorderColorPressed { get; set; }
+        public Color BorderColorDisabled { get; set; }
+    }
+}
