@@ -11,21 +11,31 @@ namespace Example
         /// <summary>A window showing the skin library's controls.</summary>
         static void CCWin()
         {
-            var form = new Form { Text = "CCWin", ClientSize = new Size(640, 420), BackColor = Color.FromArgb(235, 240, 245) };
+            var form = new global::CCWin.Skin_DevExpress { Text = "CCWin", ClientSize = new Size(640, 420), BackColor = Color.FromArgb(235, 240, 245) };
+            form.Padding = new Padding(4, form.CaptionHeight, 4, 4);
+            var page = new Panel { Dock = DockStyle.Fill, BackColor = form.BackColor };
+            form.Controls.Add(page);
             var picture = new Bitmap(120, 80);
             using (var g = Graphics.FromImage(picture))
             {
                 g.Clear(Color.SteelBlue);
                 g.FillEllipse(Brushes.Gold, 20, 10, 80, 60);
             }
-            form.Controls.Add(new GifBox { Image = picture, Bounds = new Rectangle(10, 10, 120, 80), BorderColor = Color.Gray });
+            page.Controls.Add(new GifBox { Image = picture, Bounds = new Rectangle(10, 10, 120, 80), BorderColor = Color.Gray });
             var colors = new ColorBox { Location = new Point(150, 10) };
-            form.Controls.Add(colors);
+            page.Controls.Add(colors);
             var ok = new SkinButton { Text = "SkinButton", Bounds = new Rectangle(150, 60, 100, 30), BaseColor = Color.FromArgb(51, 161, 224), ForeColorSuit = true };
             ok.Click += (s, e) => new ImageForm(picture).Show();
-            form.Controls.Add(ok);
+            page.Controls.Add(ok);
+            var message = new SkinButton { Text = "MessageBox", Bounds = new Rectangle(260, 60, 100, 30), ForeColorSuit = true };
+            message.Click += (s, e) => new global::CCWin.MessageBoxForm().ShowMessageBoxDialog(new global::CCWin.MessageBoxArgs
+                { Caption = "CCWin", Text = "A skinned message box.", Buttons = MessageBoxButtons.YesNoCancel, Icon = SystemIcons.Information, Owner = form });
+            page.Controls.Add(message);
+            var vs = new SkinButton { Text = "Skin_VS", Bounds = new Rectangle(370, 60, 100, 30), ForeColorSuit = true };
+            vs.Click += (s, e) => new global::CCWin.Skin_VS { Text = "Skin_VS" }.Show();
+            page.Controls.Add(vs);
             var transfer = new SkinFileTransfersItem { Location = new Point(10, 110), Width = 300, FileName = "report.pdf", FileSize = 2048000, TotalTransfersSize = 819200, Style = FileTransfersItemStyle.ReadyReceive };
-            form.Controls.Add(transfer);
+            page.Controls.Add(transfer);
             var busy = new PictureBox { Bounds = new Rectangle(330, 110, 150, 50) };
             busy.Paint += (s, e) =>
             {
@@ -34,10 +44,10 @@ namespace Example
                 RollingBarPainter.RenderDefault(e.Graphics, new Rectangle(100, 0, 50, 50), busy.BackColor, 0, 8, 20, 8, 3,
                     new[] { Color.Black, Color.DimGray, Color.Gray, Color.DarkGray, Color.Silver, Color.LightGray, Color.Gainsboro, Color.WhiteSmoke });
             };
-            form.Controls.Add(busy);
+            page.Controls.Add(busy);
             var rounded = new Panel { Bounds = new Rectangle(500, 110, 120, 60), BackColor = Color.SeaGreen };
             RegionHelper.CreateRegion(rounded, new Rectangle(0, 0, 120, 60), 12, RoundStyle.All);
-            form.Controls.Add(rounded);
+            page.Controls.Add(rounded);
             Application.Run(form);
         }
     }

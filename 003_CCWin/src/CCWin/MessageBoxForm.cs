@@ -18,6 +18,11 @@ namespace CCWin
 
 		private CCWin.SkinControl.SkinButton[] _skinButtons;
 
+		public MessageBoxForm()
+		{
+			InitializeComponent();
+		}
+
 		protected new MessageBoxArgs Message
 		{
 			get

@@ -57,7 +57,7 @@ namespace CCWin
             // buttons and their offset. Its height subtracts the left border padding, not the top.
             // With a narrow form the width can come out zero or negative.
             Rectangle rectText = new Rectangle(iconRect.Right + 3, form.BorderPadding.Top, form.Width - (iconRect.Right + 3) - form.AllButtonWidth(true) - form.ControlBoxOffset.X, rect.Height - form.BorderPadding.Left);
-            using (AntiAliasGraphics aag = new AntiAliasGraphics(g))
+            using (CCWin.SkinControl.SmoothingModeGraphics aag = new CCWin.SkinControl.SmoothingModeGraphics(g))
             {
                 RenderCaptionBackground(g, rect, e.Active, form);
                 if (form.ShowDrawIcon && form.Icon != null)
@@ -94,7 +94,7 @@ namespace CCWin
             Graphics g = e.Graphics;
             Rectangle rect = e.ClipRectangle;
             TalteNiaMain form = e.SkinForm;
-            using (AntiAliasGraphics aag = new AntiAliasGraphics(g))
+            using (CCWin.SkinControl.SmoothingModeGraphics aag = new CCWin.SkinControl.SmoothingModeGraphics(g))
                 RenderSkinFormBorder(g, rect, form.RoundStyle, form.Radius, form);
         }
         protected override void OnRenderSkinFormControlBox(SkinFormControlBoxRenderEventArgs e)
@@ -226,7 +226,7 @@ namespace CCWin
                 g.DrawImage(im, r);
                 return;
             }
-            using (AntiAliasGraphics aag = new AntiAliasGraphics(g))
+            using (CCWin.SkinControl.SmoothingModeGraphics aag = new CCWin.SkinControl.SmoothingModeGraphics(g))
             {
 
                 RenderHelper.RenderBackgroundInternal(g, r, fcolor, fcolor, this.ColorTable.ControlBoxInnerBorder, RoundStyle.BottomLeft, 6, 0.38F, true, false, LinearGradientMode.Vertical);
@@ -263,7 +263,7 @@ namespace CCWin
                 g.DrawImage(im, r);
                 return;
             }
-            using (AntiAliasGraphics aag = new AntiAliasGraphics(g))
+            using (CCWin.SkinControl.SmoothingModeGraphics aag = new CCWin.SkinControl.SmoothingModeGraphics(g))
             {
                 RenderHelper.RenderBackgroundInternal(g, r, fcolor, fcolor, this.ColorTable.ControlBoxInnerBorder, RoundStyle.BottomLeft, 6, 0.38F, true, false, LinearGradientMode.Vertical);
 
@@ -303,7 +303,7 @@ namespace CCWin
             // With a minimize button to its left the maximize button has square corners. Only when
             // it is the leftmost button does it round its bottom-left corner.
             RoundStyle roundStyle = minimizeBox ? RoundStyle.None : RoundStyle.BottomLeft;
-            using (AntiAliasGraphics aag = new AntiAliasGraphics(g))
+            using (CCWin.SkinControl.SmoothingModeGraphics aag = new CCWin.SkinControl.SmoothingModeGraphics(g))
             {
                 RenderHelper.RenderBackgroundInternal(g, r, fcolor, fcolor, this.ColorTable.ControlBoxInnerBorder, roundStyle, 6, 0.38F, true, false, LinearGradientMode.Vertical);
 
@@ -345,7 +345,7 @@ namespace CCWin
             // The close button rounds only its bottom-right corner when other buttons sit to its
             // left, and both bottom corners when it stands alone.
             RoundStyle roundStyle = (minimizeBox || maximizeBox) ? RoundStyle.BottomRight : RoundStyle.Bottom;
-            using (AntiAliasGraphics aag = new AntiAliasGraphics(g))
+            using (CCWin.SkinControl.SmoothingModeGraphics aag = new CCWin.SkinControl.SmoothingModeGraphics(g))
             {
 
                 RenderHelper.RenderBackgroundInternal(g, r, fcolor, fcolor, this.ColorTable.ControlBoxInnerBorder, roundStyle, 6, 0.38F, true, false, LinearGradientMode.Vertical);
@@ -368,7 +368,7 @@ namespace CCWin
             // spans x 8..20, y 6..14, whatever the button size.
             PointF p = new PointF(r.X + r.Width / 2f, r.Y + r.Height / 2f);
             GraphicsPath gp = new GraphicsPath();
-            gp.AddLine(p.X - 2, p.Y + 4, p.X, p.Y + 2);
+            gp.AddLine(p.X + 2, p.Y - 4, p.X, p.Y - 2);
             gp.AddLine(p.X, p.Y - 2, p.X - 2, p.Y - 4);
             gp.AddLine(p.X - 2, p.Y - 4, p.X - 6, p.Y - 4);
             gp.AddLine(p.X - 6, p.Y - 4, p.X - 2, p.Y);

@@ -4,11 +4,15 @@ using System.Windows.Forms;
 
 namespace CCWin {
     /// <summary>
-    /// Flat window skin over TalteNiaMain; InitializeComponent is never called in this class's shown
-    /// code.
+    /// Flat window skin over TalteNiaMain; the constructor applies InitializeComponent's settings.
     /// </summary>
     public class Skin_DevExpress : TalteNiaMain {
         private System.ComponentModel.IContainer components = null;
+
+        public Skin_DevExpress() {
+            InitializeComponent();
+        }
+
         protected override void Dispose(bool disposing) {
             if (disposing && (components != null)) {
                 components.Dispose();

@@ -11,11 +11,11 @@ namespace CCWin
         private System.ComponentModel.IContainer components;
 
         /// <summary>
-        /// The constructor never calls InitializeComponent, so the theme settings below apply only
-        /// when that method is invoked.
+        /// The constructor applies the theme settings of InitializeComponent below.
         /// </summary>
         public Skin_VS()
         {
+            InitializeComponent();
         }
 
         protected override void Dispose(bool disposing)

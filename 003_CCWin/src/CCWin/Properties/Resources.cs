@@ -14,5 +14,29 @@ namespace CCWin.Properties
         }
 
         internal static Bitmap colorbox { get { return Blank(165, 35); } }
+        internal static Bitmap VsCloseDown { get { return Blank(45, 20); } }
+        internal static Bitmap VsCloseMouse { get { return Blank(45, 20); } }
+        internal static Bitmap VsCloseNormal { get { return Blank(45, 20); } }
+        internal static Bitmap VsMaxDown { get { return Blank(25, 20); } }
+        internal static Bitmap VsMaxMouse { get { return Blank(25, 20); } }
+        internal static Bitmap VsMaxNormal { get { return Blank(25, 20); } }
+        internal static Bitmap VsMiniDown { get { return Blank(26, 20); } }
+        internal static Bitmap VsMiniMouse { get { return Blank(26, 20); } }
+        internal static Bitmap VsMiniNormal { get { return Blank(26, 20); } }
+        internal static Bitmap VsRestoreDown { get { return Blank(25, 20); } }
+        internal static Bitmap VsRestoreMouse { get { return Blank(25, 20); } }
+        internal static Bitmap VsRestoreNormal { get { return Blank(25, 20); } }
+        internal static Bitmap RIVplTevk6 { get { return Blank(45, 20); } }
+        internal static Bitmap Kbfp3JxwB3 { get { return Blank(45, 20); } }
+        internal static Bitmap ANXpQywV7f { get { return Blank(45, 20); } }
+        internal static Bitmap KTAtlgPxvb { get { return Blank(25, 20); } }
+        internal static Bitmap tjqt363MAv { get { return Blank(25, 20); } }
+        internal static Bitmap kNstQvW4sI { get { return Blank(25, 20); } }
+        internal static Bitmap x3Ft2Dtd49 { get { return Blank(26, 20); } }
+        internal static Bitmap wYUtqs4o44 { get { return Blank(26, 20); } }
+        internal static Bitmap pAQtyhUTkG { get { return Blank(26, 20); } }
+        internal static Bitmap uI2oqfhkjZ { get { return Blank(25, 20); } }
+        internal static Bitmap ddXoyOkdrK { get { return Blank(25, 20); } }
+        internal static Bitmap XcWoMFpH80 { get { return Blank(25, 20); } }
     }
 }
