@@ -48,6 +48,10 @@ namespace Example
             var rounded = new Panel { Bounds = new Rectangle(500, 110, 120, 60), BackColor = Color.SeaGreen };
             RegionHelper.CreateRegion(rounded, new Rectangle(0, 0, 120, 60), 12, RoundStyle.All);
             page.Controls.Add(rounded);
+            var tabs = new SkinTabControl { Bounds = new Rectangle(10, 240, 400, 130), DrawType = DrawStyle.Draw, PageCloseVisble = true, AnimationStart = true };
+            for (int i = 1; i <= 3; i++)
+                tabs.TabPages.Add(new SkinTabPage { Text = "Page " + i, BackColor = Color.FromArgb(255, 255 - i * 30, 255 - i * 60) });
+            page.Controls.Add(tabs);
             Application.Run(form);
         }
     }

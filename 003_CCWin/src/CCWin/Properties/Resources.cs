@@ -13,6 +13,12 @@ namespace CCWin.Properties
             return new Bitmap(width, height);
         }
 
+        internal static Bitmap GetTabBackground() { return Blank(12, 12); }
+        internal static Bitmap GetTabHeader() { return Blank(12, 12); }
+        internal static Bitmap GetTabClose() { return Blank(12, 12); }
+        internal static Bitmap GetTabArrow() { return Blank(12, 12); }
+        internal static Bitmap GetTabIcon() { return Blank(30, 24); }
+        internal static Bitmap GetTabPanel() { return Blank(30, 24); }
         internal static Bitmap colorbox { get { return Blank(165, 35); } }
         internal static Bitmap VsCloseDown { get { return Blank(45, 20); } }
         internal static Bitmap VsCloseMouse { get { return Blank(45, 20); } }

@@ -338,20 +338,18 @@ namespace CCWin.SkinControl
         [Browsable(true)]
         public override Image BackgroundImage
         {
-            // Both the get and the set go through helper calls on this control rather than the
-            // base property. The result is cast to Image.
-            get { return (Image)GetBackgroundImage(this); }
-            set { SetBackgroundImage(this, value); }
+            // Both the get and the set go to the base property.
+            get { return base.BackgroundImage; }
+            set { base.BackgroundImage = value; }
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Browsable(true)]
         public override ImageLayout BackgroundImageLayout
         {
-            // Like BackgroundImage, the layout is read and written through helper calls rather
-            // than the base property.
-            get { return GetBackgroundImageLayout(this); }
-            set { SetBackgroundImageLayout(this, value); }
+            // Like BackgroundImage, the layout is read and written through the base property.
+            get { return base.BackgroundImageLayout; }
+            set { base.BackgroundImageLayout = value; }
         }
 
         /// <summary>
@@ -387,7 +385,7 @@ namespace CCWin.SkinControl
         {
             get
             {
-                Rectangle rect = GetDisplayRectangle(this);
+                Rectangle rect = base.DisplayRectangle;
                 // Grows the base display area by 4 pixels on every side, so hosted pages cover
                 // that border too. For example, a base rectangle of (10, 30, 200, 100) becomes (6,
                 // 26, 208, 108).

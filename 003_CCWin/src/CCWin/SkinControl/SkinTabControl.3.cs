@@ -277,12 +277,16 @@ namespace CCWin.SkinControl
 
                 if (tab.Contains(e.Location) && PageCloseVisble)
                 {
-                    RaiseTabPageClosing(this, new TabPageEventArgs(SelectedTab));
+                    TabPageEventArgs closing = new TabPageEventArgs(SelectedTab);
+                    OnTabePageClosing(closing);
                     // Closing receives the live page, while Closed receives the CloneTabPage
-                    // result taken before the page is removed.
-                    TabPage page = (TabPage)CloneTabPage(SelectedTab);
-                    TabPages.Remove(SelectedTab);
-                    RaiseTabPageClosed(this, new TabPageEventArgs(page));
+                    // result taken before the page is removed. A cancelled Closing keeps it.
+                    if (!closing.Cancel)
+                    {
+                        TabPage page = (TabPage)CloneTabPage(SelectedTab);
+                        TabPages.Remove(SelectedTab);
+                        OnTabePageClosed(new TabPageEventArgs(page));
+                    }
                 }
             }
 

@@ -47,6 +47,11 @@ namespace CCWin.SkinControl
 			// 分析Tab页显示的图象的位置
 			ePageImagePosition ePosition = PageImagePosition;
 			switch (ePosition) {
+				case ePageImagePosition.Overlay:
+					// The icon is centred in the header and the caption, over it, takes the whole header.
+					imgRect = new Rectangle(nTabHeaderRect.X + (nTabHeaderRect.Width - ImgSize.Width) / 2, nTabHeaderRect.Y + (nTabHeaderRect.Height - ImgSize.Height) / 2, ImgSize.Width, ImgSize.Height);
+					txtRect = nTabHeaderRect;
+					return;
 				case ePageImagePosition.Left:
 					// 图象在左边
 					if (PageTextAlign == System.Drawing.ContentAlignment.TopLeft || PageTextAlign == System.Drawing.ContentAlignment.MiddleLeft || PageTextAlign == System.Drawing.ContentAlignment.BottomLeft) {

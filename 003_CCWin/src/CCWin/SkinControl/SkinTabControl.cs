@@ -148,6 +148,7 @@ namespace CCWin.SkinControl
             base.ItemSize = new Size(70, 36);
             base.SizeMode = TabSizeMode.Fixed;
             this.BackColor = Color.Transparent;
+            this.InitializeSkin();
         }
 
         /// <summary>

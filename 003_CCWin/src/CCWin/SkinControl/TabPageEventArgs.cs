@@ -11,6 +11,8 @@ namespace CCWin.SkinControl
         {
             get { return this._colseTabPage; }
         }
+        /// <summary>Set by a TabePageClosing handler to keep the page open.</summary>
+        public bool Cancel { get; set; }
         public TabPageEventArgs(TabPage ColseTabPage)
         {
             // Stored as given; a null page is not rejected.
