@@ -48,6 +48,14 @@ namespace Example
             var rounded = new Panel { Bounds = new Rectangle(500, 110, 120, 60), BackColor = Color.SeaGreen };
             RegionHelper.CreateRegion(rounded, new Rectangle(0, 0, 120, 60), 12, RoundStyle.All);
             page.Controls.Add(rounded);
+            var capture = new SkinButton { Text = "Capture", Bounds = new Rectangle(480, 60, 100, 30), ForeColorSuit = true };
+            capture.Click += (s, e) =>
+            {
+                using (var frm = new FrmCapture())
+                    if (frm.ShowDialog() == DialogResult.OK && frm.BmpLayerCurrent != null)
+                        new ImageForm(frm.BmpLayerCurrent).Show();
+            };
+            page.Controls.Add(capture);
             var tabs = new SkinTabControl { Bounds = new Rectangle(10, 240, 400, 130), DrawType = DrawStyle.Draw, PageCloseVisble = true, AnimationStart = true };
             for (int i = 1; i <= 3; i++)
                 tabs.TabPages.Add(new SkinTabPage { Text = "Page " + i, BackColor = Color.FromArgb(255, 255 - i * 30, 255 - i * 60) });

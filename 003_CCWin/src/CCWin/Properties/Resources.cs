@@ -19,6 +19,21 @@ namespace CCWin.Properties
         internal static Bitmap GetTabArrow() { return Blank(12, 12); }
         internal static Bitmap GetTabIcon() { return Blank(30, 24); }
         internal static Bitmap GetTabPanel() { return Blank(30, 24); }
+        internal static Bitmap separator { get { return Blank(1, 17); } }
+        internal static Bitmap CaptureOverlay { get { return Blank(200, 100); } }
+        internal static Bitmap zoomInButton { get { return Blank(21, 21); } }
+        internal static Bitmap btnBrush { get { return Blank(21, 21); } }
+        internal static Bitmap btnLine { get { return Blank(21, 21); } }
+        internal static Bitmap rotateButton { get { return Blank(21, 21); } }
+        internal static Bitmap textButton { get { return Blank(21, 21); } }
+        internal static Bitmap copyButton { get { return Blank(21, 21); } }
+        internal static Bitmap cancelButton { get { return Blank(21, 21); } }
+        internal static Bitmap pinButton { get { return Blank(21, 21); } }
+        internal static Bitmap printButton { get { return Blank(21, 21); } }
+        internal static Bitmap arrowButton { get { return Blank(21, 21); } }
+        internal static Bitmap btnArrow { get { return Blank(21, 21); } }
+        internal static Bitmap btnRectangle { get { return Blank(21, 21); } }
+        internal static Bitmap btnEllipse { get { return Blank(21, 21); } }
         internal static Bitmap colorbox { get { return Blank(165, 35); } }
         internal static Bitmap VsCloseDown { get { return Blank(45, 20); } }
         internal static Bitmap VsCloseMouse { get { return Blank(45, 20); } }

@@ -47,14 +47,6 @@ namespace CCWin.SkinControl
 
         private void OnCloseClick(object a, EventArgs b)
         {
-            if (captureBitmap != null)
-            {
-                captureBitmap.Dispose();
-                if (infoTextBox != null)
-                {
-                    infoTextBox.Dispose();
-                }
-            }
             this.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.Close();
         }
@@ -72,14 +64,6 @@ namespace CCWin.SkinControl
 
         private void OnConfirmClick(object a, EventArgs b)
         {
-            if (captureBitmap != null)
-            {
-                captureBitmap.Dispose();
-                if (infoTextBox != null)
-                {
-                    infoTextBox.Dispose();
-                }
-            }
             this.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.Close();
         }

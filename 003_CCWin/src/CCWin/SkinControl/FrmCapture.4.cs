@@ -234,7 +234,7 @@ namespace CCWin.SkinControl
             this.pinButton.Name = "pinButton";
             this.pinButton.Size = new Size(21, 21);
             this.pinButton.TabIndex = 5;
-            this.pinButton.Click += new EventHandler(this.OnPinClick);
+            this.pinButton.Click += new EventHandler(this.UndoLastStep);
             // 
             // printButton
             // 
@@ -305,8 +305,8 @@ namespace CCWin.SkinControl
             this.imageProcessBox.Text = "imageProcessBox";
             this.imageProcessBox.Paint += new PaintEventHandler(this.OnPaintCanvas);
             this.imageProcessBox.DoubleClick += new EventHandler(this.OnConfirmClick);
-            this.imageProcessBox.MouseMove += new MouseEventHandler(this.OnImageMouse);
-            this.imageProcessBox.MouseDown += new MouseEventHandler(this.CanvasMouseDown);
+            this.imageProcessBox.MouseDown += new MouseEventHandler(this.OnImageMouse);
+            this.imageProcessBox.MouseMove += new MouseEventHandler(this.CanvasMouseDown);
             this.imageProcessBox.MouseUp += new MouseEventHandler(this.CanvasMouseUp);
             // 
             // FrmCapture

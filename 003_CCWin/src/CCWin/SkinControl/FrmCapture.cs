@@ -27,28 +27,6 @@ namespace CCWin.SkinControl
         private Point anchorPoint;
         private Bitmap captureBitmap;
         private Bitmap cursorBitmap;
-        private IContainer components;
-        private Panel mainPanel;
-        private ToolButton btnRectangle;
-        private ToolButton btnEllipse;
-        private ToolButton btnArrow;
-        private ToolButton arrowButton;
-        private ToolButton printButton;
-        private ToolButton textButton;
-        private ToolButton copyButton;
-        private ToolButton cancelButton;
-        private ToolButton pinButton;
-        private PictureBox screenPictureBox;
-        private PictureBox previewPictureBox;
-        private ImageProcessBox imageProcessBox;
-        private Panel colorPanel;
-        private ColorBox colorBox;
-        private ToolButton zoomInButton;
-        private ToolButton btnBrush;
-        private ToolButton btnLine;
-        private TextBox inputTextBox;
-        private Timer captureTimer;
-        private ToolButton rotateButton;
 
         #region 窗口加载
         /// <summary>
@@ -66,8 +44,8 @@ namespace CCWin.SkinControl
             this.ShowInTaskbar = false;
             this.mouseHook = new MouseHook();
             //关闭窗体
-            this.FormClosing += new FormClosingEventHandler(FrmCaptureClosing);
-            this.imageProcessBox.MouseLeave += new EventHandler(ImageProcessBoxMouseLeave);
+            this.FormClosing += new FormClosingEventHandler(OnClosingUnhookMouse);
+            this.imageProcessBox.MouseLeave += new EventHandler(OnLoadResetCursor);
             this.capturedBitmaps = new List<Bitmap>();
         }
 
@@ -87,15 +65,16 @@ namespace CCWin.SkinControl
             this.mouseHook = new MouseHook();
             // This overload uses the Rich variants of the closing and mouse-leave handlers, which
             // take the place of those in the parameterless constructor.
-            this.FormClosing += new FormClosingEventHandler(FrmCaptureClosingRich);
-            this.imageProcessBox.MouseLeave += new EventHandler(ImageProcessBoxMouseLeaveRich);
+            this.FormClosing += new FormClosingEventHandler(OnClosingReleaseHook);
+            this.imageProcessBox.MouseLeave += new EventHandler(OnShownResetCursor);
             this.capturedBitmaps = new List<Bitmap>();
         }
         #endregion 窗口加载
 
         private void DisposeBitmaps()
         {
-            if (captureBitmap != null)
+            // A finished capture keeps its picture for the caller (BmpLayerCurrent).
+            if (captureBitmap != null && DialogResult != DialogResult.OK)
             {
                 captureBitmap.Dispose();
             }
@@ -154,19 +133,19 @@ namespace CCWin.SkinControl
             this.mainPanel.Width = this.textButton.Right + 3;
             // The colour strip is exactly as tall as the colour picker it holds.
             this.colorPanel.Height = this.colorBox.Height;
-            this.mainPanel.Paint += new PaintEventHandler(MainPanelPaint);
-            this.colorPanel.Paint += new PaintEventHandler(ColorPanelPaint);
+            this.mainPanel.Paint += new PaintEventHandler(PaintPreviewBorder);
+            this.colorPanel.Paint += new PaintEventHandler(PaintOverlayBorder);
             this.btnEllipse.Click += new EventHandler(ToolButtonClick);
             this.btnRectangle.Click += new EventHandler(ToolButtonClick);
             this.btnArrow.Click += new EventHandler(ToolButtonClick);
             this.arrowButton.Click += new EventHandler(ToolButtonClick);
             this.printButton.Click += new EventHandler(ToolButtonClick);
-            this.copyButton.Click += new EventHandler(CopyButtonClick);
+            this.copyButton.Click += new EventHandler(HandleCancelClick);
             //创建文本框
             this.inputTextBox.BorderStyle = BorderStyle.None;
             this.inputTextBox.Visible = false;
             this.inputTextBox.ForeColor = Color.Red;
-            this.colorBox.ColorChanged += new ColorBox.ColorChangedHandler(ColorBoxColorChanged);
+            this.colorBox.ColorChanged += new ColorBox.ColorChangedHandler(HandleColorChanged);
         }
 
         #endregion
@@ -184,14 +163,14 @@ namespace CCWin.SkinControl
             InitializeControls();
             // The base image is taken before the hook is set, so it shows the screen as it was
             // when the overlay loaded, or the clipboard image when fromClipBoard is set.
-            this.imageProcessBox.BaseImage = GetScreen(captureCursorEnabled, fromClipBoard);
+            this.imageProcessBox.BaseImage = CaptureScreenImage(captureCursorEnabled, fromClipBoard);
             this.mouseHook.SetHook();
             this.mouseHook.MHookEvent += new MouseHook.MHookEventHandler(OnMouseHookEvent);
             this.imageProcessBox.IsDrawOperationDot = false;
-            this.Invoke(new MethodInvoker(ActivateCapture));
+            this.Invoke(new MethodInvoker(DisableCapture));
             // Periodic work runs every 500 ms once loading has finished.
-            this.captureTimer.Interval = 500;
-            this.captureTimer.Enabled = true;
+            this.cursorTimer.Interval = 500;
+            this.cursorTimer.Enabled = true;
             FindWindowUnderCursor();
         }
         #endregion 主窗口加载
@@ -217,7 +196,7 @@ namespace CCWin.SkinControl
             {
                 // Hook events may arrive off the UI thread, so closing is marshalled through
                 // Invoke.
-                this.Invoke(new MethodInvoker(CloseCapture));
+                this.Invoke(new MethodInvoker(CancelCapture));
             }
             // This is checked again after the press test, so a press event stops window
             // highlighting at once.
