@@ -56,6 +56,11 @@ namespace Example
                         new ImageForm(frm.BmpLayerCurrent).Show();
             };
             page.Controls.Add(capture);
+            var chat = new SkinChatRichTextBox { Bounds = new Rectangle(420, 240, 200, 90) };
+            page.Controls.Add(chat);
+            chat.AppendRichText("Hello ", null, Color.SteelBlue);
+            chat.InsertImage(picture);
+            page.Controls.Add(new SkinTextBox { Bounds = new Rectangle(420, 340, 200, 28), WaterText = "SkinTextBox" });
             var tabs = new SkinTabControl { Bounds = new Rectangle(10, 240, 400, 130), DrawType = DrawStyle.Draw, PageCloseVisble = true, AnimationStart = true };
             for (int i = 1; i <= 3; i++)
                 tabs.TabPages.Add(new SkinTabPage { Text = "Page " + i, BackColor = Color.FromArgb(255, 255 - i * 30, 255 - i * 60) });

@@ -34,6 +34,14 @@ namespace CCWin.Properties
         internal static Bitmap btnArrow { get { return Blank(21, 21); } }
         internal static Bitmap btnRectangle { get { return Blank(21, 21); } }
         internal static Bitmap btnEllipse { get { return Blank(21, 21); } }
+        internal static Bitmap VscrollUpNormal { get { return Blank(17, 17); } }
+        internal static Bitmap VscrollDownNormal { get { return Blank(17, 17); } }
+        internal static Bitmap VscrollThumbNormal { get { return Blank(17, 30); } }
+        internal static Bitmap VscrollThumbMouseOver { get { return Blank(17, 30); } }
+        internal static Bitmap VscrollThumbMouseDown { get { return Blank(17, 30); } }
+        internal static Bitmap VscrollBack { get { return Blank(17, 100); } }
+        internal static Bitmap BHH { get { return Blank(30, 30); } }
+        internal static Bitmap tdk { get { return Blank(30, 30); } }
         internal static Bitmap colorbox { get { return Blank(165, 35); } }
         internal static Bitmap VsCloseDown { get { return Blank(45, 20); } }
         internal static Bitmap VsCloseMouse { get { return Blank(45, 20); } }

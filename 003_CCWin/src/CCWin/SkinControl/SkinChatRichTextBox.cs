@@ -464,12 +464,8 @@ namespace CCWin.SkinControl
                 return;
             }
 
-            // When SelectControl is not a GifBox, including when it is null, the current
-            // ContextMenuStrip is left as it was.
-            if (!(SelectControl is GifBox))
-                return;
-
-            var selectControl = SelectControl == null ? null : (GifBox)SelectControl;
+            // The menu follows what this click hit: a picture, or else text.
+            var selectControl = c0 as GifBox;
 
             if (ContextMenuMode == ChatBoxContextMenuMode.ForInput)
             {
