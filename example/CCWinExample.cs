@@ -11,7 +11,7 @@ namespace Example
         /// <summary>A window showing the skin library's controls.</summary>
         static void CCWin()
         {
-            var form = new global::CCWin.Skin_DevExpress { Text = "CCWin", ClientSize = new Size(640, 420), BackColor = Color.FromArgb(235, 240, 245) };
+            var form = new global::CCWin.Skin_DevExpress { Text = "CCWin", ClientSize = new Size(640, 650), BackColor = Color.FromArgb(235, 240, 245) };
             form.Padding = new Padding(4, form.CaptionHeight, 4, 4);
             var page = new Panel { Dock = DockStyle.Fill, BackColor = form.BackColor };
             form.Controls.Add(page);
@@ -58,13 +58,30 @@ namespace Example
             page.Controls.Add(capture);
             var chat = new SkinChatRichTextBox { Bounds = new Rectangle(420, 240, 200, 90) };
             page.Controls.Add(chat);
-            chat.AppendRichText("Hello ", null, Color.SteelBlue);
-            chat.InsertImage(picture);
+            // The box embeds pictures once its window exists.
+            form.Shown += (s, e) =>
+            {
+                chat.AppendRichText("Hello ", null, Color.SteelBlue);
+                chat.InsertImage(picture);
+            };
             page.Controls.Add(new SkinTextBox { Bounds = new Rectangle(420, 340, 200, 28), WaterText = "SkinTextBox" });
             var tabs = new SkinTabControl { Bounds = new Rectangle(10, 240, 400, 130), DrawType = DrawStyle.Draw, PageCloseVisble = true, AnimationStart = true };
             for (int i = 1; i <= 3; i++)
                 tabs.TabPages.Add(new SkinTabPage { Text = "Page " + i, BackColor = Color.FromArgb(255, 255 - i * 30, 255 - i * 60) });
             page.Controls.Add(tabs);
+            var scroll = new SkinHScrollBar { Bounds = new Rectangle(10, 380, 200, 16) };
+            var track = new SkinTrackBar { Bounds = new Rectangle(220, 374, 120, 30), Maximum = 100, Value = 40 };
+            var picker = new SkinDateTimePicker { Location = new Point(440, 378), text = "pick a date" };
+            scroll.ValueChanged += (s, e) => track.Value = scroll.Value;
+            page.Controls.Add(scroll);
+            page.Controls.Add(track);
+            page.Controls.Add(new SkinNumericUpDown { Location = new Point(350, 378), Width = 80 });
+            page.Controls.Add(picker);
+            var push = new SkinPushPanel { Bounds = new Rectangle(10, 410, 200, 180) };
+            push.Controls.Add(new PushPanelItem { Text = "Caption one" });
+            push.Controls.Add(new PushPanelItem { Text = "Caption two" });
+            page.Controls.Add(push);
+            page.Controls.Add(new SkinMonthCalendar(picker) { Location = new Point(220, 410), BackColor = Color.White });
             Application.Run(form);
         }
     }

@@ -55,6 +55,12 @@ namespace CCWin.Properties
         internal static Bitmap VsRestoreDown { get { return Blank(25, 20); } }
         internal static Bitmap VsRestoreMouse { get { return Blank(25, 20); } }
         internal static Bitmap VsRestoreNormal { get { return Blank(25, 20); } }
+        internal static Bitmap _1 { get { return Blank(16, 16); } }
+        internal static Bitmap MonthCalendarBack { get { return Blank(180, 180); } }
+        internal static Bitmap dd { get { return Blank(13, 13); } }
+        internal static Bitmap aa { get { return Blank(13, 13); } }
+        internal static Bitmap bb { get { return Blank(13, 13); } }
+        internal static Bitmap cc { get { return Blank(13, 13); } }
         internal static Bitmap RIVplTevk6 { get { return Blank(45, 20); } }
         internal static Bitmap Kbfp3JxwB3 { get { return Blank(45, 20); } }
         internal static Bitmap ANXpQywV7f { get { return Blank(45, 20); } }

@@ -6,6 +6,11 @@ namespace CCWin.SkinControl
     {
         private PushPanelItem item;
 
+        public PushPanelItemCaptionClickEventArgs(PushPanelItem item)
+        {
+            this.item = item;
+        }
+
         public PushPanelItem Item
         {
             get { return this.item; }

@@ -385,7 +385,7 @@ namespace CCWin.SkinControl
             }
             // HSL is copied into a local so changing its saturation does not alter the stored
             // _hsl.
-            CCWin.Imaging.HSL hsl = this._hsl;
+            CCWin.Imaging.HSL hsl = new CCWin.Imaging.HSL(this._hsl.Hue, this._hsl.Saturation, this._hsl.Luminance);
             // Colors run from saturation 0 to 1 at positions 0, 0.5 and 1, so the strip goes grey
             // to full colour while keeping the same hue and lightness.
             Color[] colors = new Color[3];

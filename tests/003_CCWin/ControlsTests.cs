@@ -1,0 +1,225 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using CCWin.Imaging;
+using CCWin.SkinControl;
+using Xunit;
+
+namespace Tests.CCWinPart
+{
+    public class ControlsTests
+    {
+        static void Raise(Control control, string what, int x, int y)
+        {
+            typeof(Control).GetMethod(what, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        static void Pump(int milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        static Bitmap Render(Control control)
+        {
+            var image = new Bitmap(control.Width, control.Height);
+            control.DrawToBitmap(image, new Rectangle(Point.Empty, control.Size));
+            return image;
+        }
+
+        [Fact]
+        public void HorizontalScrollBarStepsPagesRepeatsAndDrags()
+        {
+            using (var form = new Form())
+            {
+                var bar = new SkinHScrollBar { Bounds = new Rectangle(0, 0, 200, 16) };
+                form.Controls.Add(bar);
+                form.Show();
+                Raise(bar, "OnMouseDown", 190, 8);
+                Raise(bar, "OnMouseUp", 190, 8);
+                Assert.Equal(1, bar.Value);
+                Raise(bar, "OnMouseDown", 150, 8);
+                Raise(bar, "OnMouseUp", 150, 8);
+                Assert.Equal(11, bar.Value);
+
+                // Held on the track, the step repeats until the thumb reaches the pointer.
+                Raise(bar, "OnMouseDown", 150, 8);
+                Pump(900);
+                Raise(bar, "OnMouseUp", 150, 8);
+                Assert.InRange(bar.Value, 41, 77);
+
+                int start = bar.Value;
+                Raise(bar, "OnMouseDown", 17 + start + 30, 8);
+                Raise(bar, "OnMouseMove", 180, 8);
+                Raise(bar, "OnMouseUp", 180, 8);
+                Assert.Equal(100, bar.Value);
+                bar.Value = -5;
+                Assert.Equal(0, bar.Value);
+                Assert.Equal(Color.FromArgb(240, 240, 240).ToArgb(), Render(bar).GetPixel(100, 8).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void PresenterMapsPointsAndValuesBothWays()
+        {
+            foreach (var counts in new[] { new[] { 101, 7 }, new[] { 7, 101 } })
+            {
+                var presenter = new CutePointAndValuePresenter();
+                presenter.SetPointAndValueCount(counts[0], counts[1]);
+                int min, max;
+                for (int point = 0; point < counts[0]; point++)
+                {
+                    int value;
+                    presenter.GetExactValueIndexFromPointIndex(point, out value);
+                    presenter.GetPointIndexFromValueIndex(value, out min, out max);
+                    Assert.InRange(point, min, max);
+                }
+                presenter.GetPointIndexFromValueIndex(counts[1] - 1, out min, out max);
+                Assert.Equal(counts[0] - 1, max);
+            }
+        }
+
+        class Button : WLButtonBase
+        {
+            public int Clicks;
+            public Button(Control owner) : base(owner) { }
+            protected override void OnClick(EventArgs e) { Clicks++; }
+        }
+
+        [Fact]
+        public void WindowlessButtonTracksStatesAndClicksOnlyInside()
+        {
+            var owner = new Panel { Size = new Size(100, 100) };
+            var button = new Button(owner) { Bounds = new Rectangle(10, 10, 20, 20) };
+            Raise(owner, "OnMouseMove", 15, 15);
+            Assert.Equal(SkinButtonState.Hover, button.State);
+            Raise(owner, "OnMouseDown", 15, 15);
+            Raise(owner, "OnMouseMove", 50, 50);
+            Assert.Equal(SkinButtonState.PressLeave, button.State);
+            Raise(owner, "OnMouseMove", 15, 15);
+            Assert.Equal(SkinButtonState.Pressed, button.State);
+            Raise(owner, "OnMouseUp", 15, 15);
+            Assert.Equal(SkinButtonState.Hover, button.State);
+            Raise(owner, "OnMouseDown", 50, 50);
+            Raise(owner, "OnMouseUp", 15, 15);
+            Assert.Equal(1, button.Clicks);
+        }
+
+        [Fact]
+        public void TrackBarPaintsItsStylesAndKeepsTheCallersHsl()
+        {
+            var bar = new SkinTrackBar { Size = new Size(120, 30), Maximum = 100, Value = 50 };
+            Color middle = Render(bar).GetPixel(30, 15);
+            Assert.True(middle.R > middle.B && middle.A > 0);
+            var hsl = new HSL(240, 0.8, 0.5);
+            bar.HSL = hsl;
+            Assert.Equal(0.8, hsl.Saturation, 3);
+            Assert.Equal(0.8, bar.HSL.Saturation, 3);
+            Color blue = Render(bar).GetPixel(100, 15);
+            Assert.True(blue.B > blue.R);
+            bar.BarStyle = HSLTrackBarStyle.Opacity;
+            Assert.NotEqual(blue, Render(bar).GetPixel(100, 15));
+            bar.BarStyle = HSLTrackBarStyle.Img;
+            bar.BackRectangle = new Rectangle(1, 1, 1, 1);
+            bar.Track = new Bitmap(20, 6);
+            using (var g = Graphics.FromImage(bar.Track)) g.Clear(Color.Lime);
+            // Near the track's start: libgdiplus leaves the far part of a wide stretch undrawn.
+            Assert.Equal(Color.Lime.ToArgb(), Render(bar).GetPixel(10, 15).ToArgb());
+            Raise(bar, "OnMouseDown", 115, 15);
+            Assert.Equal(100, bar.Value);
+        }
+
+        [Fact]
+        public void NumericUpDownPaintsItsSkinnedButtons()
+        {
+            using (var form = new Form())
+            {
+                var box = new SkinNumericUpDown { Location = new Point(5, 5), Width = 80 };
+                form.Controls.Add(box);
+                form.Show();
+                Application.DoEvents();
+                Pump(300);
+                // The spin buttons are painted through their subclassed window, so the screen shows them.
+                Control buttons = box.Controls[0];
+                var shot = new Bitmap(1, 1);
+                using (var g = Graphics.FromImage(shot)) g.CopyFromScreen(buttons.PointToScreen(new Point(buttons.Width / 2, 3)), Point.Empty, new Size(1, 1));
+                Color fill = shot.GetPixel(0, 0);
+                Assert.True(fill.B > fill.R, fill.ToString());
+            }
+        }
+
+        static Delegate Handler(Control control, string name)
+        {
+            object key = typeof(Control).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var list = (EventHandlerList)typeof(Component).GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+            return list[key];
+        }
+
+        [Fact]
+        public void MonthCalendarTurnsPagesShowsHoverAndSetsThePicker()
+        {
+            var picker = new SkinDateTimePicker();
+            var calendar = new SkinMonthCalendar(picker);
+            Control header = calendar.Controls["lblUpYear"];
+            string shown = header.Text;
+            Control cell = SkinMonthCalendar.FindControl(calendar, "SkinLabel41");
+            Assert.Equal(new Point(1 + 25 * 6, 47 + 18 * 5), cell.Location);
+            Raise(calendar.Controls["lblUpMonth"], "OnClick", 0, 0);
+            Assert.NotEqual(shown, header.Text);
+            Raise(calendar.Controls["lblDowmMonth"], "OnClick", 0, 0);
+            Assert.Equal(shown, header.Text);
+
+            Control day = calendar.Controls["SkinLabel20"];
+            var date = (DateTime)day.Tag;
+            typeof(Control).GetMethod("OnMouseEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(day, new object[] { EventArgs.Empty });
+            Assert.EndsWith(date.Year + "-" + date.Month + "-" + date.Day, calendar.Controls["lblTime"].Text);
+            Raise(day, "OnMouseClick", 2, 2);
+            Assert.Equal(date.Year + "-" + date.Month + "-" + date.Day, picker.text);
+            string key = Type.GetType("Mono.Runtime") != null ? "MouseClickEvent" : "EventMouseClick";
+            Assert.Single(Handler(day, key).GetInvocationList());
+        }
+
+        [Fact]
+        public void PushPanelExpandsAndCollapsesItemsByCaptionClick()
+        {
+            var panel = new SkinPushPanel { Size = new Size(150, 200) };
+            var first = new PushPanelItem { Text = "One" };
+            var second = new PushPanelItem { Text = "Two" };
+            panel.Controls.Add(first);
+            panel.Controls.Add(second);
+            panel.PerformLayout();
+            Assert.Equal(24, first.Height);
+            Assert.Equal(24, second.Top);
+            PushPanelItem clicked = null;
+            panel.ItemCaptionClick += (s, e) => clicked = e.Item;
+            Raise(second, "OnMouseDown", 20, 10);
+            Raise(second, "OnMouseUp", 20, 10);
+            Assert.Same(second, clicked);
+            Assert.True(second.IsExpanded);
+            Assert.Equal(200 - 24, second.Height);
+            Assert.NotNull(Render(panel));
+            second.Collapse();
+            Assert.Equal(24, second.Height);
+        }
+
+        [Fact]
+        public void ChatListEventsCarryTheirItemsAndExpandInTheGrid()
+        {
+            var one = new ChatListSubItem();
+            var two = new ChatListSubItem();
+            var drag = new DragListEventArgs(one, two);
+            Assert.Same(two, drag.HSubItem);
+            Assert.Same(one, new ChatListEventArgs(one, two).MouseOnSubItem);
+            Assert.Same(one, new ChatListClickEventArgs(one).SelectSubItem);
+            Assert.IsType<ChatListSubItemConverter>(TypeDescriptor.GetConverter(one));
+            Assert.True(TypeDescriptor.GetConverter(one).GetPropertiesSupported());
+        }
+    }
+}
