@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 
+// Mono's Windows Forms and the Windows stand-in's handle tables are not made for several UI
+// threads at once, so the test classes run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>A fresh temporary folder for one test.</summary>
