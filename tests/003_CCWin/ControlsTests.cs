@@ -49,11 +49,12 @@ namespace Tests.CCWinPart
                 Raise(bar, "OnMouseUp", 150, 8);
                 Assert.Equal(11, bar.Value);
 
-                // Held on the track, the step repeats until the thumb reaches the pointer.
+                // Held on the track, the step repeats until the thumb covers the pointer: 71.
                 Raise(bar, "OnMouseDown", 150, 8);
-                Pump(900);
+                for (int i = 0; i < 100 && bar.Value < 71; i++) Pump(50);
+                Pump(300);
                 Raise(bar, "OnMouseUp", 150, 8);
-                Assert.InRange(bar.Value, 41, 77);
+                Assert.Equal(71, bar.Value);
 
                 int start = bar.Value;
                 Raise(bar, "OnMouseDown", 17 + start + 30, 8);
@@ -145,12 +146,16 @@ namespace Tests.CCWinPart
                 form.Controls.Add(box);
                 form.Show();
                 Application.DoEvents();
-                Pump(300);
                 // The spin buttons are painted through their subclassed window, so the screen shows them.
                 Control buttons = box.Controls[0];
                 var shot = new Bitmap(1, 1);
-                using (var g = Graphics.FromImage(shot)) g.CopyFromScreen(buttons.PointToScreen(new Point(buttons.Width / 2, 3)), Point.Empty, new Size(1, 1));
-                Color fill = shot.GetPixel(0, 0);
+                Color fill = Color.Empty;
+                for (int i = 0; i < 20 && !(fill.B > fill.R); i++)
+                {
+                    Pump(100);
+                    using (var g = Graphics.FromImage(shot)) g.CopyFromScreen(buttons.PointToScreen(new Point(buttons.Width / 2, 3)), Point.Empty, new Size(1, 1));
+                    fill = shot.GetPixel(0, 0);
+                }
                 Assert.True(fill.B > fill.R, fill.ToString());
             }
         }
