@@ -19,10 +19,17 @@ static void *clip_region;
 #define STOCK_OBJECT ((HANDLE)(intptr_t)0x80000001)
 static struct { HANDLE dc, object; } selected[256];
 
+/* libgdiplus, started as the framework starts it, since a caller may reach here before the
+ * framework's own drawing has. */
 static void *gdiplus(const char *name)
 {
     static void *lib;
-    if (!lib) lib = dlopen("libgdiplus.so.0", RTLD_LAZY);
+    if (!lib && (lib = dlopen("libgdiplus.so.0", RTLD_LAZY))) {
+        int (*startup)(uintptr_t *, void *, void *) = (int (*)(uintptr_t *, void *, void *))dlsym(lib, "GdiplusStartup");
+        struct { uint32_t version; void *callback; int32_t no_thread, no_codecs; } input = { 1, NULL, 0, 0 };
+        uintptr_t token;
+        if (startup) startup(&token, &input, NULL);
+    }
     return lib ? dlsym(lib, name) : NULL;
 }
 

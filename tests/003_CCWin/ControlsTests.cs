@@ -49,12 +49,17 @@ namespace Tests.CCWinPart
                 Raise(bar, "OnMouseUp", 150, 8);
                 Assert.Equal(11, bar.Value);
 
-                // Held on the track, the step repeats until the thumb covers the pointer: 71.
+                // Held on the track, each tick of the bar's timer repeats the step until the thumb
+                // covers the pointer: 71. The ticks are raised here, as the timer would.
                 Raise(bar, "OnMouseDown", 150, 8);
-                for (int i = 0; i < 100 && bar.Value < 71; i++) Pump(50);
-                Pump(300);
+                var inner = (WLScrollBar)typeof(SkinScrollBarBase).GetField("bar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bar);
+                var timer = (Timer)typeof(WLScrollBar).GetField("MouseDownWatchTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(inner);
+                Assert.True(timer.Enabled);
+                for (int i = 0; i < 10; i++)
+                    typeof(Timer).GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(timer, new object[] { EventArgs.Empty });
                 Raise(bar, "OnMouseUp", 150, 8);
                 Assert.Equal(71, bar.Value);
+                Assert.False(timer.Enabled);
 
                 int start = bar.Value;
                 Raise(bar, "OnMouseDown", 17 + start + 30, 8);

@@ -32,6 +32,10 @@ namespace Tests.TeltaBexPart
             w.Write("data".ToCharArray()); w.Write(88200);
             w.Write(new byte[88200]);
             File.WriteAllBytes(file, data.ToArray());
+            // Dated back, so that the first read sets a later access time even within one clock tick.
+            DateTime before = DateTime.UtcNow.AddMinutes(-1);
+            File.SetLastWriteTimeUtc(file, before);
+            File.SetLastAccessTimeUtc(file, before);
         }
 
         [Fact]
@@ -80,7 +84,9 @@ namespace Tests.TeltaBexPart
             WriteClip(Path.Combine(speech, "iot" + ClipExtension));
             player.PlaySoundTest("again", 0, 0);
             player.IotPlaySoundTest("iot", 0, 0);
-            Assert.True(WaitFor(() => readAt("again") > readAt("hello") && readAt("iot") > readAt("again")));
+            Func<string, bool> read = name => readAt(name) > File.GetLastWriteTimeUtc(Path.Combine(speech, name + ClipExtension));
+            Assert.True(WaitFor(() => read("again") && read("iot")));
+            Assert.True(readAt("again") >= readAt("hello") && readAt("iot") >= readAt("again"));
             player.StopPlay();
         }
 
