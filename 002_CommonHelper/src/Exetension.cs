@@ -584,10 +584,9 @@ namespace CommonHelper
 
                 Bitmap btm = new Bitmap(ms);
                 Bitmap dummyBitmap;
-                // The decoded image is redrawn onto a new 16-bit RGB555 bitmap so the result no
-                // longer depends on the stream, which is disposed in finally; colour depth drops
-                // to 5 bits per channel and transparency is lost.
-                dummyBitmap = new Bitmap(btm.Width, btm.Height, System.Drawing.Imaging.PixelFormat.Format16bppRgb555);
+                // The decoded image is redrawn onto a new bitmap of its size so the result no
+                // longer depends on the stream, which is disposed in finally.
+                dummyBitmap = new Bitmap(btm.Width, btm.Height);
 
                 Graphics graphics = Graphics.FromImage(dummyBitmap);
 

@@ -24,7 +24,7 @@ namespace CommonHelper
         [DllImport("user32.dll", EntryPoint = "SetWindowLongA")]
         static extern int SetLongPtr(IntPtr hWnd, int nIndex, int procAddress);
         [DllImport("user32.dll", EntryPoint = "CallWindowProc")]
-        static extern int CallWindowProc(int lpPrevWndFunc, IntPtr hWnd, int Msg, int wParam, int lParam);
+        static extern int CallWindowProc(int lpPrevWndFunc, IntPtr hWnd, int Msg, int wParam, IntPtr lParam);
         #endregion
         public event EventHandler<ResolveEventArgs> GetMessageEvent;
         #region 全局变量
@@ -70,13 +70,13 @@ namespace CommonHelper
             ChangeWindowMessageFilter(74, MSGFLT_REMOVE);//停止getMsg接受数据
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private int newProc(IntPtr a, int msg, int wParam, int lParam)
+        private int newProc(IntPtr a, int msg, int wParam, IntPtr lParam)
         {
             if (msg == 74)
             {
                 // lParam points to the sender's COPYDATASTRUCT, and lpData is read as an ANSI
                 // string.
-                COPYDATASTRUCT getMsg = (COPYDATASTRUCT)Marshal.PtrToStructure((IntPtr)lParam, typeof(COPYDATASTRUCT));
+                COPYDATASTRUCT getMsg = (COPYDATASTRUCT)Marshal.PtrToStructure(lParam, typeof(COPYDATASTRUCT));
 
                 if (GetMessageEvent != null)            
                 {

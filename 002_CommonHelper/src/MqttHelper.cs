@@ -70,13 +70,13 @@ namespace CommonHelper
             content[5] = deviceName;
             content[7] = productKey;
             content[9] = timestamp;
-            content[0] = "|securemode=2,signmethod=hmacsha256,";
-            content[2] = "timestamp=";
-            content[4] = ",authType=regnwl,";
-            content[6] = "lan=CSharp,";
-            content[8] = "_v=paho-CSharp-1.0.0&";
-            // Joined by array index, not assignment order, so the slot positions fix the signed
-            // text. Moving any slot changes the password.
+            content[0] = "clientId";
+            content[2] = "&";
+            content[4] = "deviceName";
+            content[6] = "productKey";
+            content[8] = "timestamp";
+            // Joined by array index: the signed text is
+            // "clientId" + PK + "&" + DN + "deviceName" + DN + "productKey" + PK + "timestamp" + ts.
             var mqttSignStr = string.Concat(content);
             Password = hmacSha256(mqttSignStr, deviceSecret);
             Clientid = string.Concat(new string[]{

@@ -307,6 +307,7 @@ namespace CommonHelper
 				{// 获取每课子节点
 					string iTarNodeName = iTarNode.Name;
 					XmlElement iOrgElemnt = (XmlElement)orgNode.SelectSingleNode(iTarNodeName);
+					bool created = iOrgElemnt == null;
 					if (iOrgElemnt == null)
 					{
 						XmlElement newElemnt = xmlOrg.CreateElement(iTarNodeName);
@@ -329,14 +330,15 @@ namespace CommonHelper
 					}
 					else
 					{
-						// Clearing the text first keeps the old leaf text from mixing with the
-						// child elements appended below.
-						iOrgElemnt.InnerText = "";
+						// A just-created element holds the target's whole text: clear it before its
+						// child elements are appended. An existing element keeps its children.
+						if (created) iOrgElemnt.InnerText = "";
 						//遍历第三层
 						foreach (XmlNode inode in iTarNode.ChildNodes)
 						{
 							string nodeName = inode.Name;
 							XmlElement iOrgnodeElemnt = (XmlElement)iOrgElemnt.SelectSingleNode(nodeName); // 获取单个子属性
+							bool nodeCreated = iOrgnodeElemnt == null;
 							if (iOrgnodeElemnt == null)
 							{
 								XmlElement newElemnt = xmlOrg.CreateElement(nodeName);
@@ -357,7 +359,7 @@ namespace CommonHelper
 							}
 							else
 							{
-								iOrgnodeElemnt.InnerText = "";
+								if (nodeCreated) iOrgnodeElemnt.InnerText = "";
 								//遍历第四层
 								foreach (XmlNode jnode in inode.ChildNodes)
 								{

@@ -64,7 +64,7 @@ int32_t SetWindowLongA(HANDLE wnd, int32_t index, intptr_t value)
     return (int32_t)(intptr_t)previous;
 }
 
-int32_t CallWindowProc(int32_t prev, HANDLE wnd, int32_t msg, int32_t wparam, int32_t lparam)
+int32_t CallWindowProc(int32_t prev, HANDLE wnd, int32_t msg, int32_t wparam, intptr_t lparam)
 {
     WNDPROC proc = known_proc(prev, 0);
     return proc ? (int32_t)proc(wnd, msg, wparam, lparam) : 0;

@@ -81,16 +81,22 @@ namespace Tests.CommonHelperPart
         }
 
         [Fact]
-        public void UnzipFailsWithoutTheBundledTool()
+        public void UnzipsAPackageWithTheBundledTool()
         {
             string dir = TestDir.New();
-            GlobalStatic.AppStartFile = Path.Combine(dir, "app.exe");
-            string zip = Path.Combine(dir, "a.zip");
-            File.WriteAllBytes(zip, new byte[] { 0x50, 0x4B, 5, 6, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
-            Assert.False(ZipFileHelper.Unzip(Path.Combine(dir, "out"), zip + ".missing"));
-            Assert.False(Directory.Exists(Path.Combine(dir, "out")));
-            // 7z.exe is looked for under the program's folder; there is none here.
-            Assert.Throws<System.ComponentModel.Win32Exception>(() => ZipFileHelper.Unzip(Path.Combine(dir, "out"), zip));
+            // 7z.exe is looked for under the program's folder: the test output holds the stand-in.
+            GlobalStatic.AppStartFile = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "app.exe");
+            string zip = Path.Combine(dir, "a.zip"), output = Path.Combine(dir, "out");
+            using (var archive = System.IO.Compression.ZipFile.Open(zip, System.IO.Compression.ZipArchiveMode.Create))
+            using (var writer = new StreamWriter(archive.CreateEntry("sub/a.txt").Open()))
+                writer.Write("hello");
+            Assert.False(ZipFileHelper.Unzip(output, zip + ".missing"));
+            Assert.False(Directory.Exists(output));
+            Directory.CreateDirectory(output);
+            File.WriteAllText(Path.Combine(output, "old.txt"), "x");
+            Assert.True(ZipFileHelper.Unzip(output, zip));
+            Assert.Equal("hello", File.ReadAllText(Path.Combine(output, "sub", "a.txt")));
+            Assert.False(File.Exists(Path.Combine(output, "old.txt")));
         }
 
         [Fact]
@@ -98,8 +104,8 @@ namespace Tests.CommonHelperPart
         {
             string dir = TestDir.New();
             string org = Path.Combine(dir, "org.xml"), tar = Path.Combine(dir, "tar.xml");
-            File.WriteAllText(org, "<DataCurrentConfig><A>1</A></DataCurrentConfig>");
-            File.WriteAllText(tar, "<StmGetData><A x=\"9\">5</A><B><C>7</C></B></StmGetData>");
+            File.WriteAllText(org, "<DataCurrentConfig><A>1</A><B><Z>z</Z><C>1</C></B></DataCurrentConfig>");
+            File.WriteAllText(tar, "<StmGetData><A x=\"9\">5</A><B><C>7</C></B><D><E>3</E></D></StmGetData>");
             Assert.True(PublicHelper.CompareXml(org, tar));
             Assert.True(PublicHelper.CompareXml(org, tar));
             var doc = new XmlDocument();
@@ -110,6 +116,8 @@ namespace Tests.CommonHelperPart
             Assert.Equal("9", a.GetAttribute("x"));
             Assert.Equal("7", doc.SelectSingleNode("/DataCurrentConfig/B/C").InnerText);
             Assert.Equal(1, doc.SelectNodes("/DataCurrentConfig/B").Count);
+            Assert.Equal("z", doc.SelectSingleNode("/DataCurrentConfig/B/Z").InnerText);
+            Assert.Equal("<E>3</E>", doc.SelectSingleNode("/DataCurrentConfig/D").InnerXml);
 
             string copy = Path.Combine(dir, "new.xml");
             Assert.True(PublicHelper.CompareXml(org, copy));

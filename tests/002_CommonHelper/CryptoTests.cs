@@ -54,7 +54,8 @@ namespace Tests.CommonHelperPart
             Assert.True(sign.calculate("PK", "DN", "SEC"));
             Assert.Equal("DN&PK", sign.Username);
             Assert.Matches(@"^PK&DN\|timestamp=\d{13},_v=paho-CSharp-1.0.0,securemode=2,signmethod=hmacsha256\|$", sign.Clientid);
-            Assert.Matches("^[0-9A-F]{64}$", sign.Password);
+            string ts = sign.Clientid.Substring(16, 13);
+            Assert.Equal(MqttSign.hmacSha256("clientIdPK&DNdeviceNameDNproductKeyPKtimestamp" + ts, "SEC"), sign.Password);
             Assert.Equal("9C196E32DC0175F86F4B1CB89289D6619DE6BEE699E4C378E68309ED97A1A6AB", MqttSign.hmacSha256("abc", "key"));
             Assert.False(sign.calculate(null, "DN", "SEC"));
         }

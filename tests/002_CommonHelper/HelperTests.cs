@@ -59,6 +59,13 @@ namespace Tests.CommonHelperPart
             Assert.DoesNotContain("+", base64);
             Assert.NotEmpty(Convert.FromBase64String(base64.Replace('-', '+')));
             Assert.Equal(16, new Bitmap(16, 16).BitMapToIcon().Width);
+            var png = new Bitmap(2, 1);
+            png.SetPixel(0, 0, Color.FromArgb(10, 200, 30));
+            var stream = new System.IO.MemoryStream();
+            png.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+            var back = (Bitmap)stream.ToArray().BytesToImage();
+            Assert.Equal(Color.FromArgb(10, 200, 30).ToArgb(), back.GetPixel(0, 0).ToArgb());
+            Assert.Equal(0, back.GetPixel(1, 0).A);
 
             Assert.Equal(new List<byte> { 1, 10, 255 }, "01,0A+FF".StringToBytes());
             Assert.Equal("1,A,FF", new byte[] { 1, 10, 255 }.ByteToString());

@@ -17,9 +17,6 @@ namespace Tests.CommonHelperPart
         [DllImport("user32.dll")]
         static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
-        [DllImport("libc")]
-        static extern IntPtr mmap(IntPtr addr, UIntPtr length, int prot, int flags, int fd, IntPtr offset);
-
         [Fact]
         public void CreatesListsAndDeletesShortcuts()
         {
@@ -44,9 +41,8 @@ namespace Tests.CommonHelperPart
             int count = 0;
             receiver.GetMessageEvent += (s, e) => { received = e.Name; count++; };
 
-            // The receiver reads lParam as 32 bits, as on 32-bit Windows: the structure lies below 4 GB.
             IntPtr data = Marshal.StringToHGlobalAnsi("hello 123");
-            IntPtr copy = mmap(IntPtr.Zero, (UIntPtr)4096, 3, 0x22 | 0x40, -1, IntPtr.Zero);
+            IntPtr copy = Marshal.AllocHGlobal(3 * IntPtr.Size);
             Marshal.WriteIntPtr(copy, IntPtr.Zero);
             Marshal.WriteInt32(copy, IntPtr.Size, 10);
             Marshal.WriteIntPtr(copy, 2 * IntPtr.Size, data);
