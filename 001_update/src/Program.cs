@@ -19,8 +19,7 @@ namespace update
                 return 2;
             }
             GlobalParam.ExecutablePath = Assembly.GetEntryAssembly().Location;
-            GlobalParam.WatchFileNamePath = args[2];
-            ProcessHelper.KillAll(new List<string> { Path.GetFileName(args[2]) });
+            ProcessHelper.KillAll(new List<string> { Path.GetFileNameWithoutExtension(args[2]) });
             bool unpacked = false;
             try
             {

@@ -115,8 +115,8 @@ namespace RenteRa
                 content.AppendLine("[备注信息2;]");
                 content.AppendLine("[备注信息4YYYY]");
                 content.AppendLine("");
-                content.AppendLine(@"{cutbarcode}ABXDE123456{/cutbarcode}");
-                content.AppendLine(@"{cutqrcode}https://baidu.com{/cutqrcode}");
+                content.AppendLine(PosCmdset.QrCodeCuttingStartMark + "https://baidu.com" + PosCmdset.QrCodeCuttingStartMark);
+                content.AppendLine(PosCmdset.BarCodeCuttingStartMark + "ABXDE123456" + PosCmdset.BarCodeCuttingStartMark);
                 content.AppendLine("");
                 content.AppendLine(@"{cashbox}100{/cashbox}");
                 return content.ToString();

@@ -97,6 +97,29 @@ namespace Tests.Update
         }
 
         [Fact]
+        public void TheUpdaterStopsTheProgramByItsName()
+        {
+            string dir = TestDir.New();
+            File.Copy("/bin/sleep", Path.Combine(dir, "app"));
+            Process.Start("chmod", "+x " + Path.Combine(dir, "app")).WaitForExit();
+            // A cmd.exe first on PATH that keeps the line it is handed.
+            File.WriteAllText(Path.Combine(dir, "cmd.exe"), "#!/bin/sh\ncat >> " + Path.Combine(dir, "cmd.log") + "\n");
+            Process.Start("chmod", "+x " + Path.Combine(dir, "cmd.exe")).WaitForExit();
+            var app = Process.Start(new ProcessStartInfo(Path.Combine(dir, "app"), "30") { UseShellExecute = false });
+            try
+            {
+                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "update.exe");
+                var update = new ProcessStartInfo("mono", "\"" + exe + "\" missing.zip out app.exe") { UseShellExecute = false, WorkingDirectory = dir };
+                update.EnvironmentVariables["PATH"] = dir + ":" + update.EnvironmentVariables["PATH"];
+                var run = Process.Start(update);
+                run.WaitForExit();
+                Assert.Equal(1, run.ExitCode);
+            }
+            finally { app.Kill(); app.WaitForExit(); }
+            Assert.Contains("TASKKILL /IM app.exe /F", File.ReadAllText(Path.Combine(dir, "cmd.log")));
+        }
+
+        [Fact]
         public void AMissingPackageReturnsFalseAndLeavesTheFolderAlone()
         {
             string dir = TestDir.New();

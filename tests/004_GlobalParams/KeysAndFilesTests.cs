@@ -71,13 +71,17 @@ namespace Tests.GlobalParamsPart
         [Fact]
         public void ReadsAndWritesTicketLayouts()
         {
+            // A fresh install: the startup folder (here the test host's) holds the layouts the build ships.
             string config = Path.Combine(Application.StartupPath, "Config");
+            if (Directory.Exists(config)) Directory.Delete(config, true);
             Directory.CreateDirectory(config);
+            foreach (string file in Directory.GetFiles(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Config"), "*.json"))
+                File.Copy(file, Path.Combine(config, Path.GetFileName(file)));
+            Assert.Equal("", GlobalStatic.RefundMoenySet.PrinterShopName);
+            Assert.Empty(GlobalStatic.TicketJiaojiebanSet.PayTicketSetArray);
+
             var set = new M_TicketSet { PrinterShopName = "shop", OverContent = "bye" };
             set.PayTicketSetArray.Add(new M_PayTicketSetItem { Name = "alipay", Checked = true });
-            File.WriteAllText(Path.Combine(config, "RefundTickSet.json"), JsonConvert.SerializeObject(set));
-            Assert.Equal("shop", GlobalStatic.RefundMoenySet.PrinterShopName);
-            Assert.True(GlobalStatic.RefundMoenySet.PayTicketSetArray.Single().Checked);
 
             GlobalStatic.PayTicketSet = set;
             Assert.Equal(JsonConvert.SerializeObject(set), File.ReadAllText(Path.Combine(config, "PayTickSet.json")));

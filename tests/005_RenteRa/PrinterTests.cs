@@ -65,8 +65,11 @@ namespace Tests.RenteRaPart
             Assert.Equal(CommonHelper.BarCodes.GetQrCode("Q", 25).Concat(ascii.GetBytes("T")), PrinterContent.GetByte(qr + "Q" + qr + "T", ascii));
             var gbk = Encoding.GetEncoding("GBK");
             Assert.Equal(new byte[] { 0xD6, 0xD0, 0xCE, 0xC4 }, PrinterContent.GetByte("中文", gbk));
+            // The test page: its QR code and barcode come out as printer bytes, the rest as text.
             string sample = PrinterContent.GetTestPrinterContent;
-            Assert.Equal(gbk.GetBytes(sample), PrinterContent.GetByte(sample, gbk));
+            var page = gbk.GetBytes(sample.Substring(0, sample.IndexOf(qr))).Concat(CommonHelper.BarCodes.GetQrCode("https://baidu.com", 25))
+                .Concat(CommonHelper.BarCodes.GetBarCode("ABXDE123456", 40, 10)).Concat(gbk.GetBytes(sample.Substring(sample.LastIndexOf(bar) + bar.Length)));
+            Assert.Equal(page, PrinterContent.GetByte(sample, gbk));
         }
 
         [Fact]
