@@ -192,8 +192,25 @@ namespace Tests.CCWinPart
             Assert.EndsWith(date.Year + "-" + date.Month + "-" + date.Day, calendar.Controls["lblTime"].Text);
             Raise(day, "OnMouseClick", 2, 2);
             Assert.Equal(date.Year + "-" + date.Month + "-" + date.Day, picker.text);
+            // The last cell always shows a day of the next month (grey): it picks that date.
+            var next = (DateTime)calendar.Controls["SkinLabel41"].Tag;
+            Raise(calendar.Controls["SkinLabel41"], "OnMouseClick", 2, 2);
+            Assert.Equal(next.Year + "-" + next.Month + "-" + next.Day, picker.text);
+            Raise(calendar.Controls["btn_today"], "OnClick", 0, 0);
+            Assert.Equal(DateTime.Today.Year + "-" + DateTime.Today.Month + "-" + DateTime.Today.Day, picker.text);
             string key = Type.GetType("Mono.Runtime") != null ? "MouseClickEvent" : "EventMouseClick";
             Assert.Single(Handler(day, key).GetInvocationList());
+
+            // The picker disposes its drop-down, and the calendar in it, with itself.
+            var form = new Form();
+            var dropping = new SkinDateTimePicker();
+            form.Controls.Add(dropping);
+            form.Show();
+            dropping.SkinDropDown();
+            var drop = (ToolStripDropDown)typeof(SkinDateTimePicker).GetField("dropDown", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dropping);
+            Control shownCalendar = ((ToolStripControlHost)drop.Items[0]).Control;
+            form.Dispose();
+            Assert.True(shownCalendar.IsDisposed);
         }
 
         [Fact]

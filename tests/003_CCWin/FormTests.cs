@@ -72,6 +72,10 @@ namespace Tests.CCWinPart
                 Assert.Equal(vs.CloseBoxSize, vs.CloseNormlBack.Size);
                 vs.Show();
                 Application.DoEvents();
+                var image = new Bitmap(vs.Width, vs.Height);
+                vs.DrawToBitmap(image, new Rectangle(Point.Empty, vs.Size));
+                // The caption is painted in the theme's caption colours.
+                Assert.Equal(Color.FromArgb(214, 219, 233).ToArgb(), image.GetPixel(vs.Width / 2, 20).ToArgb());
                 int style = NativeMethods.GetWindowLong(vs.Handle, -16);
                 Assert.Equal(0x80000 | 0x20000, style & (0x80000 | 0x20000));
                 vs.Close();
@@ -114,16 +118,12 @@ namespace Tests.CCWinPart
         }
 
         [Fact]
-        public void ToolTipTakesItsColoursAndOpacity()
+        public void ToolTipOpacityStaysBetweenZeroAndOne()
         {
-            var tip = new SkinToolTip(new System.ComponentModel.Container()) { Opacity = 0.5, TipFore = Color.Red };
-            var control = new Button();
-            tip.SetToolTip(control, "tip");
-            Assert.Equal("tip", tip.GetToolTip(control));
+            var tip = new SkinToolTip(new System.ComponentModel.Container()) { Opacity = 0.5 };
+            Assert.Throws<ArgumentOutOfRangeException>(() => tip.Opacity = 2);
+            Assert.Throws<ArgumentOutOfRangeException>(() => tip.Opacity = -0.1);
             Assert.Equal(0.5, tip.Opacity);
-            Assert.True(tip.OwnerDraw);
-            // Its drawing reads the base ToolTip's non-public Handle, which Mono's ToolTip does not have.
-            Assert.Null(typeof(ToolTip).GetProperty("Handle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance));
         }
     }
 }

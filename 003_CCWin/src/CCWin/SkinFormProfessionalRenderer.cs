@@ -135,6 +135,13 @@ namespace CCWin
                 fcolor = this.ColorTable.CaptionActive;
             else
                 fcolor = this.ColorTable.CaptionDeactive;
+            // The form's own caption colours, when set, are painted top to bottom instead.
+            if (form.CaptionBackColorTop != Color.Transparent && form.CaptionBackColorBottom != Color.Transparent)
+            {
+                using (LinearGradientBrush brush = new LinearGradientBrush(rect, form.CaptionBackColorTop, form.CaptionBackColorBottom, LinearGradientMode.Vertical))
+                    g.FillRectangle(brush, rect);
+                return;
+            }
             RenderHelper.RenderBackgroundInternal(g, rect, fcolor,
              form.BorderColor, form.InnerBorderColor, RoundStyle.None, 0, 0.25F, false, false, LinearGradientMode.Vertical);
         }

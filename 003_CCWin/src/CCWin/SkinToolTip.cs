@@ -230,7 +230,7 @@ namespace CCWin
             }
             set
             {
-                if (!(value < 0) || !(value > 1))
+                if (!(value < 0) && !(value > 1))
                 {
                     this.opacity = value;
                 }

@@ -180,10 +180,10 @@ namespace CCWin.SkinControl
             SkinLabel lb = (SkinLabel)sender;
             if (this.SkinTimerPicker != null)
             {
-                // The result is built from the shown year and month plus the cell's text. For
-                // example, year Y, month 3 and text "7" give "Y-3-7". This is only valid when the
-                // cell's text is a day number of the shown month.
-                string data = TimerYear.Year.ToString() + "-" + TimerYear.Month.ToString() + "-" + lb.Text;
+                // The result is the cell's own date (its Tag), so a grey cell of the neighbouring
+                // month gives that month's day: 2026-11-29 gives "2026-11-29".
+                DateTime day = Convert.ToDateTime(lb.Tag);
+                string data = day.Year.ToString() + "-" + day.Month.ToString() + "-" + day.Day.ToString();
                 SkinTimerPicker.text = data;
                 SkinTimerPicker.SkinDropDownClose();
             }
@@ -193,6 +193,7 @@ namespace CCWin.SkinControl
         {
             if (this.SkinTimerPicker != null)
             {
+                SkinTimerPicker.text = DateTime.Today.Year + "-" + DateTime.Today.Month + "-" + DateTime.Today.Day;
                 SkinTimerPicker.SkinDropDownClose();
             }
         }
