@@ -65,7 +65,14 @@ namespace Tests.CCWinPart
                 // Links are a rich-edit character format set by window message, which Mono's box does not answer.
                 Assert.Equal(-1, box.GetSelectionLink());
 
-                GifBox shown = box.ListControl.OfType<GifBox>().Single(g => g.Image == picture);
+                // Deleting the emotion's character drops the emotion, not the picture after it.
+                Control emotion = box.ListControl[0];
+                box.Select(3, 1);
+                box.SelectedText = "";
+                GifBox shown = (GifBox)box.ListControl.Single();
+                Assert.Same(picture, shown.Image);
+                Assert.DoesNotContain(emotion, box.Controls.Cast<Control>());
+                Assert.Equal(new uint[] { 3 }, box.GetContent().PicturePositions);
                 box.Clear();
                 Assert.Equal("", box.Text);
                 Assert.Empty(box.ListControl);
@@ -81,6 +88,7 @@ namespace Tests.CCWinPart
                 var box = Box(form);
                 box.ContextMenuMode = ChatBoxContextMenuMode.ForOutput;
                 box.AppendText("some text ");
+                box.InsertImage(Picture(Color.Red));
                 GifBox picture = box.InsertImage(Picture(Color.Blue));
                 Application.DoEvents();
                 // Right click on text: the output menu, before any picture was clicked.
@@ -114,6 +122,9 @@ namespace Tests.CCWinPart
                 box.InsertImage(Picture(Color.Blue));
                 box.AppendText(" b ");
                 GifBox second = box.InsertImage(Picture(Color.Green));
+                // Text typed before the pictures moves them.
+                box.Select(0, 0);
+                box.SelectedText = "typed ";
                 Application.DoEvents();
                 Invoke(second, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 4, 4, 0));
                 var viewer = Application.OpenForms.OfType<FrmPrintscreen>().Single();

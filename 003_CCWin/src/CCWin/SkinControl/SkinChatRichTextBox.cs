@@ -374,8 +374,9 @@ namespace CCWin.SkinControl
             {
                 // An embedded object takes exactly one character. GetCharIndexFromPosition can
                 // return either the object's own index or the index just after it, depending on
-                // which half of the object the point falls in, so both are accepted.
-                if (l[i].posistion == index || l[i].posistion + 1 == index)
+                // which half of the object the point falls in, so both are accepted; the index just
+                // after an object counts only when the next object does not start there.
+                if (l[i].posistion == index || l[i].posistion + 1 == index && (i + 1 == l.Count || l[i + 1].posistion != index))
                 {
                     // SelectControl is set here before the bounds check below, so it can keep an
                     // object even when this call returns null; a call with no object near the
@@ -595,7 +596,7 @@ namespace CCWin.SkinControl
                         // and customIndex points at the clicked one, or 0 if none matches.
                         foreach (KeyValuePair<uint, Image> item in GetContent().ForeignImageDictionary)
                         {
-                            if (uint.Parse(selectControl.Tag.ToString()) == item.Key)
+                            if ((uint)SelectControlIndex == item.Key)
                             {
                                 customIndex = list.Count;
                             }
@@ -777,9 +778,8 @@ namespace CCWin.SkinControl
                 pictureBox.BackColor = BackColor;
                 pictureBox.Size = GetImageDisplaySize(image.Size); //调整为适合当前显示的大小
                 pictureBox.Image = image;
-                // The Tag holds the insert position. The double-click handler compares it against
-                // the keys of GetContent().ForeignImageDictionary to find this picture among all
-                // the pictures.
+                // The Tag holds the insert position; a Tag marks a picture for the double-click
+                // handler, which finds it among all the pictures by its current position.
                 pictureBox.Tag = position;
                 // 10000 marks this as a picture rather than a default emotion; GetContent and
                 // Clear tell the two kinds apart by this value.

@@ -18,10 +18,11 @@ namespace CCWin.SkinControl.Internals
     /// Embeds controls in a rich text box, the way a rich edit holds OLE objects: each object
     /// takes one character of the text at its position, an em space set in a font whose em is
     /// the control's width so that it makes the control's room in the line, and is shown as a
-    /// child control placed over that character. The objects are listed in text order with their current
-    /// positions, their IUnknown (which gives the control back) and their user tag; an object
-    /// whose character is gone from the text is dropped. This managed host runs alike on Windows
-    /// and under Mono, which has no rich-edit OLE interface.
+    /// child control placed over that character. Each object keeps its own character position,
+    /// moved by every edit of the text before it; an object whose character is removed is dropped.
+    /// The objects are listed in text order with their current positions, their IUnknown (which
+    /// gives the control back) and their user tag. This managed host runs alike on Windows and
+    /// under Mono, which has no rich-edit OLE interface.
     /// </summary>
     public class RichObjectHost
     {
@@ -29,11 +30,13 @@ namespace CCWin.SkinControl.Internals
 
         private readonly RichTextBox owner;
         private readonly List<Entry> entries = new List<Entry>();
+        private string text = "";
 
         private class Entry
         {
             public Control Control;
             public uint User;
+            public int Position;
         }
 
         public RichObjectHost(RichTextBox owner)
@@ -54,14 +57,14 @@ namespace CCWin.SkinControl.Internals
         public void InsertControl(Control control, int position, uint dwUser)
         {
             position = Math.Max(0, Math.Min(position, owner.TextLength));
-            int before = 0;
-            string text = owner.Text;
-            for (int i = 0; i < position && i < text.Length; i++)
-                if (text[i] == ObjectChar)
-                    before++;
             Sync();
-            entries.Insert(Math.Min(before, entries.Count), new Entry { Control = control, User = dwUser });
+            foreach (Entry entry in entries)
+                if (entry.Position >= position)
+                    entry.Position++;
+            entries.Add(new Entry { Control = control, User = dwUser, Position = position });
+            entries.Sort((a, b) => a.Position.CompareTo(b.Position));
             owner.Controls.Add(control);
+            text = text.Insert(position, ObjectChar.ToString());
             owner.Select(position, 0);
             owner.SelectedText = ObjectChar.ToString();
             owner.Select(position, 1);
@@ -74,40 +77,45 @@ namespace CCWin.SkinControl.Internals
         {
             Sync();
             var list = new List<REOBJECT>();
-            string text = owner.Text;
-            int k = 0;
-            for (int i = 0; i < text.Length && k < entries.Count; i++)
-                if (text[i] == ObjectChar)
-                {
-                    list.Add(new REOBJECT { posistion = i, poleobj = Marshal.GetIUnknownForObject(entries[k].Control), dwUser = entries[k].User });
-                    k++;
-                }
+            foreach (Entry entry in entries)
+                list.Add(new REOBJECT { posistion = entry.Position, poleobj = Marshal.GetIUnknownForObject(entry.Control), dwUser = entry.User });
             return list;
         }
 
-        /// <summary>Drops the objects whose characters were removed from the text (from the end).</summary>
+        /// <summary>
+        /// Follows the edit since the last look at the text: the changed range lies between the
+        /// common start (no further than the caret, which an edit leaves at its end) and the common
+        /// end. Objects in the removed part are dropped, those after it move by the change in length.
+        /// </summary>
         private void Sync()
         {
-            int count = 0;
-            foreach (char c in owner.Text)
-                if (c == ObjectChar)
-                    count++;
-            while (entries.Count > count)
+            string now = owner.Text;
+            if (now == text)
+                return;
+            int start = 0, end = 0;
+            int limit = Math.Min(Math.Min(text.Length, now.Length), owner.SelectionStart);
+            while (start < limit && text[start] == now[start])
+                start++;
+            while (end < text.Length - start && end < now.Length - start && text[text.Length - 1 - end] == now[now.Length - 1 - end])
+                end++;
+            for (int i = entries.Count - 1; i >= 0; i--)
             {
-                Entry gone = entries[entries.Count - 1];
-                entries.RemoveAt(entries.Count - 1);
-                owner.Controls.Remove(gone.Control);
+                if (entries[i].Position >= text.Length - end)
+                    entries[i].Position += now.Length - text.Length;
+                else if (entries[i].Position >= start)
+                {
+                    owner.Controls.Remove(entries[i].Control);
+                    entries.RemoveAt(i);
+                }
             }
+            text = now;
         }
 
         private void Layout()
         {
             Sync();
-            string text = owner.Text;
-            int k = 0;
-            for (int i = 0; i < text.Length && k < entries.Count; i++)
-                if (text[i] == ObjectChar)
-                    entries[k++].Control.Location = owner.GetPositionFromCharIndex(i);
+            foreach (Entry entry in entries)
+                entry.Control.Location = owner.GetPositionFromCharIndex(entry.Position);
         }
     }
 }
