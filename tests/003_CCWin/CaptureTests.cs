@@ -57,6 +57,7 @@ namespace Tests.CCWinPart
             var capture = new FrmCapture();
             capture.Show();
             Application.DoEvents();
+            Assert.Equal(Point.Empty, capture.Location);
             // The form waits, disabled, for the first press the global hook reports.
             Assert.False(capture.Enabled);
             PressMouse();
@@ -104,8 +105,11 @@ namespace Tests.CCWinPart
             FrmCapture capture = Open(out box);
             var text = Field<TextBox>(capture, "inputTextBox");
             Click(Field<ToolButton>(capture, "printButton"));
+            Click(Field<ToolButton>(capture, "btnBrush"));
             Raise(box, "OnMouseDown", MouseButtons.Left, 150, 160);
             Assert.True(text.Visible);
+            // The text takes the size chosen with the size buttons.
+            Assert.Equal(14f, text.Font.Size);
             Assert.Equal(new Point(150, 160), text.Location);
 
             // The save dialog's filter is a hidden string: its placeholder is not a filter.

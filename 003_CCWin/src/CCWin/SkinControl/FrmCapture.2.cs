@@ -234,9 +234,9 @@ namespace CCWin.SkinControl
             {
                 num2 = 14;
             }
-            // A new Font is only created when the height differs, avoiding a replacement on every
-            // call.
-            if (this.inputTextBox.Font.Height != num2)
+            // A new Font is only created when the size in points differs, so the FontChanged it
+            // raises ends here.
+            if (this.inputTextBox.Font.Size != num2)
             {
                 this.inputTextBox.Font = new Font(this.Font.FontFamily, (float) num2);
             }

@@ -37,6 +37,7 @@ namespace CCWin.SkinControl
             InitializeComponent();
             //去除标题栏
             this.FormBorderStyle = FormBorderStyle.None;
+            this.StartPosition = FormStartPosition.Manual;
             this.Location = new Point(0, 0);
             // The overlay covers only the primary screen, starting at its origin.
             this.Size = new Size(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height);
@@ -58,6 +59,7 @@ namespace CCWin.SkinControl
             this.infoTextBox = RCTxt;
             //去除标题栏
             this.FormBorderStyle = FormBorderStyle.None;
+            this.StartPosition = FormStartPosition.Manual;
             this.Location = new Point(0, 0);
             this.Size = new Size(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height);
             this.TopMost = true;
@@ -232,6 +234,7 @@ namespace CCWin.SkinControl
                     if (this.printButton.IsSelected)
                     {
                         this.inputTextBox.Location = e.Location;
+                        UpdateFontSize(this, EventArgs.Empty);
                         this.inputTextBox.Visible = true;
                         this.inputTextBox.Focus();
                         return;
