@@ -11,8 +11,6 @@ namespace CCWin
         /// </summary>
         public static void DrawRect(Graphics g, Bitmap img, Rectangle dest, Rectangle margins, int index, int totalIndex)
         {
-            if (img == null || totalIndex < 1)
-                return;
             int width = img.Width / totalIndex, height = img.Height;
             int x0 = (index - 1) * width;
             int l = margins.Left, t = margins.Top, r = margins.Right, b = margins.Bottom;

@@ -74,7 +74,7 @@ namespace CCWin.SkinControl
         }
     }
 
-    /// <summary>A viewer of several pictures, starting at Index; the arrow keys step through them.</summary>
+    /// <summary>A viewer of several pictures, showing the one at Index.</summary>
     public class FrmPrintscreen : Form
     {
         private readonly GifBox box = new GifBox { Dock = DockStyle.Fill };
@@ -85,7 +85,6 @@ namespace CCWin.SkinControl
         {
             Text = ResourceAccess.ResourceLoader.GetString(2744);
             ClientSize = new Size(480, 360);
-            KeyPreview = true;
             Controls.Add(box);
             ListImg = images;
             Index = index;
@@ -94,7 +93,7 @@ namespace CCWin.SkinControl
         public List<Image> ListImg
         {
             get { return listImg; }
-            set { listImg = value ?? new List<Image>(); Index = index; }
+            set { listImg = value; Index = index; }
         }
 
         public int Index
@@ -105,14 +104,6 @@ namespace CCWin.SkinControl
                 index = listImg.Count == 0 ? 0 : Math.Max(0, Math.Min(value, listImg.Count - 1));
                 box.Image = listImg.Count == 0 ? null : listImg[index];
             }
-        }
-
-        protected override void OnKeyDown(KeyEventArgs e)
-        {
-            if (e.KeyCode == Keys.Left) Index--;
-            else if (e.KeyCode == Keys.Right) Index++;
-            else if (e.KeyCode == Keys.Escape) Close();
-            base.OnKeyDown(e);
         }
     }
 

@@ -45,12 +45,6 @@ namespace CCWin.SkinControl
             set { timer.Interval = value; }
         }
 
-        /// <summary>Whether a slide is running.</summary>
-        public bool IsAnimating
-        {
-            get { return overlay != null; }
-        }
-
         /// <summary>Slides the area each time the tab control's selection changes.</summary>
         public void Attach(TabControl tabControl)
         {
