@@ -7,9 +7,6 @@
 #include <stdio.h>
 #include <stdlib.h>
 
-#define SCREEN_WIDTH 1920
-#define SCREEN_HEIGHT 1080
-
 typedef struct { int32_t left, top, right, bottom; } RECT;
 typedef struct { float x, y, width, height; } RECTF;
 
@@ -81,7 +78,9 @@ static int forget(void *object)
 
 HANDLE GetDC(HANDLE wnd)
 {
-    if (!screen_dc) screen_dc = new_dc(SCREEN_WIDTH, SCREEN_HEIGHT);
+    int32_t width, height;
+    stub_screen_size(&width, &height);
+    if (!screen_dc) screen_dc = new_dc(width, height);
     return screen_dc;
 }
 
@@ -148,7 +147,9 @@ int32_t SelectClipRgn(HANDLE dc, HANDLE region)
 int32_t GetClipBox(HANDLE dc, RECT *rect)
 {
     int (*bounds)(void *, void *, RECTF *) = (int (*)(void *, void *, RECTF *))gdiplus("GdipGetRegionBounds");
-    RECTF r = { 0, 0, SCREEN_WIDTH, SCREEN_HEIGHT };
+    int32_t width, height;
+    stub_screen_size(&width, &height);
+    RECTF r = { 0, 0, width, height };
     if (clip_region && bounds) bounds(clip_region, dc, &r);
     rect->left = (int32_t)r.x;
     rect->top = (int32_t)r.y;

@@ -1,5 +1,6 @@
-/* Stand-in for user32.dll: there are no native windows here, so window lookups find none and
- * messages go nowhere. */
+/* Stand-in for user32.dll: window procedures, window longs and the calls that find nothing
+ * here (the tray, named windows). The pointer, window rectangles and lookups by point are in
+ * x11.c. */
 #include "win32.h"
 
 BOOL ChangeWindowMessageFilter(DWORD message, int32_t flags) { return 1; }
@@ -78,36 +79,9 @@ intptr_t SendMessage(HANDLE wnd, uint32_t msg, intptr_t wparam, intptr_t lparam)
 HANDLE FindWindowExA(HANDLE parent, HANDLE after, const char *cls, const char *title) { return NULL; }
 
 typedef struct { int32_t left, top, right, bottom; } RECT;
-BOOL GetClientRect(HANDLE wnd, RECT *rect)
-{
-    rect->left = rect->top = rect->right = rect->bottom = 0;
-    return wnd != NULL;
-}
-
 typedef struct { int32_t x, y; } POINT;
-HANDLE WindowFromPoint(POINT point) { return NULL; }
-
-BOOL GetWindowRect(HANDLE wnd, RECT *rect)
-{
-    rect->left = rect->top = 0;
-    rect->right = wnd == (HANDLE)(intptr_t)0x10010 ? 1920 : 0;
-    rect->bottom = wnd == (HANDLE)(intptr_t)0x10010 ? 1080 : 0;
-    return wnd != NULL;
-}
-
-/* The desktop is one window the size of the stand-in's screen (1920x1080). */
-#define DESKTOP ((HANDLE)(intptr_t)0x10010)
-HANDLE GetDesktopWindow(void) { return DESKTOP; }
-HANDLE ChildWindowFromPointEx(HANDLE parent, POINT point, DWORD flags) { return NULL; }
 BOOL ScreenToClient(HANDLE wnd, POINT *point) { return wnd != NULL; }
 HANDLE FindWindowA(const char *cls, const char *title) { return NULL; }
-BOOL IsWindowVisible(HANDLE wnd) { return 0; }
-
-BOOL GetCursorPos(POINT *point)
-{
-    point->x = point->y = 0;
-    return 1;
-}
 
 /* No cursor is showing. */
 typedef struct { int32_t cbSize, flags; HANDLE cursor; POINT pos; } CURSORINFO;

@@ -19,6 +19,8 @@ const char *stub_dir(void);
 int stub_open_output(const char *name);
 /* Closes what stub_open_output opened; 0 on success. */
 int stub_close(int fd);
+/* The screen's size: the X display's, else 1920x1080. */
+void stub_screen_size(int32_t *width, int32_t *height);
 /* A UTF-16 string as UTF-8 (ASCII-safe); the result is malloc'ed. */
 char *stub_narrow(const WCHAR *s);
 #endif

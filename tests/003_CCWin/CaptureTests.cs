@@ -15,11 +15,11 @@ namespace Tests.CCWinPart
         static extern uint SendInput(uint count, byte[] inputs, int size);
 
         /// <summary>A left press as the mouse gives it to the system, seen by the global mouse hook.</summary>
-        static void PressMouse()
+        static void PressMouse(int flags = 0x2)
         {
             int size = IntPtr.Size == 8 ? 40 : 28;
             var input = new byte[size];
-            BitConverter.GetBytes(0x2).CopyTo(input, IntPtr.Size + 12);
+            BitConverter.GetBytes(flags).CopyTo(input, IntPtr.Size + 12);
             SendInput(1, input, size);
         }
 
@@ -96,6 +96,23 @@ namespace Tests.CCWinPart
             Assert.True(capture.IsDisposed);
             Assert.Equal(new Size(200, 150), picture.Size);
             Assert.True(Reddish(picture.GetPixel(100, 50)));
+        }
+
+        [Fact]
+        public void HighlightsTheWindowUnderThePointerBeforeASelection()
+        {
+            using (var other = new Form { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Bounds = new Rectangle(60, 50, 200, 120) })
+            {
+                other.Show();
+                var capture = new FrmCapture();
+                capture.Show();
+                Application.DoEvents();
+                // A move (no press) while the overlay waits, disabled: the window under the pointer is framed.
+                Cursor.Position = new Point(100, 100);
+                PressMouse(0x1);
+                Assert.Equal(other.Bounds, Field<ImageProcessBox>(capture, "imageProcessBox").Rectangle);
+                capture.Close();
+            }
         }
 
         [Fact]

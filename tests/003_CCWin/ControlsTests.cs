@@ -153,15 +153,29 @@ namespace Tests.CCWinPart
                 Application.DoEvents();
                 // The spin buttons are painted through their subclassed window, so the screen shows them.
                 Control buttons = box.Controls[0];
+                Point up = buttons.PointToScreen(new Point(buttons.Width / 2, 3));
+                Cursor.Position = new Point(up.X + 200, up.Y + 200);
                 var shot = new Bitmap(1, 1);
                 Color fill = Color.Empty;
                 for (int i = 0; i < 20 && !(fill.B > fill.R); i++)
                 {
                     Pump(100);
-                    using (var g = Graphics.FromImage(shot)) g.CopyFromScreen(buttons.PointToScreen(new Point(buttons.Width / 2, 3)), Point.Empty, new Size(1, 1));
+                    using (var g = Graphics.FromImage(shot)) g.CopyFromScreen(up, Point.Empty, new Size(1, 1));
                     fill = shot.GetPixel(0, 0);
                 }
                 Assert.True(fill.B > fill.R, fill.ToString());
+
+                // Under the pointer the up button takes its lighter hover look.
+                Cursor.Position = up;
+                Color hover = fill;
+                for (int i = 0; i < 20 && hover.R <= fill.R; i++)
+                {
+                    buttons.Invalidate();
+                    Pump(100);
+                    using (var g = Graphics.FromImage(shot)) g.CopyFromScreen(up, Point.Empty, new Size(1, 1));
+                    hover = shot.GetPixel(0, 0);
+                }
+                Assert.True(hover.R > fill.R, fill + " " + hover);
             }
         }
 

@@ -3,9 +3,10 @@ using System.Runtime.InteropServices;
 
 namespace CCWin.SkinControl
 {
-    /// <summary>A mouse button event seen by the global hook.</summary>
+    /// <summary>A mouse event seen by the global hook.</summary>
     public enum ButtonStatus
     {
+        MouseMove,
         LeftDown,
         LeftUp,
         RightDown,
@@ -22,7 +23,7 @@ namespace CCWin.SkinControl
         public ButtonStatus MButton { get; private set; }
     }
 
-    /// <summary>A global low-level mouse hook (SetWindowsHookEx WH_MOUSE_LL) reporting button presses and releases.</summary>
+    /// <summary>A global low-level mouse hook (SetWindowsHookEx WH_MOUSE_LL) reporting moves, button presses and releases.</summary>
     public class MouseHook
     {
         public delegate void MHookEventHandler(object sender, MHookEventArgs e);
@@ -50,9 +51,10 @@ namespace CCWin.SkinControl
         {
             if (nCode >= 0 && MHookEvent != null)
             {
-                // WM_LBUTTONDOWN, WM_LBUTTONUP, WM_RBUTTONDOWN, WM_RBUTTONUP
+                // WM_MOUSEMOVE, WM_LBUTTONDOWN, WM_LBUTTONUP, WM_RBUTTONDOWN, WM_RBUTTONUP
                 switch (wParam.ToInt32())
                 {
+                    case 0x200: MHookEvent(this, new MHookEventArgs(ButtonStatus.MouseMove)); break;
                     case 0x201: MHookEvent(this, new MHookEventArgs(ButtonStatus.LeftDown)); break;
                     case 0x202: MHookEvent(this, new MHookEventArgs(ButtonStatus.LeftUp)); break;
                     case 0x204: MHookEvent(this, new MHookEventArgs(ButtonStatus.RightDown)); break;
