@@ -306,8 +306,7 @@ namespace CommonHelper
             dtNew = new DataTable();
             foreach (DataColumn dc in dt.Columns)
             {
-                // Columns are added by name only, so all columns become string typed and
-                // constraints and keys are not carried over.
+                // Columns keep their names and types; constraints and keys are not carried over.
                 dtNew.Columns.Add(dc.ColumnName, dc.DataType);
             }
 
@@ -326,8 +325,6 @@ namespace CommonHelper
             }
             foreach (DataRow item in dt.Rows)
             {
-                // Values are copied into string-typed columns, so non-string data is stored as its
-                // string form.
                 dtNew.Rows.Add(item.ItemArray);
             }
             return dtNew;
@@ -696,8 +693,8 @@ namespace CommonHelper
                 string[] ipPart = str.Split(new string[1] { "." }, StringSplitOptions.None);
                 if (ipPart.Length == 4)
                 {
-                    // The first octet must be 1–255, so "0.x.x.x" is rejected; non-numeric parts
-                    // parse as 0, so "1.a.0.0" passes.
+                    // The first octet must be 1–255, so "0.x.x.x" is rejected; a non-numeric part
+                    // reads as -1 and is rejected.
                     if (ipPart[0].ToInt(-1) > 0 && ipPart[0].ToInt(-1) <= 255)
                     {
                         if (ipPart[1].ToInt(-1) >= 0 && ipPart[1].ToInt(-1) <= 255)
@@ -984,9 +981,7 @@ namespace CommonHelper
         /// <returns></returns>
         public static bool IsCharAll(this char[] cArray, char target, int firstIndex, int count)
         {
-            // The bound also demands one element past the range, so a range ending exactly at the
-            // array's end returns false; for a 5-element array, firstIndex 2 with count 3 is
-            // rejected.
+            // A range that runs past the array's end returns false.
             if (firstIndex + count > cArray.Length)
                 return false;
 

@@ -69,7 +69,7 @@ namespace GlobalParams
             strSetUp = GetSetUpIni(nodeName);
             int.TryParse(strSetUp, out result);
             // A stored value of 0 cannot be told apart from a missing one, so zero also falls back
-            // to the default; Convert.ToInt32 turns a null string into 0.
+            // to the default; int.TryParse gives 0 for a missing or non-numeric value.
             if (result == 0)
                 result = _default;
 

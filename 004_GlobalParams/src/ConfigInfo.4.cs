@@ -94,8 +94,8 @@ namespace GlobalParams
             SetFormWindowDisplay("");
             SetFormTimeRead(1000);
 
-            // The clear-table lists are reset in memory on GlobalStatic rather than through a
-            // setter, so this step writes nothing to the setup file itself.
+            // The clear-table lists are reset through GlobalStatic's setters, each of which stores
+            // its list.
             GlobalStatic.ClearTablesTongyong = new List<M_ClearTable>();
             GlobalStatic.ClearTableZhifubao = new List<M_ClearTable>();
             GlobalStatic.ClearTableWeChat = new List<M_ClearTable>();

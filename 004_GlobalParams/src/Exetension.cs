@@ -196,8 +196,7 @@ namespace GlobalParams
             if (string.IsNullOrWhiteSpace((string)d))
                 return Keys.None;
             d = d.ToString().ToUpper().Trim();
-            // "RETURN" is mapped to "Enter"; this relies on Keys.Return and Keys.Enter sharing one
-            // value, since the loop compares against enum names.
+            // "RETURN" gives Keys.Enter (Keys.Return has the same value).
             if ((string)d == "Return".ToUpper())
                 return Keys.Enter;
 
@@ -224,8 +223,7 @@ namespace GlobalParams
             KeyModifiers mkey;
             foreach (var d in Enum.GetValues(typeof(KeyModifiers)))
             {
-                // The enum name is upper-cased but the input is not, so only upper-case input such
-                // as "ALT" can match.
+                // Both sides are upper-cased, so "alt" and "ALT" match alike.
                 if ((enumStr = Enum.GetName(typeof(KeyModifiers), d).ToUpper()) == _txt?.ToUpper())
                 {
                     mkey = (KeyModifiers)d;

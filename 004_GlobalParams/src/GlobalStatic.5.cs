@@ -152,9 +152,8 @@ namespace GlobalParams
                     if (string.IsNullOrEmpty(cachedSettingOne))
                     {
                         cachedSettingOne = "授权码^10^示例商场^2016-07-05 17:01:20   收银员:【{ClerkCode}】{ClerkName}   机号:【{CheckoutCode}】\r\n场次:【{ShiftNo}】 单号:【{SerialNumber}】\r\n======================\r\n支付方式     数量               金额\r\n￥{ItemName}\t{Number}\t\t{Price}\r\n-------------------------------------------------\r\n                         共计: {Sum} 元\r\n\r\n*需要使用原支付渠道的二维码进行退款\r\n如有支付问题,客服不能解决,请联系支付服务商\r\n\r\n\r\n\r\n【整单找零:  {ZhengDanZhaoLing}】\r\n\r\n谢谢惠顾 再见!";
-                        // Writes the default back so later reads come from the file. The
-                        // MyTemplate folder under GetPrinterTemplatePath() must already exist, or
-                        // WriteAllText throws out of this getter.
+                        // Writes the default back so later reads come from the file, into the
+                        // MyTemplate folder that loading the settings makes.
                         File.WriteAllText(_path, cachedSettingOne);
                     }
                 }

@@ -138,7 +138,7 @@ namespace GlobalParams
             }
             set
             {
-                // Turning updates on always clears SkipVersion, even when IsUpdateNext is already
+                // Turning updates on always clears IgnoreVersion, even when IsUpdateNext is already
                 // true and nothing is written to the INI file.
                 if (value)
                 {

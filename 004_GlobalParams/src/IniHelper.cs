@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using LogFileHelper;
 
 namespace GlobalParams
 {
@@ -12,8 +11,6 @@ namespace GlobalParams
     /// </summary>
     public static class IniHelper
     {
-        private static readonly object fileLock = new object();
-
         public static void WriteInt(string section, string key, int value)
         {
             WriteString(section, key, value.ToString());
@@ -21,33 +18,23 @@ namespace GlobalParams
 
         public static void WriteString(string section, string key, string value)
         {
-            try
+            string path = Path.Combine((string)ConfigInfo.GetAppDataWelbeno(), "Options.ini");
+            List<string> lines = File.Exists(path) ? new List<string>(File.ReadAllLines(path, Encoding.UTF8)) : new List<string>();
+            int start = lines.FindIndex(l => l.Trim() == "[" + section + "]");
+            if (start < 0)
             {
-                lock (fileLock)
-                {
-                    string path = Path.Combine((string)ConfigInfo.GetAppDataWelbeno(), "Options.ini");
-                    List<string> lines = File.Exists(path) ? new List<string>(File.ReadAllLines(path, Encoding.UTF8)) : new List<string>();
-                    int start = lines.FindIndex(l => l.Trim() == "[" + section + "]");
-                    if (start < 0)
-                    {
-                        lines.Add("[" + section + "]");
-                        start = lines.Count - 1;
-                    }
-                    int end = lines.FindIndex(start + 1, l => l.Trim().StartsWith("["));
-                    if (end < 0)
-                        end = lines.Count;
-                    int at = lines.FindIndex(start + 1, end - start - 1, l => l.Split('=')[0].Trim() == key);
-                    if (at < 0)
-                        lines.Insert(end, key + "=" + value);
-                    else
-                        lines[at] = key + "=" + value;
-                    File.WriteAllLines(path, lines.ToArray(), Encoding.UTF8);
-                }
+                lines.Add("[" + section + "]");
+                start = lines.Count - 1;
             }
-            catch (Exception ex)
-            {
-                LoggerManagerHelp.AddFatal("IniHelper " + key, ex);
-            }
+            int end = lines.FindIndex(start + 1, l => l.Trim().StartsWith("["));
+            if (end < 0)
+                end = lines.Count;
+            int at = lines.FindIndex(start + 1, end - start - 1, l => l.Split('=')[0].Trim() == key);
+            if (at < 0)
+                lines.Insert(end, key + "=" + value);
+            else
+                lines[at] = key + "=" + value;
+            File.WriteAllLines(path, lines.ToArray(), Encoding.UTF8);
         }
     }
 }

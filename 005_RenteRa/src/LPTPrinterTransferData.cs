@@ -23,8 +23,7 @@ public partial class LPTPrinterTransferData : ITransDataPrinter
         public LPTPrinterTransferData()
             : base()
         {
-            // The source is created only once, here. After Stop cancels it, a later Start hands
-            // the new task a token that is already cancelled.
+            // A Stop before any Start has a source to cancel; each Start makes a new one.
             cts = new CancellationTokenSource();
         }
         /// <summary>
@@ -276,7 +275,7 @@ public partial class LPTPrinterTransferData : ITransDataPrinter
                         Thread.Sleep(10);
                     }
                 }
-                // Clearing the task means a second Stop skips the wait and returns false.
+                // Clearing the task means a second Stop finds no task and returns true.
                 task = null;
             }
             catch (Exception er)

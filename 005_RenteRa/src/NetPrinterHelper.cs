@@ -102,8 +102,7 @@ namespace RenteRa
                 }
                 printer = null;
                 printer = GetSocket();//此方法返回的printer可能为null；
-                // The result of this second attempt is ignored, so this method returns true even
-                // if it also failed. Only a connect exception makes it return false.
+                // The send is tried once more on the new connection, and that result is returned.
                 return PrintNew(data);//应对打印机重新连接
             }
             catch (Exception ex)

@@ -6,6 +6,7 @@ using System.Threading;
 using Microsoft.Win32;
 using update;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests.Update
 {
@@ -14,12 +15,6 @@ namespace Tests.Update
         static Process Sleep(string seconds)
         {
             return Process.Start(new ProcessStartInfo("sleep", seconds) { UseShellExecute = false });
-        }
-
-        static bool WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 100 && !done(); i++) Thread.Sleep(50);
-            return done();
         }
 
         [Fact]

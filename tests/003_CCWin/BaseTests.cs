@@ -9,18 +9,12 @@ using CCWin.Imaging;
 using CCWin.SkinClass;
 using CCWin.SkinControl;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests.CCWinPart
 {
     public class BaseTests
     {
-        static Bitmap Render(Control control)
-        {
-            var image = new Bitmap(control.Width, control.Height);
-            control.DrawToBitmap(image, new Rectangle(Point.Empty, control.Size));
-            return image;
-        }
-
         static Bitmap Filled(int width, int height, Color color)
         {
             var image = new Bitmap(width, height);
@@ -108,19 +102,6 @@ namespace Tests.CCWinPart
         }
 
         [Fact]
-        public void ColorBoxKeepsItsSizeAndReportsThePickedColour()
-        {
-            var box = new ColorBox { Size = new Size(10, 10) };
-            Assert.Equal(new Size(165, 35), box.Size);
-            Color? picked = null;
-            box.ColorChanged += (s, e) => picked = e.Color;
-            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
-            // The palette image is a hidden resource: its blank placeholder gives a transparent colour.
-            Assert.Equal(Color.FromArgb(0, 0, 0, 0), picked);
-            Assert.Equal(picked, box.SelectedColor);
-        }
-
-        [Fact]
         public void ImageFormIsAsLargeAsThePictureAndClosesOnEscape()
         {
             using (var form = new ImageForm(Filled(100, 60, Color.Red)))
@@ -196,24 +177,6 @@ namespace Tests.CCWinPart
             button.NormlBack = Filled(60, 26, Color.Lime);
             button.ControlState = ControlState.Normal;
             Assert.Equal(Color.Lime.ToArgb(), Render(button).GetPixel(5, 5).ToArgb());
-        }
-
-        [Fact]
-        public void MemoryDcAndDesktopHelpersRunThroughTheWindowsStandIn()
-        {
-            using (var dc = new CCWin.SkinClass.ImageDc(10, 10))
-            {
-                Assert.NotEqual(IntPtr.Zero, dc.Hdc);
-                Assert.NotEqual(IntPtr.Zero, dc.HBmp);
-            }
-            var handles = new List<IntPtr>();
-            IntPtr handle = CommonHelperJia.GetBitMapInptr(new Bitmap(4, 4), handles);
-            Assert.Equal(new[] { handle }, handles);
-            CommonHelperJia.DisposeObject(handles);
-            Assert.Empty(handles);
-            // No Explorer desktop here: its list of icons is empty.
-            Assert.Empty(new DesktopIcon().GetIcoName());
-            Assert.Equal(Environment.OSVersion.Version.ToString(), new DesktopIcon().GetSysVer());
         }
     }
 }

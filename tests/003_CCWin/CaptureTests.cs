@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using CCWin.SkinControl;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests.CCWinPart
 {
@@ -34,22 +35,16 @@ namespace Tests.CCWinPart
             return (T)typeof(FrmCapture).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
-        static void Raise(Control control, string what, MouseButtons button, int x, int y)
-        {
-            typeof(Control).GetMethod(what, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(control, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
-        }
-
         static void Click(Control control)
         {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+            Raise(control, "OnClick", EventArgs.Empty);
         }
 
         static void Drag(Control control, Point from, Point to)
         {
-            Raise(control, "OnMouseDown", MouseButtons.Left, from.X, from.Y);
-            Raise(control, "OnMouseMove", MouseButtons.Left, to.X, to.Y);
-            Raise(control, "OnMouseUp", MouseButtons.Left, to.X, to.Y);
+            Raise(control, "OnMouseDown", from.X, from.Y);
+            Raise(control, "OnMouseMove", to.X, to.Y);
+            Raise(control, "OnMouseUp", to.X, to.Y);
         }
 
         static FrmCapture Open(out ImageProcessBox box)
@@ -123,7 +118,7 @@ namespace Tests.CCWinPart
             var text = Field<TextBox>(capture, "inputTextBox");
             Click(Field<ToolButton>(capture, "printButton"));
             Click(Field<ToolButton>(capture, "btnBrush"));
-            Raise(box, "OnMouseDown", MouseButtons.Left, 150, 160);
+            Raise(box, "OnMouseDown", 150, 160);
             Assert.True(text.Visible);
             // The text takes the size chosen with the size buttons.
             Assert.Equal(14f, text.Font.Size);

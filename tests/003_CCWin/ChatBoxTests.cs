@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using CCWin.SkinClass;
 using CCWin.SkinControl;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests.CCWinPart
 {
@@ -26,11 +27,6 @@ namespace Tests.CCWinPart
             form.Show();
             Application.DoEvents();
             return box;
-        }
-
-        static void Invoke(Control control, string method, EventArgs e)
-        {
-            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
         }
 
         [Fact]
@@ -93,20 +89,20 @@ namespace Tests.CCWinPart
                 Application.DoEvents();
                 // Right click on text: the output menu, before any picture was clicked.
                 box.Select(0, 0);
-                Invoke(box, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 2, 2, 0));
+                Raise(box, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 2, 2, 0));
                 Assert.NotNull(box.ContextMenuStrip);
                 ContextMenuStrip textMenu = box.ContextMenuStrip;
                 // On the picture: the picture menu, which views that picture.
-                Invoke(picture, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 2, 2, 0));
+                Raise(picture, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 2, 2, 0));
                 Assert.NotSame(textMenu, box.ContextMenuStrip);
                 ContextMenuStrip imageMenu = box.ContextMenuStrip;
                 // Back on text: not the stale picture's menu.
                 box.Select(0, 0);
-                Invoke(box, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 2, 2, 0));
+                Raise(box, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 2, 2, 0));
                 Assert.Same(textMenu, box.ContextMenuStrip);
 
                 box.ContextMenuMode = ChatBoxContextMenuMode.ForInput;
-                Invoke(box, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 2, 2, 0));
+                Raise(box, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 2, 2, 0));
                 Assert.NotSame(textMenu, box.ContextMenuStrip);
                 Assert.NotSame(imageMenu, box.ContextMenuStrip);
             }
@@ -126,7 +122,7 @@ namespace Tests.CCWinPart
                 box.Select(0, 0);
                 box.SelectedText = "typed ";
                 Application.DoEvents();
-                Invoke(second, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 4, 4, 0));
+                Raise(second, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 4, 4, 0));
                 var viewer = Application.OpenForms.OfType<FrmPrintscreen>().Single();
                 Assert.Equal(2, viewer.ListImg.Count);
                 Assert.Equal(1, viewer.Index);
@@ -135,7 +131,7 @@ namespace Tests.CCWinPart
                 string[] dropped = null;
                 box.FileOrFolderDragDrop += files => dropped = files;
                 var data = new DataObject(DataFormats.FileDrop, new[] { "/tmp/a.txt", "/tmp/dir" });
-                Invoke(box, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                Raise(box, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
                 Assert.Equal(new[] { "/tmp/a.txt", "/tmp/dir" }, dropped);
             }
         }
@@ -172,8 +168,8 @@ namespace Tests.CCWinPart
                 text.IconIsButton = true;
                 text.IconClick += (s, e) => clicks++;
                 var icon = new Point(text.Width - 12, text.Height / 2);
-                Invoke(text, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, icon.X, icon.Y, 0));
-                Invoke(text, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, icon.X, icon.Y, 0));
+                Raise(text, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, icon.X, icon.Y, 0));
+                Raise(text, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, icon.X, icon.Y, 0));
                 Assert.Equal(1, clicks);
 
                 text.NormlBack = Picture(Color.Lime);

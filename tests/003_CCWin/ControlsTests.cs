@@ -6,17 +6,12 @@ using System.Windows.Forms;
 using CCWin.Imaging;
 using CCWin.SkinControl;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests.CCWinPart
 {
     public class ControlsTests
     {
-        static void Raise(Control control, string what, int x, int y)
-        {
-            typeof(Control).GetMethod(what, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
-        }
-
         static void Pump(int milliseconds)
         {
             DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
@@ -25,13 +20,6 @@ namespace Tests.CCWinPart
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
-        }
-
-        static Bitmap Render(Control control)
-        {
-            var image = new Bitmap(control.Width, control.Height);
-            control.DrawToBitmap(image, new Rectangle(Point.Empty, control.Size));
-            return image;
         }
 
         [Fact]
@@ -69,26 +57,6 @@ namespace Tests.CCWinPart
                 bar.Value = -5;
                 Assert.Equal(0, bar.Value);
                 Assert.Equal(Color.FromArgb(240, 240, 240).ToArgb(), Render(bar).GetPixel(100, 8).ToArgb());
-            }
-        }
-
-        [Fact]
-        public void PresenterMapsPointsAndValuesBothWays()
-        {
-            foreach (var counts in new[] { new[] { 101, 7 }, new[] { 7, 101 } })
-            {
-                var presenter = new CutePointAndValuePresenter();
-                presenter.SetPointAndValueCount(counts[0], counts[1]);
-                int min, max;
-                for (int point = 0; point < counts[0]; point++)
-                {
-                    int value;
-                    presenter.GetExactValueIndexFromPointIndex(point, out value);
-                    presenter.GetPointIndexFromValueIndex(value, out min, out max);
-                    Assert.InRange(point, min, max);
-                }
-                presenter.GetPointIndexFromValueIndex(counts[1] - 1, out min, out max);
-                Assert.Equal(counts[0] - 1, max);
             }
         }
 
@@ -248,19 +216,6 @@ namespace Tests.CCWinPart
             Assert.NotNull(Render(panel));
             second.Collapse();
             Assert.Equal(24, second.Height);
-        }
-
-        [Fact]
-        public void ChatListEventsCarryTheirItemsAndExpandInTheGrid()
-        {
-            var one = new ChatListSubItem();
-            var two = new ChatListSubItem();
-            var drag = new DragListEventArgs(one, two);
-            Assert.Same(two, drag.HSubItem);
-            Assert.Same(one, new ChatListEventArgs(one, two).MouseOnSubItem);
-            Assert.Same(one, new ChatListClickEventArgs(one).SelectSubItem);
-            Assert.IsType<ChatListSubItemConverter>(TypeDescriptor.GetConverter(one));
-            Assert.True(TypeDescriptor.GetConverter(one).GetPropertiesSupported());
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using CCWin.SkinControl;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests.CCWinPart
 {
@@ -29,13 +30,6 @@ namespace Tests.CCWinPart
             form.Show();
             Application.DoEvents();
             return tabs;
-        }
-
-        static Bitmap Render(Control control)
-        {
-            var image = new Bitmap(control.Width, control.Height);
-            control.DrawToBitmap(image, new Rectangle(Point.Empty, control.Size));
-            return image;
         }
 
         [Fact]

@@ -8,19 +8,13 @@ using GlobalParams;
 using TeltaBex;
 using Tests.GlobalParamsPart;
 using Xunit;
+using static Tests.Ui;
 
 namespace Tests.TeltaBexPart
 {
     public class SoundTests
     {
         const string ClipExtension = "<sound-file-extension>";
-
-        static bool WaitFor(Func<bool> done, int ms = 15000)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < ms) Thread.Sleep(50);
-            return done();
-        }
 
         /// <summary>A silent 16-bit mono clip of about two seconds.</summary>
         static void WriteClip(string file)

@@ -230,9 +230,8 @@ namespace CommonHelper.SingleClass
                 _path.Filepath;
             string name =
                 _path.Name;
-            // Filepath from GetAllShortCut already holds the full .lnk path, so combining it with
-            // the name again points to a file that does not exist. The result is true whether or
-            // not anything was deleted.
+            // Filepath from GetAllShortCut already holds the full .lnk path. The result is true
+            // whether or not anything was deleted.
             string filepath = desktop;
 
             //桌面快捷方式保存路径

@@ -13,8 +13,6 @@ namespace LogFileHelper
         /// </summary>
         public static class LogHelper
         {
-            private static readonly object fileLock = new object();
-
             public static void UpdateXml(string key, int value)
             {
                 UpdateXml(key, value.ToString());
@@ -22,34 +20,24 @@ namespace LogFileHelper
 
             public static void UpdateXml(string key, string value)
             {
-                try
+                string path = Path.Combine((string)ConfigInfo.GetAppDataWelbeno(), "LogHelper.xml");
+                XmlDocument doc = new XmlDocument();
+                if (File.Exists(path))
+                    doc.Load(path);
+                else
+                    doc.AppendChild(doc.CreateElement("LogHelper"));
+                XmlElement item = null;
+                foreach (XmlElement e in doc.DocumentElement.ChildNodes)
+                    if (e.GetAttribute("key") == key)
+                        item = e;
+                if (item == null)
                 {
-                    lock (fileLock)
-                    {
-                        string path = Path.Combine((string)ConfigInfo.GetAppDataWelbeno(), "LogHelper.xml");
-                        XmlDocument doc = new XmlDocument();
-                        if (File.Exists(path))
-                            doc.Load(path);
-                        else
-                            doc.AppendChild(doc.CreateElement("LogHelper"));
-                        XmlElement item = null;
-                        foreach (XmlElement e in doc.DocumentElement.ChildNodes)
-                            if (e.GetAttribute("key") == key)
-                                item = e;
-                        if (item == null)
-                        {
-                            item = doc.CreateElement("item");
-                            item.SetAttribute("key", key);
-                            doc.DocumentElement.AppendChild(item);
-                        }
-                        item.InnerText = value ?? "";
-                        doc.Save(path);
-                    }
+                    item = doc.CreateElement("item");
+                    item.SetAttribute("key", key);
+                    doc.DocumentElement.AppendChild(item);
                 }
-                catch (Exception ex)
-                {
-                    LoggerManagerHelp.AddFatal("UpdateXml " + key, ex);
-                }
+                item.InnerText = value ?? "";
+                doc.Save(path);
             }
         }
     }
