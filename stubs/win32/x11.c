@@ -104,18 +104,13 @@ BOOL GetWindowRect(HANDLE wnd, RECT *rect)
     return 1;
 }
 
+/* The window's size, at (0,0). */
 BOOL GetClientRect(HANDLE wnd, RECT *rect)
 {
-    Display *dpy = display();
-    XWindowAttributes a;
-    rect->left = rect->top = rect->right = rect->bottom = 0;
-    if (wnd == DESKTOP) {
-        stub_screen_size(&rect->right, &rect->bottom);
-        return 1;
-    }
-    if (!wnd || !dpy || !attributes(dpy, wnd, &a)) return 0;
-    rect->right = a.width;
-    rect->bottom = a.height;
+    if (!GetWindowRect(wnd, rect)) return 0;
+    rect->right -= rect->left;
+    rect->bottom -= rect->top;
+    rect->left = rect->top = 0;
     return 1;
 }
 
