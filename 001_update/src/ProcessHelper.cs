@@ -51,7 +51,7 @@ namespace update
 
                     // With &&, TASKKILL runs only when Find matches a tasklist line; /F forces the
                     // kill and the ".exe" suffix is added here.
-                    strCMD = string.Format("tasklist -t | Find \"{0}\"﹑ && TASKKILL /IM {0} /F", (key + ".exe"));
+                    strCMD = string.Format("tasklist | Find \"{0}\" && TASKKILL /IM {0} /F", (key + ".exe"));
 
                     process.StandardInput.WriteLine(strCMD);
                     process.StandardInput.AutoFlush = true;
@@ -98,6 +98,9 @@ namespace update
                 p.StandardInput.AutoFlush = true;
                 if (waitExit)
                 {
+                    // Both redirected pipes are drained so a command's output cannot fill them and stall it.
+                    p.BeginErrorReadLine();
+                    p.StandardOutput.ReadToEnd();
                     p.WaitForExit();
                 }
                 p.Close();

@@ -75,6 +75,10 @@ namespace Tests.Update
             string file = Path.Combine(TestDir.New(), "out.txt");
             ProcessHelper.ExcuteCMD("echo done > " + file, true);
             Assert.True(WaitFor(() => File.Exists(file) && File.ReadAllText(file).Trim() == "done"));
+            // A command whose output is more than a pipe holds still ends.
+            var many = new Thread(() => ProcessHelper.ExcuteCMD("seq 1 200000", true));
+            many.Start();
+            Assert.True(many.Join(10000));
         }
 
         [Fact]
@@ -111,7 +115,7 @@ namespace Tests.Update
                 Assert.Equal(1, run.ExitCode);
             }
             finally { app.Kill(); app.WaitForExit(); }
-            Assert.Contains("TASKKILL /IM app.exe /F", File.ReadAllText(Path.Combine(dir, "cmd.log")));
+            Assert.Contains("tasklist | Find \"app.exe\" && TASKKILL /IM app.exe /F", File.ReadAllText(Path.Combine(dir, "cmd.log")));
         }
 
         [Fact]
