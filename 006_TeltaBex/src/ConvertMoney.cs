@@ -13,7 +13,7 @@ namespace TeltaBex
         {
             // "F2" always gives exactly two decimal digits, rounding as needed, so the fraction
             // handed to ConvertSmall normally has length 2.
-            string str = _money.ToString("F2");
+            string str = _money.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
             string strRetrun;
             // The cap keeps the whole part at no more than 12 digits, so ConvertInt needs at most
             // three groups of four; larger amounts return a fixed notice instead of wording.
@@ -26,9 +26,6 @@ namespace TeltaBex
                 char[] ch = new char[1];
                 ch[0] = '.';
                 string[] s = str.Split(ch);
-                // "F2" uses the current culture's decimal separator; when that is not '.', the
-                // split finds nothing and the whole string, separator included, goes to
-                // ConvertInt.
                 if (s.Length == 1)          // 如果是整数
                 {
                     strRetrun = ConvertInt(str);

@@ -41,6 +41,10 @@ namespace Tests.TeltaBexPart
             Assert.Equal("壹佰贰拾叁万肆仟伍佰陆拾柒圆捌玖", convert.ConvertSum(1234567.89m));
             Assert.Equal("超过万亿", convert.ConvertSum(1000000000000m));
             Assert.Equal("伍拾柒", convert.Convert2Digit("57"));
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { Assert.Equal("壹拾贰圆伍零", convert.ConvertSum(12.5m)); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         [Fact]
