@@ -40,7 +40,8 @@ namespace Tests.USBPrintPart
             usb.Printer = usb.GetPrinters()[0].DevicePath;
             Assert.True(usb.sendDataToUsb(new byte[] { 0x1B, 0x40 }));
             usb.Print("收款 12.50 元\\n");
-            var expected = new byte[] { 0x1B, 0x40 }.Concat(Encoding.GetEncoding("GB2312").GetBytes("收款 12.50 元\n"));
+            usb.Print(@"D:\q");
+            var expected = new byte[] { 0x1B, 0x40 }.Concat(Encoding.GetEncoding("GB2312").GetBytes("收款 12.50 元\n" + @"D:\q"));
             Assert.Equal(expected, File.ReadAllBytes(Assert.Single(Directory.GetFiles(dir))));
 
             usb.Printer = "not attached";

@@ -92,8 +92,15 @@ namespace USBPrint
 
       model = model + PrintSuffix;
       // Escape sequences such as \n are expanded after the suffix is added, so the suffix may
-      // contain them too.
-      sendDataToUsb(encoding.GetBytes(Regex.Unescape(model)));
+      // contain them too; a text with a backslash that starts no escape is sent as it is.
+      try
+      {
+        model = Regex.Unescape(model);
+      }
+      catch (ArgumentException)
+      {
+      }
+      sendDataToUsb(encoding.GetBytes(model));
     }
   }
 }

@@ -351,9 +351,10 @@ namespace USBPrint
                     if (this.fWriter != null)
                     {
                         this.fWriter.Close();
-                        // Clearing the field stops Dispose from closing the same stream a second
-                        // time.
+                        // Clearing the fields stops Dispose from closing the same stream, and the
+                        // handle the stream owned, a second time.
                         this.fWriter = null;
+                        this.hDevice = IntPtr.Zero;
                     }
                 }
             }
@@ -395,10 +396,10 @@ namespace USBPrint
                 {
                     this.fWriter.Close();
                     this.fWriter = null;
+                    this.hDevice = IntPtr.Zero;
                 }
             }
-            // hDevice is not cleared after fWriter is closed, so this also runs after Close or
-            // after the stream has already released the same handle.
+            // A handle that a stream owned was closed with it; only one never wrapped is closed here.
             if (this.hDevice != IntPtr.Zero)
             {
                 // Release the Win32 unmanaged objects as LPVOID aka IntPtr or HANDLE
