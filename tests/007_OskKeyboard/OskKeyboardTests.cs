@@ -1,7 +1,9 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using GradientControls;
@@ -63,8 +65,14 @@ namespace Tests.OskKeyboardPart
             var form = Show();
             Assert.Equal(78, form.Controls.OfType<GradientButton>().Count());
             Rectangle area = Screen.GetWorkingArea(form);
-            Assert.Equal(new Point((area.Width - form.Width) / 2, area.Height - form.Height), form.Location);
+            Assert.Equal(new Point(area.X + (area.Width - form.Width) / 2, area.Bottom - form.Height), form.Location);
             Assert.True(form.TopMost);
+            // A close that a handler cancels keeps the keyboard and its hook; the next one closes it.
+            CancelEventHandler keep = (s, e) => e.Cancel = true;
+            form.Closing += keep;
+            form.Close();
+            Assert.False(form.IsDisposed);
+            form.Closing -= keep;
             form.Close();
             Assert.True(form.IsDisposed);
         }
@@ -125,6 +133,12 @@ namespace Tests.OskKeyboardPart
                 Assert.All(Keys(form, Shift), key => Assert.False(key.Pressed));
                 Physical(1, Caps, 0, 0);
                 Physical(1, Caps, 0, 2);
+                Assert.Equal(capsOn, caps.Pressed);
+
+                // The refresh message reads the keys' state again.
+                caps.Pressed = !capsOn;
+                typeof(OskKeyboardForm).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { Message.Create(form.Handle, 0x0403, IntPtr.Zero, IntPtr.Zero) });
                 Assert.Equal(capsOn, caps.Pressed);
             }
             finally

@@ -27,6 +27,7 @@ namespace ImageColorMatrix
             // The Graphics is disposed before the bitmap is returned; if DrawImage throws, it is
             // not disposed.
             DisposeGraphics(graphics);
+            attributes.Dispose();
             return result;
         }
         /// <summary>

@@ -31,12 +31,10 @@ namespace OskHook
                 Delegate handler;
 
                 // An unregistered key yields null instead of throwing KeyNotFoundException.
-                if (!this.eventMap.ContainsKey(eventKey))
+                lock (this.eventMap)
                 {
-                    return null;
+                    this.eventMap.TryGetValue(eventKey, out handler);
                 }
-
-                handler = this.eventMap[eventKey];
 
                 return handler;
             }

@@ -227,10 +227,12 @@ namespace OskKeyboard
         {
             // Hook notifications are not handed to the base procedure; they are turned into a
             // refresh message so that all button updates run through one path.
-            bool passOn = m.Msg != this.hookMessageId && m.Msg != this.secondaryMessageId;
+            bool passOn = m.Msg != this.hookMessageId && m.Msg != this.secondaryMessageId && m.Msg != this.refreshMessageId;
 
             if (passOn)
                 base.WndProc(ref m);
+            else if (m.Msg == this.refreshMessageId)
+                UpdateButtonStates();
             else
                 SendMessage(this.Handle, this.refreshMessageId, 0, 0);
         }

@@ -308,7 +308,7 @@ namespace OskKeyboard
             o = m.Height;
             // The form is centred across the working area and sits on its bottom edge; for
             // example, width 1920, height 1040 and a 900 by 300 form give the point (510, 740).
-            Location = new Point((x - Width) / 2, o - Height);
+            Location = new Point(m.X + (x - Width) / 2, m.Y + o - Height);
         }
 
         #endregion EventHandlers
@@ -385,8 +385,10 @@ namespace OskKeyboard
             }
 
             // The base handler runs after the keys are released and before the hook is removed, so
-            // a cancelled close still leaves those keys released.
+            // a cancelled close still leaves those keys released, and keeps the hook.
             base.OnClosing(e);
+            if (e.Cancel)
+                return;
 
             // Unsubscribing works because the delegates compare equal by target and method, so new
             // instances remove the ones added earlier.
@@ -394,8 +396,6 @@ namespace OskKeyboard
             // The hook is stopped after the held keys are released above, so the releases are sent
             // before the hook goes away.
             activityHook.Stop();
-            // Any later call to SetHookSubscriptions or OnClosing would throw on this null field,
-            // so closing must run only once.
             activityHook = null;
         }
     }
