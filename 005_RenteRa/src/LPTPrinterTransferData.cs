@@ -173,7 +173,7 @@ public partial class LPTPrinterTransferData : ITransDataPrinter
                 }
                 catch (Exception er)
                 {
-
+                    LoggerManagerHelp.AddFatal("读取串口数据错误", er);
                 }
                 // This sleep runs on every pass, including after errors, so a failing port is
                 // retried about once per second instead of spinning.

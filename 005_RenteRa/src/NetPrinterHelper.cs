@@ -44,14 +44,24 @@ namespace RenteRa
         private Socket GetSocket()
         {
             // Returns null while no model is set. Connect throws if the IP cannot be parsed or the
-            // printer does not answer.
+            // printer does not answer; the unconnected socket is not kept, so the next call connects
+            // again.
             if (printer == null)
             {
                 if (model != null)
                 {
                     printer = new System.Net.Sockets.Socket(AddressFamily.InterNetwork,
                                                                 SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
-                    printer.Connect(IPAddress.Parse(model.IP), model.RemotePort);
+                    try
+                    {
+                        printer.Connect(IPAddress.Parse(model.IP), model.RemotePort);
+                    }
+                    catch
+                    {
+                        printer.Dispose();
+                        printer = null;
+                        throw;
+                    }
                 }
             }
             return printer;

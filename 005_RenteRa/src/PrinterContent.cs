@@ -42,15 +42,21 @@ namespace RenteRa
                 header = _content.Substring(0, barCodeStartIndex);
             }
 
-            // When both codes are present, the tail follows the barcode and the text between the
-            // QR code and the barcode goes between them.
+            // When both codes are present, the header ends at the first code, the tail follows the
+            // last one and the text between them goes between them.
             if (barCodeStartIndex >= 0)
             {
                 // 16 is taken as the length of the barcode mark. For example, a mark at 100 and
                 // its last occurrence at 130 gives a 14-character payload.
                 barContent = _content.Substring(barCodeStartIndex + 16, barCodeEndIndex - barCodeStartIndex - 16);
                 tailer = _content.Substring(barCodeEndIndex + 16);
-                if (qrCodeStartIndex >= 0)
+                if (qrCodeStartIndex > barCodeEndIndex)
+                {
+                    header = _content.Substring(0, barCodeStartIndex);
+                    middle = _content.Substring(barCodeEndIndex + 16, qrCodeStartIndex - barCodeEndIndex - 16);
+                    tailer = _content.Substring(qrCodeEndIndex + 15);
+                }
+                else if (qrCodeStartIndex >= 0)
                     middle = _content.Substring(qrCodeEndIndex + 15, barCodeStartIndex - qrCodeEndIndex - 15);
             }
             else if (qrCodeStartIndex >= 0)

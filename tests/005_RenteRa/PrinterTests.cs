@@ -32,7 +32,14 @@ namespace Tests.RenteRaPart
             listener.Stop();
             // Nothing sent: no printer set, or nobody listening.
             Assert.False(new NetPrinterHelper().Print(new byte[] { 1 }));
-            Assert.False(new NetPrinterHelper { Model = new M_NetPrinter { IP = "127.0.0.1", RemotePort = port } }.Print(new byte[] { 1 }));
+            var late = new NetPrinterHelper { Model = new M_NetPrinter { IP = "127.0.0.1", RemotePort = port } };
+            Assert.False(late.Print(new byte[] { 1 }));
+            // Once the printer answers, opening connects.
+            Assert.ThrowsAny<SocketException>(() => late.Open());
+            listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            Assert.True(late.Open());
+            listener.Stop();
         }
 
         [Fact]
@@ -61,6 +68,7 @@ namespace Tests.RenteRaPart
             var expected = ascii.GetBytes("H").Concat(CommonHelper.BarCodes.GetQrCode("Q", 25)).Concat(ascii.GetBytes("MID"))
                 .Concat(CommonHelper.BarCodes.GetBarCode("B", 40, 10)).Concat(ascii.GetBytes("T"));
             Assert.Equal(expected, PrinterContent.GetByte("H" + qr + "Q" + qr + "MID" + bar + "B" + bar + "T", ascii));
+            Assert.Equal(expected, PrinterContent.GetByte("H" + bar + "B" + bar + "MID" + qr + "Q" + qr + "T", ascii));
             // A code at the very start of the text.
             Assert.Equal(CommonHelper.BarCodes.GetQrCode("Q", 25).Concat(ascii.GetBytes("T")), PrinterContent.GetByte(qr + "Q" + qr + "T", ascii));
             var gbk = Encoding.GetEncoding("GBK");
