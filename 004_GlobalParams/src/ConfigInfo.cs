@@ -120,11 +120,14 @@ namespace GlobalParams
                             {
                                 try
                                 {
-                                    setUpDocument = new XmlDocument();
+                                    // The document is loaded before it is shared, so no other
+                                    // thread sees it half read.
+                                    XmlDocument document = new XmlDocument();
                                     // With no resolver, loading never fetches external DTDs or
                                     // entities that the file references.
-                                    setUpDocument.XmlResolver = null;
-                                    setUpDocument.Load(iniPath);
+                                    document.XmlResolver = null;
+                                    document.Load(iniPath);
+                                    setUpDocument = document;
                                 }
                                 catch (Exception ex)
                                 {
@@ -139,9 +142,10 @@ namespace GlobalParams
                                             // reloading, so the next start reads the restored
                                             // copy.
                                             File.Copy(backupIniPath, iniPath, true);
-                                            setUpDocument = new XmlDocument();
-                                            setUpDocument.XmlResolver = null;
-                                            setUpDocument.Load(iniPath);
+                                            XmlDocument document = new XmlDocument();
+                                            document.XmlResolver = null;
+                                            document.Load(iniPath);
+                                            setUpDocument = document;
                                         }
                                         catch
                                         {
@@ -171,9 +175,10 @@ namespace GlobalParams
         {
             // The new document holds only the empty ConfigInfo root. It is written to disk only
             // when IsSave is true.
-            setUpDocument = new XmlDocument();
-            XmlNode xnode = setUpDocument.CreateElement("ConfigInfo");
-            setUpDocument.AppendChild(xnode);
+            XmlDocument document = new XmlDocument();
+            XmlNode xnode = document.CreateElement("ConfigInfo");
+            document.AppendChild(xnode);
+            setUpDocument = document;
             Save(setUpDocument);
             LogInfo("配置文件：" + Process.GetCurrentProcess().Id + "配置文件不存在/创建");
         }

@@ -185,9 +185,7 @@ namespace GlobalParams
             set
             {
                 if (_PrinterPort != value) {
-                    // This uses the same key text as the parallel-port name, so both settings
-                    // write under "打印端口".
-                    LogInfor.LogHelper.UpdateXml("打印端口", value.ToString());
+                    LogInfor.LogHelper.UpdateXml("网口打印机端口", value.ToString());
                     _PrinterPort = value;
                 }
             }

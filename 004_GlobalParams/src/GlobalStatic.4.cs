@@ -339,13 +339,11 @@ namespace GlobalParams
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
+                // At least 1000, in the store and in the field alike.
+                value = value < 1000 ? 1000 : value;
                 if (_FormTimeRead != value)
                 {
-                    // The store gets at least 1000 while the field keeps the raw value, so setting
-                    // 500 persists 1000 but the getter returns 500 until the next load. The change
-                    // check compares against the raw field, so setting 500 and then 600 writes
-                    // 1000 twice.
-                    SetSetUpIniValue("FormTimeRead", (value < 1000 ? 1000 : value));
+                    SetSetUpIniValue("FormTimeRead", value);
                     _FormTimeRead = value;
                 }
             }

@@ -68,6 +68,10 @@ namespace Tests.GlobalParamsPart
             int printTimes = GlobalStatic.PayPrinterTime + 3;
             GlobalStatic.PayPrinterTime = printTimes;
             GlobalStatic.URLHost = "http://127.0.0.1:1/";
+            GlobalStatic.LPTNumber = "LPT" + printTimes;
+            GlobalStatic.PrinterPort = 9100 + printTimes;
+            GlobalStatic.FormTimeRead = 500;
+            Assert.Equal(1000, GlobalStatic.FormTimeRead);
             Settings.Restart();
             Assert.Equal("10.2.2.2", ConfigInfo.GetSetUpIni("ProxyIP"));
             // Read back under the names they were written with: the loader reads hidden keys.
@@ -76,6 +80,7 @@ namespace Tests.GlobalParamsPart
             string welbeno = Path.Combine(dir, "data", "Welbeno");
             var log = Load(Path.Combine(welbeno, "LogHelper.xml"));
             Assert.Equal(printTimes.ToString(), log.SelectSingleNode("/LogHelper/item[@key='支付打印次数：']").InnerText);
+            Assert.Equal("LPT" + printTimes, log.SelectSingleNode("/LogHelper/item[@key='打印端口']").InnerText);
             Assert.Contains("URLHost=http://127.0.0.1:1/", File.ReadAllLines(Path.Combine(welbeno, "Options.ini")));
             GlobalStatic.IsPayEnable = false;
             Assert.Equal(new[] { "[Options]", "URLHost=http://127.0.0.1:1/", "IsPayEnable=0" }, File.ReadAllLines(Path.Combine(welbeno, "Options.ini")));
