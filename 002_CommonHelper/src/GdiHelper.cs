@@ -134,7 +134,8 @@ namespace CommonHelper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DrawRegion(Rectangle rct, IntPtr handle)
         {
-            DrawRegion(CreateRectangleRegion(rct, 3), handle);
+            using (Region region = CreateRectangleRegion(rct, 3))
+                DrawRegion(region, handle);
         }
 
 
@@ -171,7 +172,9 @@ namespace CommonHelper
 
             Graphics graphics = Graphics.FromHdc(hdc);
 
-            WinAPI.SelectClipRgn(hdc, region.GetHrgn(graphics));
+            IntPtr hrgn = region.GetHrgn(graphics);
+
+            WinAPI.SelectClipRgn(hdc, hrgn);
 
             WinAPI.RECT cliprect = new WinAPI.RECT();
 
@@ -191,6 +194,10 @@ namespace CommonHelper
             // Removes the clip before the screen DC goes back, so later users of that DC are not
             // clipped.
             WinAPI.SelectClipRgn(hdc, IntPtr.Zero);
+
+            region.ReleaseHrgn(hrgn);
+
+            graphics.Dispose();
 
             WinAPI.ReleaseDC(IntPtr.Zero, hdc);
         }

@@ -14,8 +14,7 @@ namespace CommonHelper
         {
             public IntPtr dwData;
             public int cbData;
-            [MarshalAs(UnmanagedType.LPStr)]
-            public string lpData;
+            public IntPtr lpData;
         }
         [DllImport("user32", EntryPoint = "ChangeWindowMessageFilter")]
         static extern bool ChangeWindowMessageFilter(uint message, int flags);
@@ -74,13 +73,13 @@ namespace CommonHelper
         {
             if (msg == 74)
             {
-                // lParam points to the sender's COPYDATASTRUCT, and lpData is read as an ANSI
-                // string.
+                // lParam points to the sender's COPYDATASTRUCT, and its cbData bytes at lpData are
+                // read as an ANSI string, a closing null dropped.
                 COPYDATASTRUCT getMsg = (COPYDATASTRUCT)Marshal.PtrToStructure(lParam, typeof(COPYDATASTRUCT));
 
                 if (GetMessageEvent != null)            
                 {
-                    GetMessageEvent(null, new ResolveEventArgs(getMsg.lpData));//发射数据
+                    GetMessageEvent(null, new ResolveEventArgs(Marshal.PtrToStringAnsi(getMsg.lpData, getMsg.cbData).TrimEnd('\0')));//发射数据
                 }
             }
             // Every message, WM_COPYDATA included, still goes on to the previous procedure.

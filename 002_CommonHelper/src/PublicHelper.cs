@@ -184,6 +184,7 @@ namespace CommonHelper
 					}
 				}
 			}
+			imgGraph.Dispose();
 			return img;
 		}
 

@@ -48,13 +48,16 @@ namespace CommonHelper
             process.EnableRaisingEvents = true;
 
             process.Start();
-            // Standard output is read asynchronously while waiting, so the tool is not held up by
-            // a full output pipe.
+            // Standard output and error are read asynchronously while waiting, so the tool is not
+            // held up by a full pipe.
             process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
             process.WaitForExit();
 
             // Only exit code 0 counts as success.
-            return process.ExitCode == 0;
+            bool done = process.ExitCode == 0;
+            process.Dispose();
+            return done;
         }
     }
 

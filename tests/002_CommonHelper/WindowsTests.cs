@@ -48,10 +48,14 @@ namespace Tests.CommonHelperPart
             Marshal.WriteIntPtr(copy, 2 * IntPtr.Size, data);
             SendMessage(window, 74, IntPtr.Zero, copy);
             Assert.Equal("hello 123", received);
+            // Only the counted bytes are read.
+            Marshal.WriteInt32(copy, IntPtr.Size, 5);
+            SendMessage(window, 74, IntPtr.Zero, copy);
+            Assert.Equal("hello", received);
 
             receiver.Stop();
             SendMessage(window, 74, IntPtr.Zero, copy);
-            Assert.Equal(1, count);
+            Assert.Equal(2, count);
         }
 
         [Fact]
