@@ -370,17 +370,20 @@ namespace CCWin
 			TextFormatFlags textFormatFlags = TextFormatFlags.EndEllipsis | TextFormatFlags.ExternalLeading | TextFormatFlags.HidePrefix | TextFormatFlags.WordBreak;
 			// The measuring font is built here and differs from the Font used in painting, so
 			// measured and drawn text can differ slightly in size.
-			SizeF textSize = TextRenderer.MeasureText(Message.Text, new Font(GetResourceString(438), 9f, FontStyle.Regular, GraphicsUnit.Point, (byte)134), proposedSize, textFormatFlags);
+			SizeF textSize;
+			using (Font measureFont = new Font(GetResourceString(438), 9f, FontStyle.Regular, GraphicsUnit.Point, (byte)134))
+				textSize = TextRenderer.MeasureText(Message.Text, measureFont, proposedSize, textFormatFlags);
 			int width = (int)Math.Ceiling(textSize.Width);
 			int maxHeight = maxSize.Height;
 			if (maxHeight <= 0)
 			{
 				maxHeight = workingArea.Height;
 			}
-			// Reserves vertical room for caption, icon offset, the 12-pixel gap and one button
-			// row; if this leaves under 10 pixels, the text is still given 10 and gets an ellipsis
-			// when cut.
-			maxHeight -= BorderPadding.Horizontal + CaptionHeight + top + 12 + _buttons[0].Height;
+			// Reserves the room above the text (top holds the border, caption and icon offset) and
+			// below it (the 12-pixel gap, one button row and the bottom border), as LayoutForm
+			// sizes the form; if this leaves under 10 pixels, the text is still given 10 and gets
+			// an ellipsis when cut.
+			maxHeight -= top + 12 + _buttons[0].Height + BorderPadding.Bottom + 3;
 			if (maxHeight < 10)
 			{
 				maxHeight = 10;

@@ -176,6 +176,7 @@ namespace CCWin
                 // effectWidth 6 the image starts 3 pixels left of and above rectText plus the
                 // offset.
                 g.DrawImage(img, rectText.X - effectWidth / 2 + offset.X + x, rectText.Y - effectWidth / 2 + offset.Y);
+                img.Dispose();
                 return;
             }
             if (type == TitleType.Title)
@@ -445,6 +446,8 @@ namespace CCWin
            
             Bitmap flag = (Bitmap)btm.Clone();
             Graphics g = Graphics.FromImage(flag);
+            g.Dispose();
+            flag.Dispose();
             // Alphas is a percentage: 100 keeps the alpha, 50 halves it, 0 makes the image fully
             // transparent. Only the alpha row of the matrix changes, so colours are untouched.
             float alpha = Alphas / 100f;

@@ -487,6 +487,7 @@ namespace CCWin
 
                 // The typographic format replaces the centred one, so the body text is drawn
                 // top-aligned in its rectangle.
+                drawFormat.Dispose();
                 drawFormat = StringFormat.GenericTypographic;
 
                 Color colCurrent1 = Color.FromArgb(tmp, this.TipFore);
@@ -496,6 +497,10 @@ namespace CCWin
                     //绘制提示
                     g.DrawString(e.ToolTipText, e.Font, brushCurrent, rtText, drawFormat);
                 }
+            }
+            else
+            {
+                drawFormat.Dispose();
             }
         }
 

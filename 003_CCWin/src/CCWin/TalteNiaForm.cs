@@ -393,6 +393,7 @@ namespace CCWin
             // The new bitmap starts fully transparent. When the shadow is off, the window is
             // maximized or it is an MDI child, the layered window shows nothing at all.
             Bitmap bit = new Bitmap(this.Width, this.Height);
+            Bitmap canvas = bit;
             Graphics g = Graphics.FromImage(bit);
             //抗锯齿
             g.SmoothingMode = SmoothingMode.HighQuality;
@@ -423,6 +424,8 @@ namespace CCWin
                 }
             }
             g.Dispose();
+            if (bit != canvas)
+                canvas.Dispose();
             //加载图片 取像素类型
             PixelFormat pFormat = bit.PixelFormat;
             //取像素高低位标识
@@ -460,14 +463,17 @@ namespace CCWin
             {
                 // A GDI bitmap cannot be deleted while it is selected into a DC, so the previous
                 // object is selected back into memDc first. The screen DC is released and the
-                // memory DC deleted even if drawing throws.
+                // memory DC deleted even if drawing throws. The deleted handle leaves the list, so
+                // disposal does not delete it again.
                 if (bitmap != IntPtr.Zero)
                 {
                     CCWin.Win32.NativeMethods.SelectObject(memDc, bitmapOld);
                     CCWin.Win32.NativeMethods.DeleteObject(bitmap);
+                    bitmapHandles.Remove(bitmap);
                 }
                 CCWin.Win32.NativeMethods.ReleaseDC(IntPtr.Zero, screenDc);
                 CCWin.Win32.NativeMethods.DeleteDC(memDc);
+                bit.Dispose();
             }
         }
 

@@ -68,7 +68,7 @@ namespace PaintTools
                 borderColor,
                 innerBorderColor,
                 style,
-                8,
+                cor_Length,
                 0.45f,
                 drawBorder,
                 drawGlass,

@@ -53,9 +53,8 @@ namespace PushPanelDesign
                     ISelectionService service = (ISelectionService)base.GetService(typeof(ISelectionService));
                     ArrayList collection = new ArrayList();
                     collection.Add(item);
-                    // Add | Remove makes the item the only selected component, replacing the
-                    // current selection.
-                    service.SetSelectedComponents(collection, SelectionTypes.Add | SelectionTypes.Remove);
+                    // Replace makes the item the only selected component.
+                    service.SetSelectedComponents(collection, SelectionTypes.Replace);
                 }
             }
             // The base designer still receives every message, including the click handled above.
@@ -64,7 +63,7 @@ namespace PushPanelDesign
 
         protected override void PostFilterProperties(IDictionary properties)
         {
-            base.PreFilterAttributes(properties);
+            base.PostFilterProperties(properties);
             foreach (int id in HiddenPropertyIds)
             {
                 // Removing a name that is not in the dictionary has no effect.

@@ -15,13 +15,13 @@ internal static void PaintGradientSkin(object graphics, System.Drawing.Rectangle
         }
 
         /// <summary>
-        /// Forwards with radius 8 and a split point of 0.45, meaning the highlight covers 45% of
-        /// the length.
+        /// Forwards its radius and a split point of 0.45, meaning the highlight covers 45% of the
+        /// length.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static void PaintGlassGradientSkin(object graphics, System.Drawing.Rectangle rect, System.Drawing.Color baseColor, System.Drawing.Color borderColor, System.Drawing.Color innerBorderColor, CCWin.SkinClass.RoundStyle style, int radius, bool drawBorder, bool drawGlass, System.Drawing.Drawing2D.LinearGradientMode mode)
         {
-            PaintGlassGradientForward(graphics, rect, baseColor, borderColor, innerBorderColor, style, 8, 0.45f, drawBorder, drawGlass, mode);
+            PaintGlassGradientForward(graphics, rect, baseColor, borderColor, innerBorderColor, style, radius, 0.45f, drawBorder, drawGlass, mode);
         }
 
         /// <summary>

@@ -11,6 +11,8 @@ namespace CCWin.SkinClass
             public int Mask;
             public int ItemIndex;
             public int SubItemIndex;
+            public int State;
+            public int StateMask;
             public IntPtr TextAddress;
             public int BufferSize;
         }
@@ -69,13 +71,13 @@ namespace CCWin.SkinClass
 
         /// <summary>
         /// Returns the label of each desktop icon in list order. It finds the list view under
-        /// WorkerW, reads the item count, then fetches each label through memory in the shell
+        /// Progman, reads the item count, then fetches each label through memory in the shell
         /// process.
         /// </summary>
         public string[] GetIcoName()
         {
             IntPtr wnd = IntPtr.Zero;
-            wnd = FindWindow("WorkerW", null);
+            wnd = FindWindow("Progman", null);
             wnd = FindWindowEx(wnd, IntPtr.Zero, "SHELLDLL_DefView", null);
             wnd = FindWindowEx(wnd, IntPtr.Zero, "SysListView32", null);
             int iconCount = GetItemCount(wnd);

@@ -132,6 +132,7 @@ namespace CCWin.SkinControl
             SolidBrush sb = new SolidBrush(_SelectedColor);
             // Preview square of the chosen color left of the swatch strip.
             g.FillRectangle(sb, 9, 5, 24, 24);
+            sb.Dispose();
 
             //绘制移动选取点
             g.DrawRectangle(Pens.DarkCyan, DsPickPoint);

@@ -132,8 +132,11 @@ namespace CCWin.SkinControl
                 this.Capture = false;
                 this.imageProcessBox.ClearDraw();
                 this.imageProcessBox.CanReset = false;
+                this.capturedBitmaps.ForEach(bitmap => bitmap.Dispose());
                 this.capturedBitmaps.Clear();
+                this.captureBitmap?.Dispose();
                 this.captureBitmap = null;
+                this.cursorBitmap?.Dispose();
                 this.cursorBitmap = null;
                 this.DisableButtons();
                 this.mainPanel.Visible = false;
@@ -269,7 +272,9 @@ namespace CCWin.SkinControl
             // clone of it so later drawing does not change the stored entry.
             if (this.capturedBitmaps.Count > 0)
             {
+                this.capturedBitmaps[this.capturedBitmaps.Count - 1].Dispose();
                 this.capturedBitmaps.RemoveAt(this.capturedBitmaps.Count - 1);
+                this.captureBitmap.Dispose();
                 if (this.capturedBitmaps.Count > 0)
                 {
                     this.captureBitmap = this.capturedBitmaps[this.capturedBitmaps.Count - 1].Clone() as Bitmap;

@@ -32,7 +32,8 @@ namespace CCWin.SkinControl
             {
                 case 1:
                     // JPEG has no alpha channel, so the image is first copied to 24-bit RGB.
-                    captureBitmap.Clone(new Rectangle(0, 0, captureBitmap.Width, captureBitmap.Height), PixelFormat.Format24bppRgb).Save(svDia.FileName, ImageFormat.Jpeg);
+                    using (Bitmap jpeg = captureBitmap.Clone(new Rectangle(0, 0, captureBitmap.Width, captureBitmap.Height), PixelFormat.Format24bppRgb))
+                        jpeg.Save(svDia.FileName, ImageFormat.Jpeg);
                     break;
                 case 2:
                     captureBitmap.Save(svDia.FileName, ImageFormat.Png);

@@ -84,6 +84,7 @@ namespace CCWin.SkinControl
             {
                 cursorBitmap.Dispose();
             }
+            capturedBitmaps.ForEach(bitmap => bitmap.Dispose());
             capturedBitmaps.Clear();
             // After this call the ImgProcessBox properties, which forward to imageProcessBox, must
             // no longer be used.

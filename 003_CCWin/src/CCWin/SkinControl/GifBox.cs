@@ -36,9 +36,8 @@ namespace CCWin.SkinControl
                 {
                     m_canAnimate = false;
                 }
-                // Invalidate the new image's area, since the cache was just cleared and is rebuilt
-                // here.
-                Invalidate(RecImage);
+                // The whole control is invalidated, so the old image's area is repainted too.
+                Invalidate();
                 // Animation is never started in the designer.
                 if (DesignMode)
                 {
@@ -151,6 +150,16 @@ namespace CCWin.SkinControl
                 {
                     m_image = null;
                 }
+            }
+        }
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            // A recreated handle animates again what its destroy stopped.
+            UnWireAnimationHandler();
+            if (!DesignMode)
+            {
+                WireAnimationHandler();
             }
         }
         protected override void OnHandleDestroyed(EventArgs e)

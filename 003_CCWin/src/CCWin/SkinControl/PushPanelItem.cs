@@ -303,6 +303,7 @@ namespace CCWin.SkinControl
                     g.DrawString(base.Text, base.CaptionFont, brush, textRect, format);
                 }
             }
+            format.Dispose();
             if (!hasImage)
             {
                 return;

@@ -520,9 +520,9 @@ namespace CCWin.SkinControl
 
         private void SkinChatRichTextBox_KeyDown(object sender, KeyEventArgs e)
         {
-            // Only a clipboard image is taken over; plain text falls through to the default
-            // Ctrl+V.
-            if (e.Control && e.KeyCode == Keys.V && Clipboard.ContainsImage())
+            // Only a clipboard image is taken over, and only by a box that is not read-only; plain
+            // text falls through to the default Ctrl+V.
+            if (e.Control && e.KeyCode == Keys.V && !this.ReadOnly && Clipboard.ContainsImage())
             {
                 Image img = Clipboard.GetImage();
                 if (img != null)

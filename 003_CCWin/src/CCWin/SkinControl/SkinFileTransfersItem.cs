@@ -687,7 +687,7 @@ namespace CCWin.SkinControl
             Rectangle rect = this.ClientRectangle;
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             rect.Inflate(-1, -1);
-            this.DrawGradientPanel(graphics, rect, this.baseColor, this.borderColor, Color.FromArgb(200, 255, 255), this.roundStyle,
+            this.DrawGradientPanel(graphics, rect, this.baseColor, this.borderColor, Color.FromArgb(200, 255, 255, 255), this.roundStyle,
               this.radius, 0.45f, true, false, LinearGradientMode.Vertical);
         }
 
@@ -1058,8 +1058,9 @@ namespace CCWin.SkinControl
         private void Timer_Callback(object sender)
         {
             // The threading timer fires on a thread-pool thread, so the repaint is posted to the
-            // control's UI thread instead of touching the control here.
-            this.BeginInvoke(new MethodInvoker(RefreshSpeed));
+            // control's UI thread instead of touching the control here, once it has a window.
+            if (this.IsHandleCreated)
+                this.BeginInvoke(new MethodInvoker(RefreshSpeed));
         }
 
         private void RefreshSpeed()

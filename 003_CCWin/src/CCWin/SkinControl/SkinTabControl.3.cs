@@ -266,7 +266,8 @@ namespace CCWin.SkinControl
                 {
                     int width = Width / TabCount;
                     int left = SelectedIndex * width + ((DrawType == DrawStyle.Draw) ? 0 : 2);
-                    rta = new Rectangle(left, rta.Y, width, ItemSize.Height);
+                    // Shifted 2 left as GetTabRectClient and the painted close box are.
+                    rta = new Rectangle(left - 2, rta.Y, width, ItemSize.Height);
                 }
 
                 Rectangle tab = new Rectangle(CloseRect.X + rta.X, CloseRect.Y + rta.Y, CloseRect.Width, CloseRect.Height);

@@ -180,7 +180,9 @@ namespace CCWin.SkinControl
             // under 3 pixels wide gives width 0, and the Bitmap constructor then throws.
             if (IcoStateSwitch)
             {
-                Bitmap image2 = new Bitmap((Image)CloneImage(image));
+                Image clone = (Image)CloneImage(image);
+                Bitmap image2 = new Bitmap(clone);
+                clone.Dispose();
                 int width = GetImageWidth(image2) / 3;
                 int height = GetImageHeight(image2);
                 Bitmap image3 = new Bitmap(width, height);
@@ -209,9 +211,15 @@ namespace CCWin.SkinControl
                     {
                         DisposeObject(graphics);
                     }
+                    image2.Dispose();
                 }
             }
             DrawImageInRectangle(g, image, rect);
+            // The frame made above is this call's own.
+            if (IcoStateSwitch)
+            {
+                image.Dispose();
+            }
             // CollectGarbage is skipped at design time; it runs after every icon drawn at run
             // time.
             if (!IsInDesignMode(this))

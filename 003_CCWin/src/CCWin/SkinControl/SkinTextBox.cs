@@ -626,6 +626,11 @@ namespace CCWin.SkinControl
             {
                 DrawHelper.RendererBackground(graphics, this.ClientRectangle, control, true);
             }
+            // The built-in images are loaded anew for each paint, so they are released here.
+            if (MouseBack == null)
+                image2.Dispose();
+            if (NormlBack == null)
+                image.Dispose();
 
             //将按钮的显示图片添加上 在窗体显示
             if (Icon != null)

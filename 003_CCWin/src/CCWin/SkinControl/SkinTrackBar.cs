@@ -267,6 +267,7 @@ namespace CCWin.SkinControl
                 // BackRectangle sets the nine-grid margins, letting the track stretch without
                 // distorting its ends.
                 ImageDrawRect.DrawRect(g, (Bitmap) img, r, this.BackRectangle, 1, 1);
+                img.Dispose();
             }
         }
 

@@ -196,10 +196,6 @@ namespace CCWin.SkinControl
             }
             set
             {
-                // The equality check runs before clamping, so setting an out-of-range value while
-                // already at the limit still reaches the clamp and may raise ValueChanged with an
-                // unchanged value.
-                if (_Value == value) return;
                 if (value > Maximum)
                 {
                     value = Maximum;
@@ -208,6 +204,9 @@ namespace CCWin.SkinControl
                 {
                     value = Minimum;
                 }
+                // Compared after clamping, so a value past the limit already reached changes
+                // nothing.
+                if (_Value == value) return;
                 _Value = value;
                 
                 //计算滑块的位置
