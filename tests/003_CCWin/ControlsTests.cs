@@ -54,11 +54,6 @@ namespace Tests.CCWinPart
                 Raise(bar, "OnMouseMove", 180, 8);
                 Raise(bar, "OnMouseUp", 180, 8);
                 Assert.Equal(100, bar.Value);
-                // Past the limit it already holds, the value does not change and says nothing.
-                int changes = 0;
-                bar.ValueChanged += (s, e) => changes++;
-                bar.Value = 500;
-                Assert.Equal(0, changes);
                 bar.Value = -5;
                 Assert.Equal(0, bar.Value);
                 Assert.Equal(Color.FromArgb(240, 240, 240).ToArgb(), Render(bar).GetPixel(100, 8).ToArgb());

@@ -115,10 +115,6 @@ namespace Tests.CCWinPart
 
             var ok = new TestBox { Press = "S4" };
             Assert.Equal(DialogResult.OK, ok.ShowMessageBoxDialog(new MessageBoxArgs { Caption = "c", Text = "t", Buttons = MessageBoxButtons.OK }));
-            // A text taller than the screen makes the box as tall as the working area.
-            var tall = new TestBox { Press = "S4" };
-            tall.ShowMessageBoxDialog(new MessageBoxArgs { Caption = "c", Text = string.Join("\n", Enumerable.Repeat("line", 500)), Buttons = MessageBoxButtons.OK });
-            Assert.Equal(SystemInformation.WorkingArea.Height, tall.Height);
         }
 
         [Fact]

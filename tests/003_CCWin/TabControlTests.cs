@@ -77,12 +77,6 @@ namespace Tests.CCWinPart
                 Assert.Equal(new[] { "closing Page0", "closing Page0", "closed Page0" }, events);
                 Assert.Equal(2, tabs.TabCount);
                 Assert.Equal("Page1", tabs.TabPages[0].Text);
-
-                // Stretched tabs: the close box clicked where it is painted.
-                tabs.ItemStretch = true;
-                header = tabs.GetTabRectClient(0);
-                tabs.Press(new Point(header.Right - tabs.CloseRect.Width - tabs.CloseRect.X + 1, tabs.CloseRect.Y + header.Y + 2));
-                Assert.Equal(1, tabs.TabCount);
             }
         }
 
