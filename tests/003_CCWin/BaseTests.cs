@@ -99,6 +99,12 @@ namespace Tests.CCWinPart
             Bitmap shown = Render(box);
             Assert.Equal(Color.Red.ToArgb(), shown.GetPixel(40, 190).ToArgb());
             Assert.NotEqual(Color.Red.ToArgb(), shown.GetPixel(150, 100).ToArgb());
+            // A smaller image in its place repaints where the old one was.
+            box.CreateControl();
+            var repainted = Rectangle.Empty;
+            box.Invalidated += (s, e) => repainted = e.InvalidRect;
+            box.Image = Filled(20, 20, Color.Red);
+            Assert.True(repainted.Contains(new Rectangle(0, 0, 80, 200)));
         }
 
         [Fact]
