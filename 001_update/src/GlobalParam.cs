@@ -27,17 +27,17 @@ namespace update
             get { return _executablePath; }
             set { _executablePath = value; }
         }
-        private static bool _isCWatchDog = false;
+        private static bool _isCloseWatchDog = false;
         public static bool IsCloseWatchDog
         {
-            get { return _isCWatchDog; }
-            set { _isCWatchDog = value; }
+            get { return _isCloseWatchDog; }
+            set { _isCloseWatchDog = value; }
         }
-        private static string _watchFN = "";
+        private static string _watchFileNamePath = "";
         public static string WatchFileNamePath
         {
-            get { return _watchFN; }
-            set { _watchFN = value; }
+            get { return _watchFileNamePath; }
+            set { _watchFileNamePath = value; }
         }
         public static string WatchFileDir
         {
@@ -45,9 +45,9 @@ namespace update
             {
                 // A missing or unset watch file falls back to the cached start folder, which stays
                 // empty until ApplicationStartPath has been read once.
-                if (File.Exists(_watchFN))
+                if (File.Exists(_watchFileNamePath))
                 {
-                    var file = new FileInfo(_watchFN);
+                    var file = new FileInfo(_watchFileNamePath);
                     var dir = file.Directory.FullName;
                     return dir;
                 }
@@ -55,18 +55,18 @@ namespace update
             }
         }
 
-        private static string _ProxyIP = "";
+        private static string _proxyIP = "";
         public static string ProxyIP
         {
-            get { return _ProxyIP; }
-            set { _ProxyIP = value; }
+            get { return _proxyIP; }
+            set { _proxyIP = value; }
         }
 
-        private static int _ProxyPort = 0;
+        private static int _proxyPort = 0;
         public static int ProxyPort
         {
-            get { return _ProxyPort; }
-            set { _ProxyPort = value; }
+            get { return _proxyPort; }
+            set { _proxyPort = value; }
         }
 
         private static string _version = "";
@@ -77,12 +77,12 @@ namespace update
             set { _version = value; }
         }
 
-        private static string _updateServer = "http://192.168.100.188/update/SH-Welmenix-JG/";
+        private static string _urlServer = "http://192.168.100.188/update/SH-Welmenix-JG/";
 
         public static string UrlServer
         {
-            get { return _updateServer; }
-            set { _updateServer = value; }
+            get { return _urlServer; }
+            set { _urlServer = value; }
         }
     }
 }

@@ -125,10 +125,10 @@ namespace update
                 }
                 // A running "<name>.alt" also counts as a match.
                 string otherName = processName + ".alt";
-                Process[] Processes = Process.GetProcesses();
+                Process[] processes = Process.GetProcesses();
                 string name = "";
 
-                foreach (var process in Processes)
+                foreach (var process in processes)
                 {
                     name = process.ProcessName.ToLower();
                     if (name.EndsWith(".exe"))

@@ -28,37 +28,29 @@ namespace update
 			catch
 			{
 			}
-			string text2 = Path.Combine(GlobalParam.ApplicationStartPath, "7za.exe");
+			string toolPath = Path.Combine(GlobalParam.ApplicationStartPath, "7za.exe");
 			// The bundled tool is rewritten beside the application on every call, replacing any
 			// existing copy.
-			File.WriteAllBytes(text2, Properties.Resources.aYnqeKEjX());
+			File.WriteAllBytes(toolPath, Properties.Resources.aYnqeKEjX());
 			Directory.CreateDirectory(UnzipPath);
 			Process process = new Process();
-			string[] args = new string[5];
-			args[0] = "\"";
-			args[1] = pathzipFile;
-			args[2] = (string)PSQRDkJLjxa3qTLtlk.vrrgt4VIFEjfO5ITUY.RQIb2yCVY1(394);
-			args[3] = UnzipPath;
-			args[4] = (string)PSQRDkJLjxa3qTLtlk.vrrgt4VIFEjfO5ITUY.RQIb2yCVY1(408);
-			string arguments = string.Concat(args);
-			ProcessStartInfo processStartInfo2 = new ProcessStartInfo();
-			processStartInfo2.FileName = Path.Combine(GlobalParam.ApplicationStartPath, "7za.exe");
-			processStartInfo2.Arguments = arguments;
-			processStartInfo2.UseShellExecute = false;
-			processStartInfo2.RedirectStandardOutput = true;
-			processStartInfo2.RedirectStandardError = true;
-			process.StartInfo = processStartInfo2;
+			ProcessStartInfo startInfo = new ProcessStartInfo();
+			startInfo.FileName = toolPath;
+			startInfo.Arguments = "\"" + pathzipFile + (string)PSQRDkJLjxa3qTLtlk.vrrgt4VIFEjfO5ITUY.RQIb2yCVY1(394)
+				+ UnzipPath + (string)PSQRDkJLjxa3qTLtlk.vrrgt4VIFEjfO5ITUY.RQIb2yCVY1(408);
+			startInfo.UseShellExecute = false;
+			startInfo.RedirectStandardOutput = true;
+			startInfo.RedirectStandardError = true;
+			process.StartInfo = startInfo;
 			process.Exited += delegate(object o, EventArgs x)
 			{
 			};
 			process.OutputDataReceived += delegate(object o, DataReceivedEventArgs x)
 			{
-				string str = x.Data;
-				Console.WriteLine((string)PSQRDkJLjxa3qTLtlk.vrrgt4VIFEjfO5ITUY.RQIb2yCVY1(434) + str);
+				Console.WriteLine((string)PSQRDkJLjxa3qTLtlk.vrrgt4VIFEjfO5ITUY.RQIb2yCVY1(434) + x.Data);
 			};
 			process.ErrorDataReceived += delegate(object o, DataReceivedEventArgs x)
 			{
-				string str = x.Data;
 			};
 			process.EnableRaisingEvents = true;
 			process.Start();
