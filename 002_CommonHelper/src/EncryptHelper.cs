@@ -235,9 +235,9 @@ namespace CommonHelper
         /// <summary>
         /// 计算文件的SHA1值(大写十六进制), 文件不存在或出错时返回空串
         /// </summary>
-        public static string GetFileMD5(string filePath)
+        public static string GetFileSHA1(string filePath)
         {
-            string str;
+            string hash;
             try
             {
                 if (!File.Exists(filePath))
@@ -246,19 +246,18 @@ namespace CommonHelper
                 }
                 SHA1 sha1 = SHA1.Create();
                 byte[] bytes = sha1.ComputeHash(File.ReadAllBytes(filePath));
-                string str2 = "";
-                foreach (byte num in bytes)
+                hash = "";
+                foreach (byte b in bytes)
                 {
-                    str2 = str2 + num.ToString("X2");
+                    hash = hash + b.ToString("X2");
                 }
-                str = str2;
             }
             catch (Exception exception)
             {
                 LoggerManagerHelp.AddWarn("md5加密异常", exception);
-                str = "";
+                hash = "";
             }
-            return str;
+            return hash;
         }
         #endregion
     }

@@ -195,19 +195,13 @@ namespace CommonHelper
                     // leaveOpen is true but the outer using still disposes the source stream.
                     using (GZipStream gZipStream = new GZipStream(memoryStream, CompressionMode.Decompress, true))
                     {
-                        using (MemoryStream memoryStream2 = new MemoryStream())
+                        byte[] buffer = new byte[4096];
+                        int count;
+                        while ((count = gZipStream.Read(buffer, 0, buffer.Length)) > 0)
                         {
-                            byte[] array = new byte[4096];
-                            int num;
-                            // Bytes are collected in listByte; the second stream is written but
-                            // never read.
-                            while ((num = gZipStream.Read(array, 0, array.Length)) > 0)
+                            for (int i = 0; i < count; i++)
                             {
-                                for (int i = 0; i < num; i++)
-                                {
-                                    listByte.Add(array[i]);
-                                }
-                                memoryStream2.Write(array, 0, num);
+                                listByte.Add(buffer[i]);
                             }
                         }
                     }
@@ -288,7 +282,7 @@ namespace CommonHelper
                 pDest = 0;
             }
 
-            bool b = long.TryParse((string)obj.ToStringNew(), out pDest);
+            bool b = long.TryParse(obj.ToStringNew(), out pDest);
             if (!b)
             {
                 return 0;
@@ -397,7 +391,7 @@ namespace CommonHelper
             else
             {
                 temp = DateTime.MinValue;
-                str = (string)obj.ToStringNew();
+                str = obj.ToStringNew();
             }
 
             b = DateTime.TryParse(str, out temp);
@@ -421,7 +415,7 @@ namespace CommonHelper
             {
                 return _default;
             }
-            str = (string)obj.ToStringNew();
+            str = obj.ToStringNew();
             // Failure to parse returns the default, which is double.MinValue unless given, so
             // callers must compare against that sentinel rather than 0.
             temp = double.MinValue;
@@ -481,10 +475,10 @@ namespace CommonHelper
                 {
                     binaryFormatter.Serialize(memStream, obj);
                     memStream.Position = 0;
-                    var obj2 = binaryFormatter.Deserialize(memStream);
+                    var copy = binaryFormatter.Deserialize(memStream);
 
                     memStream.Close();
-                    return (T)obj2;
+                    return (T)copy;
                 }
             }
             catch (Exception exc)
