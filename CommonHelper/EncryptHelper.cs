@@ -235,7 +235,7 @@ namespace CommonHelper
         /// <summary>
         /// 计算文件的SHA1值(大写十六进制), 文件不存在或出错时返回空串
         /// </summary>
-        public static string GetFileSHA1(string filePath)
+        public static string GetFileMD5(string filePath)
         {
             string hash;
             try

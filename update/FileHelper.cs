@@ -12,7 +12,7 @@ namespace update
         /// 文件的 SHA1 值
         /// </summary>
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
-        public static string GetFileSHA1(string filePath)
+        public static string GetFileMD5(string filePath)
         {
             try
             {
@@ -34,7 +34,7 @@ namespace update
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("GetFileSHA1:", ex);
+                LogFile.WriteLog("GetFileMD5:", ex);
                 return "";
             }
         }

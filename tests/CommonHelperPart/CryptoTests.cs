@@ -43,8 +43,8 @@ namespace Tests.CommonHelperPart
             Assert.Equal("900150983cd24fb0d6963f7d28e17f72", EncryptHelper.Md5Hex("abc"));
             string file = Path.Combine(TestDir.New(), "abc.txt");
             File.WriteAllText(file, "abc");
-            Assert.Equal("A9993E364706816ABA3E25717850C26C9CD0D89D", EncryptHelper.GetFileSHA1(file));
-            Assert.Equal("", EncryptHelper.GetFileSHA1(file + ".missing"));
+            Assert.Equal("A9993E364706816ABA3E25717850C26C9CD0D89D", EncryptHelper.GetFileMD5(file));
+            Assert.Equal("", EncryptHelper.GetFileMD5(file + ".missing"));
         }
 
         [Fact]

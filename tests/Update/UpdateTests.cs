@@ -22,8 +22,8 @@ namespace Tests.Update
         {
             string file = Path.Combine(TestDir.New(), "a.txt");
             File.WriteAllText(file, "hello");
-            Assert.Equal("aaf4c61ddcc5e8a2dabede0f3b482cd9aea9434d", FileHelper.GetFileSHA1(file));
-            Assert.Equal("", FileHelper.GetFileSHA1(file + ".missing"));
+            Assert.Equal("aaf4c61ddcc5e8a2dabede0f3b482cd9aea9434d", FileHelper.GetFileMD5(file));
+            Assert.Equal("", FileHelper.GetFileMD5(file + ".missing"));
         }
 
         [Fact]
