@@ -99,8 +99,7 @@ namespace RenteRa
             try
             {
                 //重新连接一次原来的；连接有可能失效。
-                bool flag = PrintNew(data);
-                if (flag)
+                if (PrintNew(data))
                 {
                     return true;
                 }
