@@ -14,30 +14,28 @@ namespace TeltaBex
             // "F2" always gives exactly two decimal digits, rounding as needed, so the fraction
             // handed to ConvertSmall normally has length 2.
             string str = _money.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
-            string strRetrun;
+            string strReturn;
             // The cap keeps the whole part at no more than 12 digits, so ConvertInt needs at most
             // three groups of four; larger amounts return a fixed notice instead of wording.
             if (_money > 999999999999.99m)    // 超出可转换的范围
             {
-                strRetrun = "超过万亿";
+                strReturn = "超过万亿";
             }
             else
             {
-                char[] ch = new char[1];
-                ch[0] = '.';
-                string[] s = str.Split(ch);
+                string[] s = str.Split('.');
                 if (s.Length == 1)          // 如果是整数
                 {
-                    strRetrun = ConvertInt(str);
+                    strReturn = ConvertInt(str);
                 }
                 else
                 {
                     string a = ConvertInt(s[0]);                           // 转换整数部分
                     string b = ConvertSmall(s[1]);                         // 转换小数部分
-                    strRetrun = a + b;
+                    strReturn = a + b;
                 }
             }
-            return strRetrun;
+            return strReturn;
         }
 
 
@@ -180,11 +178,9 @@ namespace TeltaBex
             {
                 string restStr = str.Substring(1);
                 int i = 0;
-                char clr;
                 while (i < restStr.Length)
                 {
-                    clr = restStr[i];
-                    if (clr != '0')
+                    if (restStr[i] != '0')
                     {
                         restAllZero = false;
                     }
@@ -216,11 +212,9 @@ namespace TeltaBex
             {
                 string restStr = str.Substring(1);
                 int i = 0;
-                char clr;
                 while (i < restStr.Length)
                 {
-                    clr = restStr[i];
-                    if (clr != '0')
+                    if (restStr[i] != '0')
                     {
                         restAllZero = false;
                     }

@@ -19,7 +19,7 @@ namespace TeltaBex
         private SoundSpeech IOTSpeech = new SoundSpeech();
         private string fileExt = "<sound-file-extension>";
         private string speechPath = Path.Combine(GlobalStatic.AppStartPath, "Speech");
-        private bool isRun = false;
+        private bool isStopping = false;
 
         /// <summary>
         /// 开始播放线程
@@ -28,7 +28,7 @@ namespace TeltaBex
         {
             // This clears the stop flag. If a thread already exists, nothing more happens, so
             // repeated calls never start a second thread.
-            isRun = false;
+            isStopping = false;
             if (MainThread != null)
                 return;
             MainThread = new Thread(new ThreadStart(delegate
@@ -50,7 +50,7 @@ namespace TeltaBex
 
                         // StopPlay sets this flag before signalling. It is checked after the wait
                         // so that a stop request wakes the thread and ends the loop.
-                        if (isRun)
+                        if (isStopping)
                             break;
                         string speechStr = "";
                         // Dequeue can fail after a wake-up with nothing queued. The loop then goes
@@ -241,7 +241,7 @@ namespace TeltaBex
             try
             {
                 // The flag must be set before Set so the woken thread sees it and exits.
-                isRun = true;
+                isStopping = true;
                 ResetEvent.Set();
                 try
                 {
