@@ -30,17 +30,17 @@ namespace USBPrint
         // the end.
         for (int i = 0; NativeLibrary.SetupApiMethods.SetupDiEnumDeviceInterfaces(deviceInfoSet, 0, ref GUID_DEVINTERFACE_USB_DEVICE, (uint)i, ref deviceInterfaceData); i++)
         {
-          var device = GetDevicePath(deviceInfoSet, ref deviceInterfaceData);
-          if (!string.IsNullOrEmpty(device))
+          var devicePath = GetDevicePath(deviceInfoSet, ref deviceInterfaceData);
+          if (!string.IsNullOrEmpty(devicePath))
           {
-            USBDevice obj = new USBDevice();
+            USBDevice usbDevice = new USBDevice();
             // Every enumerated device is marked connected, since only present devices are listed.
-            obj.Status = DeviceStatus.Connect;
-            obj.DevicePath = device;
+            usbDevice.Status = DeviceStatus.Connect;
+            usbDevice.DevicePath = devicePath;
             string vid = null, pid = null;
-            GetDeviceVidAndPid(device, ref vid, ref pid);
-            obj.VendorID = vid;
-            obj.ProductID = pid;
+            GetDeviceVidAndPid(devicePath, ref vid, ref pid);
+            usbDevice.VendorID = vid;
+            usbDevice.ProductID = pid;
 
             var devData = new SP_DEVINFO_DATA();
             devData.cbSize = (uint)Marshal.SizeOf(devData);
@@ -57,7 +57,7 @@ namespace USBPrint
                 string deviceDesc = BytesToStr(name, size);
                 if (!string.IsNullOrEmpty(deviceDesc))
                 {
-                  obj.Description = deviceDesc;
+                  usbDevice.Description = deviceDesc;
                 }
               }
               if (NativeLibrary.SetupApiMethods.SetupDiGetDeviceRegistryProperty(deviceInfoSet, ref devData, SPDRP.Service, out type, name, requiredSize, out size))
@@ -65,12 +65,12 @@ namespace USBPrint
                 string service = BytesToStr(name, size);
                 if (!string.IsNullOrEmpty(service))
                 {
-                  obj.Service = service;
+                  usbDevice.Service = service;
                 }
               }
             }
 
-            result.Add(obj);
+            result.Add(usbDevice);
           }
         }
       }
