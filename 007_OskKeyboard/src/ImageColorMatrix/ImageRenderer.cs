@@ -16,7 +16,7 @@ namespace ImageColorMatrix
             ImageAttributes attributes = new ImageAttributes();
             // Clears any colour key so that no source colour is dropped as transparent while
             // drawing.
-            ClearColorKey2(attributes);
+            ClearColorKey(attributes);
             SetImageColorMatrix(attributes, GetDefaultColorMatrix());
             Size size = GetImageSize(image);
             Bitmap result = new Bitmap(size.Width, size.Height);
@@ -68,7 +68,7 @@ namespace ImageColorMatrix
             return new ColorMatrix(result);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void ClearColorKey2(object attributes)
+        internal static void ClearColorKey(object attributes)
         {
             ((ImageAttributes)attributes).ClearColorKey();
         }

@@ -42,10 +42,10 @@ namespace OskKeyboard.KeyCodes
     /// <summary>Windows' values: virtual-key codes, KEYEVENTF_KEYUP, GWL_EXSTYLE, WS_EX_NOACTIVATE, WM_SETFOCUS.</summary>
     public static class KeyCodeTable
     {
-        public const uint RightMouseKey = 0x02;
-        public const int NegativeOffset = -20;
-        public const int Bit27Mask = 0x08000000;
-        public const int UnassignedKey = 0x07;
+        public const uint KEYEVENTF_KEYUP = 0x02;
+        public const int GWL_EXSTYLE = -20;
+        public const int WS_EX_NOACTIVATE = 0x08000000;
+        public const int WM_SETFOCUS = 0x07;
         public const short ShiftKey = 0x10;
         public const short ControlKey = 0x11;
         public const short AltKey = 0x12;

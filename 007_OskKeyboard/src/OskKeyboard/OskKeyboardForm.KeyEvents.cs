@@ -32,7 +32,7 @@ namespace OskKeyboard
                     Type = 1,
                     Keyboard = {
                         KeyCode = keyCode,
-                        Flags = KeyCodes.KeyCodeTable.RightMouseKey,
+                        Flags = KeyCodes.KeyCodeTable.KEYEVENTF_KEYUP,
                         ExtraInfo = NativeMethods.NativeApi.GetMessageExtraInfo()
                     }
                 }
@@ -66,11 +66,11 @@ namespace OskKeyboard
             // from the target window; inside it the bit is cleared and a message is sent so the
             // form can be dragged and activated.
             if (!inside)
-                NativeMethods.NativeApi.SetWindowLong(this.Handle, KeyCodes.KeyCodeTable.NegativeOffset, (int)NativeMethods.NativeApi.GetWindowLong(this.Handle, KeyCodes.KeyCodeTable.NegativeOffset) | KeyCodes.KeyCodeTable.Bit27Mask);
+                NativeMethods.NativeApi.SetWindowLong(this.Handle, KeyCodes.KeyCodeTable.GWL_EXSTYLE, NativeMethods.NativeApi.GetWindowLong(this.Handle, KeyCodes.KeyCodeTable.GWL_EXSTYLE) | KeyCodes.KeyCodeTable.WS_EX_NOACTIVATE);
             else
             {
-                NativeMethods.NativeApi.SetWindowLong(this.Handle, KeyCodes.KeyCodeTable.NegativeOffset, (int)NativeMethods.NativeApi.GetWindowLong(this.Handle, KeyCodes.KeyCodeTable.NegativeOffset) & ~KeyCodes.KeyCodeTable.Bit27Mask);
-                NativeMethods.NativeApi.SendMessage(this.Handle, KeyCodes.KeyCodeTable.UnassignedKey, IntPtr.Zero, IntPtr.Zero);
+                NativeMethods.NativeApi.SetWindowLong(this.Handle, KeyCodes.KeyCodeTable.GWL_EXSTYLE, NativeMethods.NativeApi.GetWindowLong(this.Handle, KeyCodes.KeyCodeTable.GWL_EXSTYLE) & ~KeyCodes.KeyCodeTable.WS_EX_NOACTIVATE);
+                NativeMethods.NativeApi.SendMessage(this.Handle, KeyCodes.KeyCodeTable.WM_SETFOCUS, IntPtr.Zero, IntPtr.Zero);
             }
         }
 
@@ -203,7 +203,7 @@ namespace OskKeyboard
 
         private bool IsKeyPressed(short keyCode)
         {
-            var state = (short)NativeMethods.NativeApi.GetKeyState(keyCode);
+            var state = NativeMethods.NativeApi.GetKeyState(keyCode);
             // GetKeyState sets the high-order bit while a key is down; after the short cast that
             // sign bit makes the state match the 0xFF80 mask, so a state with only the low toggle
             // bit set counts as not pressed.
@@ -214,7 +214,7 @@ namespace OskKeyboard
 
         private bool IsKeyToggled(short keyCode)
         {
-            var state = (short)NativeMethods.NativeApi.GetKeyState(keyCode);
+            var state = NativeMethods.NativeApi.GetKeyState(keyCode);
             // The low-order bit of GetKeyState flips on each press of a lock key, so it tracks
             // whether caps lock, num lock or scroll lock is on rather than whether the key is
             // held.
