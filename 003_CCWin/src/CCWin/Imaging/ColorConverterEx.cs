@@ -48,17 +48,17 @@ namespace CCWin.Imaging
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void RgbToHsl(RGB rgb, HSL hsl)
         {
-            double num8 = (double)ColorConverterEx.GetRed(rgb) / 255.0;
-            double num7 = (double)ColorConverterEx.GetGreen(rgb) / 255.0;
-            double num9 = (double)ColorConverterEx.GetBlue(rgb) / 255.0;
-            double num10 = ColorConverterEx.Minimum(ColorConverterEx.Minimum(num8, num7), num9);
-            double num11 = ColorConverterEx.Maximum(ColorConverterEx.Maximum(num8, num7), num9);
-            double num12 = num11 - num10;
-            ColorConverterEx.SetLuminance(hsl, (num11 + num10) / 2.0);
+            double red = (double)ColorConverterEx.GetRed(rgb) / 255.0;
+            double green = (double)ColorConverterEx.GetGreen(rgb) / 255.0;
+            double blue = (double)ColorConverterEx.GetBlue(rgb) / 255.0;
+            double min = ColorConverterEx.Minimum(ColorConverterEx.Minimum(red, green), blue);
+            double max = ColorConverterEx.Maximum(ColorConverterEx.Maximum(red, green), blue);
+            double delta = max - min;
+            ColorConverterEx.SetLuminance(hsl, (max + min) / 2.0);
             // When max equals min the color is a pure gray. Hue is set to 0 and saturation to 0,
-            // and the method returns early. This also keeps the later divisions by num12 from
+            // and the method returns early. This also keeps the later divisions by delta from
             // dividing by zero.
-            if (num12 == 0.0)
+            if (delta == 0.0)
             {
                 ColorConverterEx.SetHue(hsl, 0);
                 ColorConverterEx.SetSaturation(hsl, 0.0);
@@ -67,31 +67,31 @@ namespace CCWin.Imaging
             // The saturation formula depends on which half of the lightness range the color is in.
             // Below 0.5 the spread is divided by max+min; otherwise it is divided by 2-max-min.
             // Either way the result stays within 0..1.
-            ColorConverterEx.SetSaturation(hsl, ColorConverterEx.GetLuminance(hsl) < 0.5 ? num12 / (num11 + num10) : num12 / (2.0 - num11 - num10));
+            ColorConverterEx.SetSaturation(hsl, ColorConverterEx.GetLuminance(hsl) < 0.5 ? delta / (max + min) : delta / (2.0 - max - min));
             // Each of these three values measures how far one channel sits below the maximum,
             // scaled by the spread and centred on 0.5. For pure red (1,0,0) they come to 0.5 for
             // red, 0.667 for green and 0.667 for blue.
-            double num13 = ((num11 - num8) / 6.0 + num12 / 2.0) / num12;
-            double num14 = ((num11 - num7) / 6.0 + num12 / 2.0) / num12;
-            double num15 = ((num11 - num9) / 6.0 + num12 / 2.0) / num12;
-            double num16;
+            double deltaRed = ((max - red) / 6.0 + delta / 2.0) / delta;
+            double deltaGreen = ((max - green) / 6.0 + delta / 2.0) / delta;
+            double deltaBlue = ((max - blue) / 6.0 + delta / 2.0) / delta;
+            double hue;
             // The hue sector is picked by whichever channel is the maximum. Red is tested first,
             // so a tie between red and another channel is treated as red. Pure red gives 0.667 -
             // 0.667 = 0, which is a hue of 0.
-            if (num8 == num11)
-                num16 = num15 - num14;
-            else if (num7 == num11)
-                num16 = 1.0 / 3.0 + num13 - num15;
+            if (red == max)
+                hue = deltaBlue - deltaGreen;
+            else if (green == max)
+                hue = 1.0 / 3.0 + deltaRed - deltaBlue;
             else
-                num16 = 2.0 / 3.0 + num14 - num13;
+                hue = 2.0 / 3.0 + deltaGreen - deltaRed;
             // This wraps the hue fraction back into 0..1. For example, -0.1 becomes 0.9, which is
             // 324 degrees.
-            if (num16 < 0.0)
-                ++num16;
-            if (num16 > 1.0)
-                --num16;
+            if (hue < 0.0)
+                ++hue;
+            if (hue > 1.0)
+                --hue;
             // The cast truncates rather than rounds. A fraction of 0.9999 becomes 359, not 360.
-            ColorConverterEx.SetHue(hsl, (int)(num16 * 360.0));
+            ColorConverterEx.SetHue(hsl, (int)(hue * 360.0));
         }
 
         /// <summary>
@@ -107,13 +107,13 @@ namespace CCWin.Imaging
             double r = color.R / 255.0;
             double g = color.G / 255.0;
             double b = color.B / 255.0;
-            double num1 = ColorConverterEx.Minimum(ColorConverterEx.Minimum(r, g), b);
-            double val1 = ColorConverterEx.Maximum(ColorConverterEx.Maximum(r, g), b);
-            double num3 = val1 - num1;
-            double num4 = (val1 + num1) / 2.0;
+            double min = ColorConverterEx.Minimum(ColorConverterEx.Minimum(r, g), b);
+            double max = ColorConverterEx.Maximum(ColorConverterEx.Maximum(r, g), b);
+            double delta = max - min;
+            double luminance = (max + min) / 2.0;
             int hue;
             double saturation;
-            if (num3 == 0.0)
+            if (delta == 0.0)
             {
                 hue = 0;
                 saturation = 0.0;
@@ -122,26 +122,26 @@ namespace CCWin.Imaging
             {
                 // This uses the same lightness-dependent saturation rule as RgbToHsl. Lightness
                 // here is the plain average of max and min.
-                saturation = num4 < 0.5 ? num3 / (val1 + num1) : num3 / (2.0 - val1 - num1);
+                saturation = luminance < 0.5 ? delta / (max + min) : delta / (2.0 - max - min);
                 // These are the same per-channel distances used in RgbToHsl. Keep both copies in
                 // step if either formula changes.
-                double num6 = ((val1 - r) / 6.0 + num3 / 2.0) / num3;
-                double num7 = ((val1 - g) / 6.0 + num3 / 2.0) / num3;
-                double num8 = ((val1 - b) / 6.0 + num3 / 2.0) / num3;
-                double num2;
-                if (r == val1)
-                    num2 = num8 - num7;
-                else if (g == val1)
-                    num2 = 1.0 / 3.0 + num6 - num8;
+                double deltaRed = ((max - r) / 6.0 + delta / 2.0) / delta;
+                double deltaGreen = ((max - g) / 6.0 + delta / 2.0) / delta;
+                double deltaBlue = ((max - b) / 6.0 + delta / 2.0) / delta;
+                double hueFraction;
+                if (r == max)
+                    hueFraction = deltaBlue - deltaGreen;
+                else if (g == max)
+                    hueFraction = 1.0 / 3.0 + deltaRed - deltaBlue;
                 else
-                    num2 = 2.0 / 3.0 + num7 - num6;
-                if (num2 < 0.0)
-                    ++num2;
-                if (num2 > 1.0)
-                    --num2;
-                hue = (int)(num2 * 360.0);
+                    hueFraction = 2.0 / 3.0 + deltaGreen - deltaRed;
+                if (hueFraction < 0.0)
+                    ++hueFraction;
+                if (hueFraction > 1.0)
+                    --hueFraction;
+                hue = (int)(hueFraction * 360.0);
             }
-            return new HSL(hue, saturation, num4);
+            return new HSL(hue, saturation, luminance);
         }
 
         /// <summary>
@@ -152,35 +152,35 @@ namespace CCWin.Imaging
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static Color HSLToColor(HSL hsl)
         {
-            byte num1;
-            byte num2;
-            byte num3;
+            byte blue;
+            byte green;
+            byte red;
             // Zero saturation is compared exactly. It yields a gray where all three channels are
             // set to lightness times 255, truncated, so 0.5 gives 127.
             if (ColorConverterEx.GetSaturation(hsl) == 0.0)
             {
-                num3 = (byte)(ColorConverterEx.GetLuminance(hsl) * (double)byte.MaxValue);
-                num2 = (byte)(ColorConverterEx.GetLuminance(hsl) * (double)byte.MaxValue);
-                num1 = (byte)(ColorConverterEx.GetLuminance(hsl) * (double)byte.MaxValue);
+                red = (byte)(ColorConverterEx.GetLuminance(hsl) * (double)byte.MaxValue);
+                green = (byte)(ColorConverterEx.GetLuminance(hsl) * (double)byte.MaxValue);
+                blue = (byte)(ColorConverterEx.GetLuminance(hsl) * (double)byte.MaxValue);
             }
             else
             {
-                double g = (double)ColorConverterEx.GetHue(hsl) / 360.0;
-                // When lightness is below 0.5, num4 is L*(1+S); otherwise it is L+S-L*S. It is the
+                double hue = (double)ColorConverterEx.GetHue(hsl) / 360.0;
+                // When lightness is below 0.5, upper is L*(1+S); otherwise it is L+S-L*S. It is the
                 // upper bound that channels reach at their peak.
-                double num4 = ColorConverterEx.GetLuminance(hsl) < 0.5 ? ColorConverterEx.GetLuminance(hsl) * (1.0 + ColorConverterEx.GetSaturation(hsl)) : ColorConverterEx.GetLuminance(hsl) + ColorConverterEx.GetSaturation(hsl) - ColorConverterEx.GetLuminance(hsl) * ColorConverterEx.GetSaturation(hsl);
+                double upper = ColorConverterEx.GetLuminance(hsl) < 0.5 ? ColorConverterEx.GetLuminance(hsl) * (1.0 + ColorConverterEx.GetSaturation(hsl)) : ColorConverterEx.GetLuminance(hsl) + ColorConverterEx.GetSaturation(hsl) - ColorConverterEx.GetLuminance(hsl) * ColorConverterEx.GetSaturation(hsl);
                 // q is the lower bound, chosen so that the two bounds average to the lightness.
-                double q = 2.0 * ColorConverterEx.GetLuminance(hsl) - num4;
+                double q = 2.0 * ColorConverterEx.GetLuminance(hsl) - upper;
                 // Red is sampled 1/3 turn (120 degrees) ahead of the hue and blue 1/3 behind,
                 // while green uses the hue itself. HueToChannel brings the shifted value back into
                 // 0..1.
-                num3 = (byte)((double)byte.MaxValue * ColorConverterEx.ChannelFromHue(q, num4, g + 1.0 / 3.0));
-                num2 = (byte)((double)byte.MaxValue * ColorConverterEx.ChannelFromHue(q, num4, g));
-                num1 = (byte)((double)byte.MaxValue * ColorConverterEx.ChannelFromHue(q, num4, g - 1.0 / 3.0));
+                red = (byte)((double)byte.MaxValue * ColorConverterEx.ChannelFromHue(q, upper, hue + 1.0 / 3.0));
+                green = (byte)((double)byte.MaxValue * ColorConverterEx.ChannelFromHue(q, upper, hue));
+                blue = (byte)((double)byte.MaxValue * ColorConverterEx.ChannelFromHue(q, upper, hue - 1.0 / 3.0));
             }
             // The arguments go in red, green, blue order. Color.FromArgb with three arguments
             // produces an opaque color.
-            return ColorConverterEx.MakeColor((int)num3, (int)num2, (int)num1);
+            return ColorConverterEx.MakeColor((int)red, (int)green, (int)blue);
         }
 
         /// <summary>
@@ -216,12 +216,12 @@ namespace CCWin.Imaging
             {
                 // This duplicates the math of HSLToColor but writes into an existing RGB instead
                 // of creating a Color.
-                double g = (double)ColorConverterEx.GetHue(hsl) / 360.0;
-                double num1 = ColorConverterEx.GetLuminance(hsl) < 0.5 ? ColorConverterEx.GetLuminance(hsl) * (1.0 + ColorConverterEx.GetSaturation(hsl)) : ColorConverterEx.GetLuminance(hsl) + ColorConverterEx.GetSaturation(hsl) - ColorConverterEx.GetLuminance(hsl) * ColorConverterEx.GetSaturation(hsl);
-                double num2 = 2.0 * ColorConverterEx.GetLuminance(hsl) - num1;
-                ColorConverterEx.SetRed(rgb, (byte)((double)byte.MaxValue * ColorConverterEx.ChannelFromHue(num2, num1, g + 1.0 / 3.0)));
-                ColorConverterEx.SetGreen(rgb, (byte)((double)byte.MaxValue * ColorConverterEx.ChannelFromHue(num2, num1, g)));
-                ColorConverterEx.SetBlue(rgb, (byte)((double)byte.MaxValue * ColorConverterEx.ChannelFromHue(num2, num1, g - 1.0 / 3.0)));
+                double hue = (double)ColorConverterEx.GetHue(hsl) / 360.0;
+                double upper = ColorConverterEx.GetLuminance(hsl) < 0.5 ? ColorConverterEx.GetLuminance(hsl) * (1.0 + ColorConverterEx.GetSaturation(hsl)) : ColorConverterEx.GetLuminance(hsl) + ColorConverterEx.GetSaturation(hsl) - ColorConverterEx.GetLuminance(hsl) * ColorConverterEx.GetSaturation(hsl);
+                double q = 2.0 * ColorConverterEx.GetLuminance(hsl) - upper;
+                ColorConverterEx.SetRed(rgb, (byte)((double)byte.MaxValue * ColorConverterEx.ChannelFromHue(q, upper, hue + 1.0 / 3.0)));
+                ColorConverterEx.SetGreen(rgb, (byte)((double)byte.MaxValue * ColorConverterEx.ChannelFromHue(q, upper, hue)));
+                ColorConverterEx.SetBlue(rgb, (byte)((double)byte.MaxValue * ColorConverterEx.ChannelFromHue(q, upper, hue - 1.0 / 3.0)));
             }
         }
 
@@ -276,70 +276,70 @@ namespace CCWin.Imaging
         public static void RgbToGray(RGB source, RGB dest, GrayscaleStyle style)
         {
             // A style that none of the cases match leaves the mid gray 127.
-            byte num = (byte)127;
+            byte gray = 127;
             switch (style)
             {
                 case GrayscaleStyle.BT907:
-                    num = ColorConverterEx.ComputeWeightedGray(source, ColorConverterEx.Bt907Weights);
+                    gray = ColorConverterEx.ComputeWeightedGray(source, ColorConverterEx.Bt907Weights);
                     break;
                 case GrayscaleStyle.RMY:
-                    num = ColorConverterEx.ComputeWeightedGray(source, ColorConverterEx.RmyWeights);
+                    gray = ColorConverterEx.ComputeWeightedGray(source, ColorConverterEx.RmyWeights);
                     break;
                 case GrayscaleStyle.Y:
-                    num = ColorConverterEx.ComputeWeightedGray(source, ColorConverterEx.YWeights);
+                    gray = ColorConverterEx.ComputeWeightedGray(source, ColorConverterEx.YWeights);
                     break;
             }
             // Writing one value to all three channels is what makes the result a gray.
-            ColorConverterEx.SetBlue(dest, num);
-            ColorConverterEx.SetGreen(dest, num);
-            ColorConverterEx.SetRed(dest, num);
+            ColorConverterEx.SetBlue(dest, gray);
+            ColorConverterEx.SetGreen(dest, gray);
+            ColorConverterEx.SetRed(dest, gray);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static double HueToChannel(double a, double b, double c)
+        private static double HueToChannel(double lower, double upper, double hue)
         {
-            // The shifted hue can be up to 1/3 outside 0..1. For hues within 0..360, a single add
+            // The shifted hue can be up to 1/3 outside 0..1. For hues within 0..360, lower single add
             // or subtract is enough to bring it back into range.
-            if (c < 0.0)
-                ++c;
-            if (c > 1.0)
-                --c;
-            // This is a piecewise channel curve. It ramps from a to b over the first sixth, holds
-            // at b until one half, ramps back down to a by two thirds, and then stays at a.
-            if (6.0 * c < 1.0)
-                return a + (b - a) * 6.0 * c;
-            if (2.0 * c < 1.0)
-                return b;
-            if (3.0 * c < 2.0)
-                return a + (b - a) * (2.0 / 3.0 - c) * 6.0;
-            return a;
+            if (hue < 0.0)
+                ++hue;
+            if (hue > 1.0)
+                --hue;
+            // This is lower piecewise channel curve. It ramps from lower to upper over the first sixth, holds
+            // at upper until one half, ramps back down to lower by two thirds, and then stays at lower.
+            if (6.0 * hue < 1.0)
+                return lower + (upper - lower) * 6.0 * hue;
+            if (2.0 * hue < 1.0)
+                return upper;
+            if (3.0 * hue < 2.0)
+                return lower + (upper - lower) * (2.0 / 3.0 - hue) * 6.0;
+            return lower;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static byte CalculateGray(object a, object b)
+        private static byte CalculateGray(object rgb, object weights)
         {
             // The weighted sum uses integers, and the division truncates. For instance, weights
-            // {1,1,1,3} would turn (30,60,90) into 60. The result is cast to a byte, so a weight
+            // {1,1,1,3} would turn (30,60,90) into 60. The result is cast to rgb byte, so rgb weight
             // set whose sum can exceed 255 times the divisor would wrap.
-            return (byte)(((int)ColorConverterEx.GetRed(a) * ((int[])b)[0] + (int)ColorConverterEx.GetGreen(a) * ((int[])b)[1] + (int)ColorConverterEx.GetBlue(a) * ((int[])b)[2]) / ((int[])b)[3]);
+            return (byte)(((int)ColorConverterEx.GetRed(rgb) * ((int[])weights)[0] + (int)ColorConverterEx.GetGreen(rgb) * ((int[])weights)[1] + (int)ColorConverterEx.GetBlue(rgb) * ((int[])weights)[2]) / ((int[])weights)[3]);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void RgbToHslBoxed(object a, object b)
+        internal static void RgbToHslBoxed(object rgb, object hsl)
         {
-            ColorConverterEx.RgbToHsl((RGB)a, (HSL)b);
+            ColorConverterEx.RgbToHsl((RGB)rgb, (HSL)hsl);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static byte GetRed(object a)
+        internal static byte GetRed(object rgb)
         {
-            return ((RGB)a).R;
+            return ((RGB)rgb).R;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static byte GetGreen(object a)
+        internal static byte GetGreen(object rgb)
         {
-            return ((RGB)a).G;
+            return ((RGB)rgb).G;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -355,99 +355,99 @@ namespace CCWin.Imaging
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetLuminance(object a, double value)
+        internal static void SetLuminance(object hsl, double value)
         {
-            ((HSL)a).Luminance = value;
+            ((HSL)hsl).Luminance = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetHue(object a, int value)
+        internal static void SetHue(object hsl, int value)
         {
-            ((HSL)a).Hue = value;
+            ((HSL)hsl).Hue = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetSaturation(object a, double value)
+        internal static void SetSaturation(object hsl, double value)
         {
-            ((HSL)a).Saturation = value;
+            ((HSL)hsl).Saturation = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static double GetLuminance(object a)
+        internal static double GetLuminance(object hsl)
         {
-            return ((HSL)a).Luminance;
+            return ((HSL)hsl).Luminance;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static double GetSaturation(object a)
+        internal static double GetSaturation(object hsl)
         {
-            return ((HSL)a).Saturation;
+            return ((HSL)hsl).Saturation;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static int GetHue(object a)
+        internal static int GetHue(object hsl)
         {
-            return ((HSL)a).Hue;
+            return ((HSL)hsl).Hue;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static double ChannelFromHue(double a, double b, double c)
+        internal static double ChannelFromHue(double lower, double upper, double hue)
         {
-            return ColorConverterEx.HueToChannel(a, b, c);
+            return ColorConverterEx.HueToChannel(lower, upper, hue);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static Color MakeColor(int a, int b, int c)
+        internal static Color MakeColor(int red, int green, int blue)
         {
-            return Color.FromArgb(a, b, c);
+            return Color.FromArgb(red, green, blue);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void HslToRgbBoxed(object a, object b)
+        internal static void HslToRgbBoxed(object hsl, object rgb)
         {
-            ColorConverterEx.HslToRgb((HSL)a, (RGB)b);
+            ColorConverterEx.HslToRgb((HSL)hsl, (RGB)rgb);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetBlue(object a, byte value)
+        internal static void SetBlue(object rgb, byte value)
         {
-            ((RGB)a).B = value;
+            ((RGB)rgb).B = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetGreen(object a, byte value)
+        internal static void SetGreen(object rgb, byte value)
         {
-            ((RGB)a).G = value;
+            ((RGB)rgb).G = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetRed(object a, byte value)
+        internal static void SetRed(object rgb, byte value)
         {
-            ((RGB)a).R = value;
+            ((RGB)rgb).R = value;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void RgbToGrayBoxed(object a, object b)
+        internal static void RgbToGrayBoxed(object source, object dest)
         {
-            ColorConverterEx.RgbToGray((RGB)a, (RGB)b);
+            ColorConverterEx.RgbToGray((RGB)source, (RGB)dest);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void RgbToGrayStyled(object a, object b, GrayscaleStyle style)
+        internal static void RgbToGrayStyled(object source, object dest, GrayscaleStyle style)
         {
-            ColorConverterEx.RgbToGray((RGB)a, (RGB)b, style);
+            ColorConverterEx.RgbToGray((RGB)source, (RGB)dest, style);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static byte ComputeWeightedGray(object a, object b)
+        internal static byte ComputeWeightedGray(object rgb, object weights)
         {
-            return ColorConverterEx.CalculateGray(a, b);
+            return ColorConverterEx.CalculateGray(rgb, weights);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static byte GetBlue(object a)
+        internal static byte GetBlue(object rgb)
         {
-            return ((RGB)a).B;
+            return ((RGB)rgb).B;
         }
     }
 }

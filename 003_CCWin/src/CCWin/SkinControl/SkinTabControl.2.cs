@@ -330,8 +330,8 @@ namespace CCWin.SkinControl
         {
             // BackColor is kept in its own field instead of the base property, and its designer
             // default is Transparent.
-            get { return vk7Ijenvco; }
-            set { vk7Ijenvco = value; InvalidateWithChildren(this, true); }
+            get { return backColor; }
+            set { backColor = value; InvalidateWithChildren(this, true); }
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]

@@ -89,7 +89,7 @@ namespace CCWin.SkinControl
             // The fill is grown by one pixel on every side so the background also covers the edge
             // pixels around the clip area, and it is painted before the arrows so they draw on
             // top.
-            using (SolidBrush sb = new SolidBrush(vk7Ijenvco))
+            using (SolidBrush sb = new SolidBrush(backColor))
             {
                 r.Inflate(1, 1);
                 g.FillRectangle(sb, r);

@@ -233,7 +233,7 @@ namespace CCWin.SkinControl
             Color clr;
             if (this.Enabled)
             {
-                clr = vk7Ijenvco;
+                clr = backColor;
             }
             else
             {

@@ -8,7 +8,7 @@ namespace CCWin.SkinControl
     public partial class SkinTabControl
     {
         /// <summary>The back colour the control keeps; TabControl's own stays transparent.</summary>
-        private Color vk7Ijenvco;
+        private Color backColor;
 
         internal static Color CreateColorFromArgb(int alpha, int red, int green, int blue) { return Color.FromArgb(alpha, red, green, blue); }
         internal static Rectangle CreateRectangleFromBounds(int left, int top, int right, int bottom) { return Rectangle.FromLTRB(left, top, right, bottom); }

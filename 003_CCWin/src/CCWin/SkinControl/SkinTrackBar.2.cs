@@ -26,7 +26,7 @@ namespace CCWin.SkinControl
         /// Draws the colour thumb: a rounded block filled from the tinted colour to the white
         /// highlight across the thumb, with an inner light border and a base-colour outline.
         /// </summary>
-        private void YjJdljwD97(Graphics g, Rectangle rect, Color fillColor, Color innerColor, Color baseColor, float angle, Orientation orientation, TickStyle tick)
+        private void DrawColorBar(Graphics g, Rectangle rect, Color fillColor, Color innerColor, Color baseColor, float angle, Orientation orientation, TickStyle tick)
         {
             if (rect.Width <= 2 || rect.Height <= 2) return;
             using (GraphicsPath path = GraphicsPathHelper.CreatePath(rect, 4, RoundStyle.All, true))

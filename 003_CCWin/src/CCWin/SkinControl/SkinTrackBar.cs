@@ -163,49 +163,49 @@ namespace CCWin.SkinControl
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics graphics = e.Graphics;
-            bool flag = base.Orientation == Orientation.Horizontal;
+            bool isHorizontal = base.Orientation == Orientation.Horizontal;
             // Track and thumb rectangles are recomputed on every paint so they follow size,
             // orientation and value changes.
             base.CalculateRect();
-            Color empty = Color.Empty;
-            Color color2 = Color.FromArgb(200, 0xff, 0xff, 0xff);
+            Color fillColor = Color.Empty;
+            Color innerColor = Color.FromArgb(200, 0xff, 0xff, 0xff);
             // Pressed makes both thumb colours most transparent, hover keeps the highest
             // base-colour alpha, and any other state uses 180.
             switch (base.ScrollState)
             {
                 case ControlState.Pressed:
-                    empty = Color.FromArgb(160, this._baseColor);
-                    color2 = Color.FromArgb(160, 0xff, 0xff, 0xff);
+                    fillColor = Color.FromArgb(160, this._baseColor);
+                    innerColor = Color.FromArgb(160, 0xff, 0xff, 0xff);
                     break;
 
                 case ControlState.Hover:
-                    empty = Color.FromArgb(200, this._baseColor);
+                    fillColor = Color.FromArgb(200, this._baseColor);
                     break;
 
                 default:
-                    empty = Color.FromArgb(180, this._baseColor);
-                    color2 = Color.FromArgb(180, 0xff, 0xff, 0xff);
+                    fillColor = Color.FromArgb(180, this._baseColor);
+                    innerColor = Color.FromArgb(180, 0xff, 0xff, 0xff);
                     break;
             }
             // The thumb gradient angle is the reverse of the track angle, crossing the thumb
             // rather than running along it.
-            float angle = flag ? 90f : 0f;
-            SmoothingModeGraphics graphics2 = new SmoothingModeGraphics(graphics);
+            float angle = isHorizontal ? 90f : 0f;
+            SmoothingModeGraphics smoothGraphics = new SmoothingModeGraphics(graphics);
             graphics.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
             try
             {
                 switch (this._barStyle)
                 {
                     case HSLTrackBarStyle.Saturation:
-                        this.DrawSaturationTrack(graphics, this._tackRect, flag);
+                        this.DrawSaturationTrack(graphics, this._tackRect, isHorizontal);
                         break;
 
                     case HSLTrackBarStyle.Opacity:
-                        this.DrawOpacityTrack(graphics, this._tackRect, flag);
+                        this.DrawOpacityTrack(graphics, this._tackRect, isHorizontal);
                         break;
 
                     case HSLTrackBarStyle.Img:
-                        this.DrawTrackImage(graphics, this._tackRect, flag);
+                        this.DrawTrackImage(graphics, this._tackRect, isHorizontal);
                         break;
                 }
                 // Only the Img style draws the thumb from Bar; the colour styles draw it tinted
@@ -216,14 +216,14 @@ namespace CCWin.SkinControl
                 }
                 else
                 {
-                    this.YjJdljwD97(graphics, this._scrollRect, empty, color2, this._baseColor, angle, base.Orientation, base.TickStyle);
+                    this.DrawColorBar(graphics, this._scrollRect, fillColor, innerColor, this._baseColor, angle, base.Orientation, base.TickStyle);
                 }
             }
             finally
             {
-                if (graphics2 != null)
+                if (smoothGraphics != null)
                 {
-                    graphics2.Dispose();
+                    smoothGraphics.Dispose();
                 }
             }
         }
@@ -327,13 +327,13 @@ namespace CCWin.SkinControl
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private List<Point> GetGridPoints(Rectangle r, int num, bool isHorizontal)
+        private List<Point> GetGridPoints(Rectangle r, int step, bool isHorizontal)
         {
             // Segment count along the track after a 2-pixel margin at each end, e.g. width 26 with
-            // num 3 gives (26-4)/3 = 7 steps; a track narrower than 4 pixels gives zero or a
+            // step 3 gives (26-4)/3 = 7 steps; a track narrower than 4 pixels gives zero or a
             // negative count and an empty list.
-            int num2 = isHorizontal ? ((r.Width - 4) / num) : ((r.Height - 4) / num);
-            List<Point> list = new List<Point>(num2 + 1);
+            int count = isHorizontal ? ((r.Width - 4) / step) : ((r.Height - 4) / step);
+            List<Point> list = new List<Point>(count + 1);
             if (isHorizontal)
             {
                 r.X += 2;
@@ -341,18 +341,18 @@ namespace CCWin.SkinControl
                 // Height is reduced by one so r.Bottom lands on the last pixel row inside the
                 // rectangle rather than one past it.
                 r.Height -= 1;
-                int num3 = 0;
+                int i = 0;
                 // Each pass adds a bottom point then, if a next step exists, a top point, so the
-                // lines zigzag between the edges every num pixels; stepping by two keeps the pairs
+                // lines zigzag between the edges every step pixels; stepping by two keeps the pairs
                 // aligned.
-                while (num3 <= num2)
+                while (i <= count)
                 {
-                    list.Add(new Point(r.X + (num3 * num), r.Bottom));
-                    if ((num3 + 1) <= num2)
+                    list.Add(new Point(r.X + (i * step), r.Bottom));
+                    if ((i + 1) <= count)
                     {
-                        list.Add(new Point(r.X + ((num3 + 1) * num), r.Y));
+                        list.Add(new Point(r.X + ((i + 1) * step), r.Y));
                     }
-                    num3 += 2;
+                    i += 2;
                 }
                 return list;
             }
@@ -360,12 +360,12 @@ namespace CCWin.SkinControl
             r.Height -= 4;
             // Width is reduced by one so r.Right names the last pixel column inside the rectangle.
             r.Width -= 1;
-            for (int i = 0; i <= num2; i += 2)
+            for (int i = 0; i <= count; i += 2)
             {
-                list.Add(new Point(r.X, r.Y + (i * num)));
-                if ((i + 1) <= num2)
+                list.Add(new Point(r.X, r.Y + (i * step)));
+                if ((i + 1) <= count)
                 {
-                    list.Add(new Point(r.Right, r.Y + ((i + 1) * num)));
+                    list.Add(new Point(r.Right, r.Y + ((i + 1) * step)));
                 }
             }
             return list;
