@@ -67,13 +67,13 @@ namespace CCWin.GradientRendering
 					ShadeColor(baseColor, 0, 35, 24, 9)
 				};
 				// Positions must run from 0 to 1 and match Colors in count; index 0 stays 0 from
-				// array initialization. The base color starts just 0.05 past rate, which gives the
+				// positions initialization. The base color starts just 0.05 past rate, which gives the
 				// hard edge between the lighter upper band and the body.
-				float[] array = new float[4];
-				array[1] = rate;
-				array[2] = rate + 0.05f;
-				array[3] = 1f;
-				colorBlend.Positions = array;
+				float[] positions = new float[4];
+				positions[1] = rate;
+				positions[2] = rate + 0.05f;
+				positions[3] = 1f;
+				colorBlend.Positions = positions;
 				linearGradientBrush.InterpolationColors = colorBlend;
 				solidBrush = new SolidBrush(baseColor);
 				// Without glass, the gradient brush is still built and disposed but never painted;
@@ -81,129 +81,129 @@ namespace CCWin.GradientRendering
 				Brush brush = ((!drawGlass) ? ((Brush)solidBrush) : ((Brush)linearGradientBrush));
 				if (style != RoundStyle.None)
 				{
-					GraphicsPath graphicsPath = GraphicsPathHelper.CreatePath(rect, radius, style, false);
+					GraphicsPath path = GraphicsPathHelper.CreatePath(rect, radius, style, false);
 					try
 					{
-						FillPathOn(graphics, brush, graphicsPath);
+						FillPathOn(graphics, brush, path);
 					}
 					finally
 					{
-						if (graphicsPath != null)
+						if (path != null)
 						{
-							DisposeObject(graphicsPath);
+							DisposeObject(path);
 						}
 					}
 					if (drawGlass)
 					{
-						RectangleF rectangleF = ToRectangleF(rect);
+						RectangleF glassRect = ToRectangleF(rect);
 						if (mode == LinearGradientMode.Vertical)
 						{
 							// The glass rectangle starts at the split point and is twice the
 							// remaining height, so its center sits on the bottom edge and only its
 							// upper half shows; with Height 20 and rate 0.45 it starts 9 down and
 							// is 22 tall.
-							rectangleF.Y = (float)rect.Y + (float)rect.Height * rate;
-							rectangleF.Height = ((float)rect.Height - (float)rect.Height * rate) * 2f;
+							glassRect.Y = (float)rect.Y + (float)rect.Height * rate;
+							glassRect.Height = ((float)rect.Height - (float)rect.Height * rate) * 2f;
 						}
 						else
 						{
-							rectangleF.X = (float)rect.X + (float)rect.Width * rate;
-							rectangleF.Width = ((float)rect.Width - (float)rect.Width * rate) * 2f;
+							glassRect.X = (float)rect.X + (float)rect.Width * rate;
+							glassRect.Width = ((float)rect.Width - (float)rect.Width * rate) * 2f;
 						}
-						DrawGlassEffect(graphics, rectangleF, 170, 0);
+						DrawGlassEffect(graphics, glassRect, 170, 0);
 						// The rounded path draws the white top highlight for any visible base
 						// color, while the square path below needs alpha above 80.
 						if (baseColor.A > 0)
 						{
-							Rectangle rect2 = rect;
+							Rectangle highlightRect = rect;
 							if (mode == LinearGradientMode.Vertical)
 							{
 								// Truncation drops the fraction: a height of 21 at rate 0.45 gives
 								// 9, not 9.45.
-								rect2.Height = (int)((float)rect2.Height * rate);
+								highlightRect.Height = (int)((float)highlightRect.Height * rate);
 							}
 							else
 							{
-								// This reads rect.Width rather than rect2.Width; both are equal at
-								// this point because rect2 was just copied from rect.
-								rect2.Width = (int)((float)rect.Width * rate);
+								// This reads rect.Width rather than highlightRect.Width; both are equal at
+								// this point because highlightRect was just copied from rect.
+								highlightRect.Width = (int)((float)rect.Width * rate);
 							}
 							// The highlight always rounds only its top corners, whatever style the
 							// body uses.
-							GraphicsPath graphicsPath2 = GraphicsPathHelper.CreatePath(rect2, radius, RoundStyle.Top, false);
+							GraphicsPath highlightPath = GraphicsPathHelper.CreatePath(highlightRect, radius, RoundStyle.Top, false);
 							try
 							{
-								SolidBrush solidBrush2 = new SolidBrush(MakeColor(128, 255, 255, 255));
+								SolidBrush highlightBrush = new SolidBrush(MakeColor(128, 255, 255, 255));
 								try
 								{
-									FillPathOn(graphics, solidBrush2, graphicsPath2);
+									FillPathOn(graphics, highlightBrush, highlightPath);
 								}
 								finally
 								{
-									if (solidBrush2 != null)
+									if (highlightBrush != null)
 									{
-										DisposeObject(solidBrush2);
+										DisposeObject(highlightBrush);
 									}
 								}
 							}
 							finally
 							{
-								if (graphicsPath2 != null)
+								if (highlightPath != null)
 								{
-									DisposeObject(graphicsPath2);
+									DisposeObject(highlightPath);
 								}
 							}
 						}
 					}
 					if (drawBorder)
 					{
-						GraphicsPath graphicsPath3 = GraphicsPathHelper.CreatePath(rect, radius, style, false);
+						GraphicsPath outerPath = GraphicsPathHelper.CreatePath(rect, radius, style, false);
 						try
 						{
-							Pen pen = new Pen(rectangleTopLight);
+							Pen outerPen = new Pen(rectangleTopLight);
 							try
 							{
-								DrawPathOn(graphics, pen, graphicsPath3);
+								DrawPathOn(graphics, outerPen, outerPath);
 							}
 							finally
 							{
-								if (pen != null)
+								if (outerPen != null)
 								{
-									DisposeObject(pen);
+									DisposeObject(outerPen);
 								}
 							}
 						}
 						finally
 						{
-							if (graphicsPath3 != null)
+							if (outerPath != null)
 							{
-								DisposeObject(graphicsPath3);
+								DisposeObject(outerPath);
 							}
 						}
 						// The second border sits one pixel inside the first, giving a light outer
 						// line and a dark inner line.
 						rect.Inflate(-1, -1);
-						GraphicsPath graphicsPath4 = GraphicsPathHelper.CreatePath(rect, radius, style, false);
+						GraphicsPath innerPath = GraphicsPathHelper.CreatePath(rect, radius, style, false);
 						try
 						{
-							Pen pen2 = new Pen(rectangleBottomDark);
+							Pen innerPen = new Pen(rectangleBottomDark);
 							try
 							{
-								DrawPathOn(graphics, pen2, graphicsPath4);
+								DrawPathOn(graphics, innerPen, innerPath);
 							}
 							finally
 							{
-								if (pen2 != null)
+								if (innerPen != null)
 								{
-									DisposeObject(pen2);
+									DisposeObject(innerPen);
 								}
 							}
 						}
 						finally
 						{
-							if (graphicsPath4 != null)
+							if (innerPath != null)
 							{
-								DisposeObject(graphicsPath4);
+								DisposeObject(innerPath);
 							}
 						}
 					}
@@ -213,71 +213,71 @@ namespace CCWin.GradientRendering
 					FillRectOn(graphics, brush, rect);
 					if (drawGlass)
 					{
-						RectangleF rectangleF2 = ToRectangleF(rect);
+						RectangleF glassRect = ToRectangleF(rect);
 						if (mode == LinearGradientMode.Vertical)
 						{
-							rectangleF2.Y = (float)rect.Y + (float)rect.Height * rate;
-							rectangleF2.Height = ((float)rect.Height - (float)rect.Height * rate) * 2f;
+							glassRect.Y = (float)rect.Y + (float)rect.Height * rate;
+							glassRect.Height = ((float)rect.Height - (float)rect.Height * rate) * 2f;
 						}
 						else
 						{
-							rectangleF2.X = (float)rect.X + (float)rect.Width * rate;
-							rectangleF2.Width = ((float)rect.Width - (float)rect.Width * rate) * 2f;
+							glassRect.X = (float)rect.X + (float)rect.Width * rate;
+							glassRect.Width = ((float)rect.Width - (float)rect.Width * rate) * 2f;
 						}
 						// The square variant uses a brighter glass center, 200 against 170 for
 						// rounded shapes.
-						DrawGlassEffect(graphics, rectangleF2, 200, 0);
+						DrawGlassEffect(graphics, glassRect, 200, 0);
 						if (baseColor.A > 80)
 						{
-							Rectangle rect3 = rect;
+							Rectangle highlightRect = rect;
 							if (mode == LinearGradientMode.Vertical)
 							{
-								rect3.Height = (int)((float)rect3.Height * rate);
+								highlightRect.Height = (int)((float)highlightRect.Height * rate);
 							}
 							else
 							{
-								rect3.Width = (int)((float)rect.Width * rate);
+								highlightRect.Width = (int)((float)rect.Width * rate);
 							}
-							SolidBrush solidBrush3 = new SolidBrush(MakeColor(128, 255, 255, 255));
+							SolidBrush highlightBrush = new SolidBrush(MakeColor(128, 255, 255, 255));
 							try
 							{
-								FillRectOn(graphics, solidBrush3, rect3);
+								FillRectOn(graphics, highlightBrush, highlightRect);
 							}
 							finally
 							{
-								if (solidBrush3 != null)
+								if (highlightBrush != null)
 								{
-									DisposeObject(solidBrush3);
+									DisposeObject(highlightBrush);
 								}
 							}
 						}
 					}
 					if (drawBorder)
 					{
-						Pen pen3 = new Pen(rectangleTopLight);
+						Pen outerPen = new Pen(rectangleTopLight);
 						try
 						{
-							DrawRectOn(graphics, pen3, rect);
+							DrawRectOn(graphics, outerPen, rect);
 						}
 						finally
 						{
-							if (pen3 != null)
+							if (outerPen != null)
 							{
-								DisposeObject(pen3);
+								DisposeObject(outerPen);
 							}
 						}
 						// Same inner-border step as the rounded case, using a plain rectangle.
 						rect.Inflate(-1, -1);
-						Pen pen4 = new Pen(rectangleBottomDark);
+						Pen innerPen = new Pen(rectangleBottomDark);
 						try
 						{
-							DrawRectOn(graphics, pen4, rect);
+							DrawRectOn(graphics, innerPen, rect);
 						}
 						finally
 						{
-							if (pen4 != null)
+							if (innerPen != null)
 							{
-								DisposeObject(pen4);
+								DisposeObject(innerPen);
 							}
 						}
 					}

@@ -23,8 +23,8 @@ namespace CCWin.SkinControl
             }
             else
             {
-                Rectangle rectangle2 = this.imageProcessBox.SelectedRectangle;
-                if (!rectangle2.Contains(e.Location))
+                Rectangle selectedRectangle = this.imageProcessBox.SelectedRectangle;
+                if (!selectedRectangle.Contains(e.Location))
                 {
                     this.Cursor = Cursors.Default;
                 }
@@ -228,20 +228,20 @@ namespace CCWin.SkinControl
         {
             // Font size follows the same size buttons as the pen: 10, 12 with btnLine, 14 with
             // btnBrush.
-            int num2 = 10;
+            int fontSize = 10;
             if (this.btnLine.IsSelected)
             {
-                num2 = 12;
+                fontSize = 12;
             }
             if (this.btnBrush.IsSelected)
             {
-                num2 = 14;
+                fontSize = 14;
             }
             // A new Font is only created when the size in points differs, so the FontChanged it
             // raises ends here.
-            if (this.inputTextBox.Font.Size != num2)
+            if (this.inputTextBox.Font.Size != fontSize)
             {
-                this.inputTextBox.Font = new Font(this.Font.FontFamily, (float) num2);
+                this.inputTextBox.Font = new Font(this.Font.FontFamily, fontSize);
             }
         }
 

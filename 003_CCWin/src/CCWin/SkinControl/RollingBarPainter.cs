@@ -59,7 +59,7 @@ namespace CCWin.SkinControl
             // screen Y axis points down.
             startAngle = (float)(startAngle * 2 * Math.PI / 360);
             //指定抗锯齿的绘制质量
-            using (SmoothingModeGraphics newSmoothModeGraphics2 = new SmoothingModeGraphics(g, SmoothingMode.AntiAlias))
+            using (SmoothingModeGraphics smoothGraphics = new SmoothingModeGraphics(g, SmoothingMode.AntiAlias))
             {
                 using (Pen pen = new Pen(Color.White, penWidth))
                 {
@@ -110,7 +110,7 @@ namespace CCWin.SkinControl
             {
                 pen.StartCap = LineCap.Round;
                 pen.EndCap = LineCap.Round;
-                using (SmoothingModeGraphics newSmoothModeGraphics2 = new SmoothingModeGraphics(g, SmoothingMode.AntiAlias))
+                using (SmoothingModeGraphics smoothGraphics = new SmoothingModeGraphics(g, SmoothingMode.AntiAlias))
                 {
                     // Unlike the other renderers, DrawArc takes the angle in degrees directly, so
                     // no conversion is done. The arc always sweeps a fixed 120° clockwise from
@@ -151,16 +151,16 @@ namespace CCWin.SkinControl
             // The dot is a 4-pixel circle centred on the ring at startAngle, so it sits half
             // inside and half outside the outline.
             RectangleF rectF = new RectangleF(pointF.X - num / 2f, pointF.Y - num / 2f, num, num);
-            using (SmoothingModeGraphics newSmoothModeGraphics2 = new SmoothingModeGraphics(g, SmoothingMode.AntiAlias))
+            using (SmoothingModeGraphics smoothGraphics = new SmoothingModeGraphics(g, SmoothingMode.AntiAlias))
             {
                 using (Pen pen = new Pen(baseColor))
                 {
                     // The ring is drawn before the dot so the dot stays on top.
                     g.DrawEllipse(pen, rectangle);
                 }
-                using (SolidBrush brush2 = new SolidBrush(diamondColor))
+                using (SolidBrush diamondBrush = new SolidBrush(diamondColor))
                 {
-                    g.FillEllipse(brush2, rectF);
+                    g.FillEllipse(diamondBrush, rectF);
                 }
             }
         }

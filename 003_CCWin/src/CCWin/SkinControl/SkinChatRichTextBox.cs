@@ -441,16 +441,16 @@ namespace CCWin.SkinControl
 
         private void SkinChatRichTextBox_MouseDown(object sender, MouseEventArgs e)
         {
-            Control c0 = HitControl(e.Location, true);
+            Control hitControl = HitControl(e.Location, true);
 
-            if (c0 != null)
+            if (hitControl != null)
             {
                 Point start = SelectControlPoint;
                 Point m = new Point(e.Location.X - start.X, e.Location.Y - start.Y);
 
-                if (c0 is RichTxtControl)
+                if (hitControl is RichTxtControl)
                 {
-                    ((RichTxtControl)c0).CtrlMouseDown(this, m, e);
+                    ((RichTxtControl)hitControl).CtrlMouseDown(this, m, e);
                 }
             }
 
@@ -466,7 +466,7 @@ namespace CCWin.SkinControl
             }
 
             // The menu follows what this click hit: a picture, or else text.
-            var selectControl = c0 as GifBox;
+            var selectControl = hitControl as GifBox;
 
             if (ContextMenuMode == ChatBoxContextMenuMode.ForInput)
             {

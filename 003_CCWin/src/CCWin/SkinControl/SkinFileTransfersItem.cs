@@ -614,7 +614,7 @@ namespace CCWin.SkinControl
                 TextRenderer.DrawText(graphics, percent.ToString((string)SkinFileTransfersItem.GetResourceString(6372)),
                     this.Font, rect, this.progressBarTextColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
                 //已传输
-                string sizeText = (string)SkinFileTransfersItem.FormatString3(SkinFileTransfersItem.GetResourceString(6384),
+                string sizeText = (string)SkinFileTransfersItem.FormatString(SkinFileTransfersItem.GetResourceString(6384),
                     this.FormatFileSize(this.transfersSize), this.FormatFileSize(this.fileSize));
                 TextRenderer.DrawText(graphics, sizeText, this.Font,
                     this.GetSizeBounds(), this.ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
@@ -836,7 +836,7 @@ namespace CCWin.SkinControl
                     GraphicsPath graphicsPath = (GraphicsPath)SkinFileTransfersItem.CreateRoundPath(rect, roundWidth, style, false);
                     try
                     {
-                        SkinFileTransfersItem.FillPath4(graphics, linearGradientBrush, graphicsPath);
+                        SkinFileTransfersItem.FillPath(graphics, linearGradientBrush, graphicsPath);
                     }
                     finally
                     {
@@ -864,7 +864,7 @@ namespace CCWin.SkinControl
                         {
                             using (SolidBrush solidBrush = new SolidBrush(SkinFileTransfersItem.CreateColorArgb(80, 255, 255, 255)))
                             {
-                                SkinFileTransfersItem.FillPath4(graphics, solidBrush, graphicsPath);
+                                SkinFileTransfersItem.FillPath(graphics, solidBrush, graphicsPath);
                             }
                         }
                         finally
@@ -900,7 +900,7 @@ namespace CCWin.SkinControl
                         {
                             using (Pen pen = new Pen(outerBorderColor))
                             {
-                                SkinFileTransfersItem.DrawPath3(graphics, pen, graphicsPath);
+                                SkinFileTransfersItem.DrawPath(graphics, pen, graphicsPath);
                             }
                         }
                         finally
@@ -918,7 +918,7 @@ namespace CCWin.SkinControl
                         {
                             using (Pen pen = new Pen(innerBorderColor))
                             {
-                                SkinFileTransfersItem.DrawPath3(graphics, pen, graphicsPath);
+                                SkinFileTransfersItem.DrawPath(graphics, pen, graphicsPath);
                             }
                         }
                         finally
@@ -932,7 +932,7 @@ namespace CCWin.SkinControl
                 }
                 else
                 {
-                    SkinFileTransfersItem.FillRectangle4(graphics, linearGradientBrush, rect);
+                    SkinFileTransfersItem.FillRectangle(graphics, linearGradientBrush, rect);
                     if (backColor.A > 80)
                     {
                         Rectangle rectTop = rect;
@@ -944,9 +944,9 @@ namespace CCWin.SkinControl
                         {
                             rectTop.Width = (int)((float)rect.Width * basePosition);
                         }
-                        using (SolidBrush solidBrush2 = new SolidBrush(SkinFileTransfersItem.CreateColorArgb(80, 255, 255, 255)))
+                        using (SolidBrush highlightBrush = new SolidBrush(SkinFileTransfersItem.CreateColorArgb(80, 255, 255, 255)))
                         {
-                            SkinFileTransfersItem.FillRectangle4(graphics, solidBrush2, rectTop);
+                            SkinFileTransfersItem.FillRectangle(graphics, highlightBrush, rectTop);
                         }
                     }
                     if (drawGlass)
@@ -966,14 +966,14 @@ namespace CCWin.SkinControl
                     }
                     if (drawBorder)
                     {
-                        using (Pen pen2 = new Pen(outerBorderColor))
+                        using (Pen outerPen = new Pen(outerBorderColor))
                         {
-                            SkinFileTransfersItem.DrawRectangle3(graphics, pen2, rect);
+                            SkinFileTransfersItem.DrawRectangle(graphics, outerPen, rect);
                         }
                         rect.Inflate(-1, -1);
-                        using (Pen pen3 = new Pen(innerBorderColor))
+                        using (Pen innerPen = new Pen(innerBorderColor))
                         {
-                            SkinFileTransfersItem.DrawRectangle3(graphics, pen3, rect);
+                            SkinFileTransfersItem.DrawRectangle(graphics, innerPen, rect);
                         }
                     }
                 }
@@ -996,7 +996,7 @@ namespace CCWin.SkinControl
         {
             using (GraphicsPath graphicsPath = new GraphicsPath())
             {
-                SkinFileTransfersItem.AddEllipse3(graphicsPath, glassRect);
+                SkinFileTransfersItem.AddEllipse(graphicsPath, glassRect);
                 using (PathGradientBrush pathGradientBrush = new PathGradientBrush(graphicsPath))
                 {
                     SkinFileTransfersItem.SetCenterColor(pathGradientBrush, SkinFileTransfersItem.CreateColorWithAlpha(alphaCenter, glassColor));
@@ -1005,7 +1005,7 @@ namespace CCWin.SkinControl
                         {
                             SkinFileTransfersItem.CreateColorWithAlpha(alphaSurround, glassColor)
                         });
-                    SkinFileTransfersItem.FillPath4(graphics, pathGradientBrush, graphicsPath);
+                    SkinFileTransfersItem.FillPath(graphics, pathGradientBrush, graphicsPath);
                 }
             }
         }
@@ -1028,12 +1028,12 @@ namespace CCWin.SkinControl
         private string FormatFileSize(double size)
         {
             if (size < 1024.0)
-                return (string)SkinFileTransfersItem.FormatString2(SkinFileTransfersItem.GetResourceString(6402),
+                return (string)SkinFileTransfersItem.FormatString(SkinFileTransfersItem.GetResourceString(6402),
                     size.ToString((string)SkinFileTransfersItem.GetResourceString(6416)));
             if (size < 1048576.0)
-                return (string)SkinFileTransfersItem.FormatString2(SkinFileTransfersItem.GetResourceString(6426),
+                return (string)SkinFileTransfersItem.FormatString(SkinFileTransfersItem.GetResourceString(6426),
                     (size / 1024.0).ToString((string)SkinFileTransfersItem.GetResourceString(6416)));
-            return (string)SkinFileTransfersItem.FormatString2(SkinFileTransfersItem.GetResourceString(6442),
+            return (string)SkinFileTransfersItem.FormatString(SkinFileTransfersItem.GetResourceString(6442),
                 (size / 1048576.0).ToString((string)SkinFileTransfersItem.GetResourceString(6416)));
         }
 
@@ -1044,7 +1044,7 @@ namespace CCWin.SkinControl
             // in 10 seconds gives 524,288 bytes per second, which FormatFileSize turns into its
             // kilobyte form.
             double speed = (double)this.transfersSize / (double)timeSpan.TotalSeconds; //平均时速
-            return (string)SkinFileTransfersItem.FormatString2(SkinFileTransfersItem.GetResourceString(6458), FormatFileSize(speed));
+            return (string)SkinFileTransfersItem.FormatString(SkinFileTransfersItem.GetResourceString(6458), FormatFileSize(speed));
         }
 
         private Rectangle InflateBounds(Rectangle rect)
@@ -1226,7 +1226,7 @@ namespace CCWin.SkinControl
             return ResourceAccess.ResourceLoader.GetString(index);
         }
 
-        internal static object FormatString3(object format, object arg0, object arg1)
+        internal static object FormatString(object format, object arg0, object arg1)
         {
             return string.Format((string)format, arg0, arg1);
         }
@@ -1251,7 +1251,7 @@ namespace CCWin.SkinControl
             return GraphicsPathHelper.CreatePath(rect, radius, style, correction);
         }
 
-        internal static void FillPath4(object graphics, object brush, object path)
+        internal static void FillPath(object graphics, object brush, object path)
         {
             ((Graphics)graphics).FillPath((Brush)brush, (GraphicsPath)path);
         }
@@ -1266,17 +1266,17 @@ namespace CCWin.SkinControl
             return (RectangleF)rect;
         }
 
-        internal static void DrawPath3(object graphics, object pen, object path)
+        internal static void DrawPath(object graphics, object pen, object path)
         {
             ((Graphics)graphics).DrawPath((Pen)pen, (GraphicsPath)path);
         }
 
-        internal static void FillRectangle4(object graphics, object brush, Rectangle rect)
+        internal static void FillRectangle(object graphics, object brush, Rectangle rect)
         {
             ((Graphics)graphics).FillRectangle((Brush)brush, rect);
         }
 
-        internal static void DrawRectangle3(object graphics, object pen, Rectangle rect)
+        internal static void DrawRectangle(object graphics, object pen, Rectangle rect)
         {
             ((Graphics)graphics).DrawRectangle((Pen)pen, rect);
         }
@@ -1286,7 +1286,7 @@ namespace CCWin.SkinControl
             return Color.White;
         }
 
-        internal static void AddEllipse3(object path, RectangleF rect)
+        internal static void AddEllipse(object path, RectangleF rect)
         {
             ((GraphicsPath)path).AddEllipse(rect);
         }
@@ -1311,7 +1311,7 @@ namespace CCWin.SkinControl
             ((PathGradientBrush)brush).SurroundColors = (Color[])colors;
         }
 
-        internal static object FormatString2(object format, object arg0)
+        internal static object FormatString(object format, object arg0)
         {
             return string.Format((string)format, arg0);
         }

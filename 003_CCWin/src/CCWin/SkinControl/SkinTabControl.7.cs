@@ -189,16 +189,16 @@ namespace CCWin.SkinControl
                 {
                     rectangle.Width = (int) (bounds.Width * basePosition);
                 }
-                SolidBrush brush2 = new SolidBrush(CreateColorFromArgb(80, 0xff, 0xff, 0xff));
+                SolidBrush highlightBrush = new SolidBrush(CreateColorFromArgb(80, 0xff, 0xff, 0xff));
                 try
                 {
-                    FillRectangleWithBrush(graphics, brush2, rectangle);
+                    FillRectangleWithBrush(graphics, highlightBrush, rectangle);
                 }
                 finally
                 {
-                    if (brush2 != null)
+                    if (highlightBrush != null)
                     {
-                        DisposeObject(brush2);
+                        DisposeObject(highlightBrush);
                     }
                 }
             }
@@ -260,23 +260,23 @@ namespace CCWin.SkinControl
                     {
                         rectangle.Width = (int) (bounds.Width * basePosition);
                     }
-                    SolidBrush brush2 = new SolidBrush(CreateColorFromArgb(80, 0xff, 0xff, 0xff));
+                    SolidBrush highlightBrush = new SolidBrush(CreateColorFromArgb(80, 0xff, 0xff, 0xff));
                     try
                     {
-                        FillRectangleWithBrush(graphics, brush2, rectangle);
+                        FillRectangleWithBrush(graphics, highlightBrush, rectangle);
                     }
                     finally
                     {
-                        if (brush2 != null)
+                        if (highlightBrush != null)
                         {
-                            DisposeObject(brush2);
+                            DisposeObject(highlightBrush);
                         }
                     }
                 }
                 // The inset must come after the fill and highlight, which still need the full
                 // bounds. Bounds is a copied struct, so the caller's rectangle is unchanged.
                 bounds.Inflate(-1, -1);
-                GraphicsPath path2 = CreateTabBorderPath(bounds);
+                GraphicsPath innerPath = CreateTabBorderPath(bounds);
                 try
                 {
                     Pen pen = new Pen(ColorFromRgb(0xff, 0xff, 0xff));
@@ -286,11 +286,11 @@ namespace CCWin.SkinControl
                         // path's points as an open line.
                         if (IsMultiline(this))
                         {
-                            DrawGraphicsPath(graphics, pen, path2);
+                            DrawGraphicsPath(graphics, pen, innerPath);
                         }
                         else
                         {
-                            DrawPolyline(graphics, pen, GetPathPoints(path2));
+                            DrawPolyline(graphics, pen, GetPathPoints(innerPath));
                         }
                     }
                     finally
@@ -303,28 +303,28 @@ namespace CCWin.SkinControl
                 }
                 finally
                 {
-                    if (path2 != null)
+                    if (innerPath != null)
                     {
-                        DisposeObject(path2);
+                        DisposeObject(innerPath);
                     }
                 }
                 // The outer border comes after the white inner line so it stays on top of it.
-                Pen pen2 = new Pen(borderColor);
+                Pen borderPen = new Pen(borderColor);
                 try
                 {
                     if (IsMultiline(this))
                     {
                         // In multiline mode the outline is drawn both as a closed path and as the
                         // polyline below.
-                        DrawGraphicsPath(graphics, pen2, path);
+                        DrawGraphicsPath(graphics, borderPen, path);
                     }
-                    DrawPolyline(graphics, pen2, GetPathPoints(path));
+                    DrawPolyline(graphics, borderPen, GetPathPoints(path));
                 }
                 finally
                 {
-                    if (pen2 != null)
+                    if (borderPen != null)
                     {
-                        DisposeObject(pen2);
+                        DisposeObject(borderPen);
                     }
                 }
             }

@@ -181,29 +181,29 @@ namespace CCWin.SkinControl
             if (IcoStateSwitch)
             {
                 Image clone = (Image)CloneImage(image);
-                Bitmap image2 = new Bitmap(clone);
+                Bitmap strip = new Bitmap(clone);
                 clone.Dispose();
-                int width = GetImageWidth(image2) / 3;
-                int height = GetImageHeight(image2);
-                Bitmap image3 = new Bitmap(width, height);
-                Graphics graphics = (Graphics)CreateGraphicsFromImage(image3);
+                int width = GetImageWidth(strip) / 3;
+                int height = GetImageHeight(strip);
+                Bitmap frame = new Bitmap(width, height);
+                Graphics graphics = (Graphics)CreateGraphicsFromImage(frame);
                 try
                 {
                     // Clears to transparent, so pixels the frame does not cover stay see-through.
                     graphics.Clear(GetTransparentColor());
                     if (sel)
                     {
-                        graphics.DrawImage(image2, new Rectangle(0, 0, width, height), new Rectangle(2 * width, 0, width, height), GraphicsUnit.Pixel);
+                        graphics.DrawImage(strip, new Rectangle(0, 0, width, height), new Rectangle(2 * width, 0, width, height), GraphicsUnit.Pixel);
                     }
                     else if (ico)
                     {
-                        graphics.DrawImage(image2, new Rectangle(0, 0, width, height), new Rectangle(width, 0, width, height), GraphicsUnit.Pixel);
+                        graphics.DrawImage(strip, new Rectangle(0, 0, width, height), new Rectangle(width, 0, width, height), GraphicsUnit.Pixel);
                     }
                     else
                     {
-                        graphics.DrawImage(image2, new Rectangle(0, 0, width, height), new Rectangle(0, 0, width, height), GraphicsUnit.Pixel);
+                        graphics.DrawImage(strip, new Rectangle(0, 0, width, height), new Rectangle(0, 0, width, height), GraphicsUnit.Pixel);
                     }
-                    image = image3;
+                    image = frame;
                 }
                 finally
                 {
@@ -211,7 +211,7 @@ namespace CCWin.SkinControl
                     {
                         DisposeObject(graphics);
                     }
-                    image2.Dispose();
+                    strip.Dispose();
                 }
             }
             DrawImageInRectangle(g, image, rect);

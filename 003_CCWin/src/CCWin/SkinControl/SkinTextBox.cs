@@ -609,28 +609,28 @@ namespace CCWin.SkinControl
             base.OnPaint(e);
             Graphics graphics = e.Graphics;
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
-            Bitmap image2 = MouseBack ?? (Bitmap)Resources.BHH; //鼠标移动时背景图片
-            Bitmap image = NormlBack ?? (Bitmap)Resources.tdk;//正常状态时背景图片
+            Bitmap hoverImage = MouseBack ?? (Bitmap)Resources.BHH; //鼠标移动时背景图片
+            Bitmap normalImage = NormlBack ?? (Bitmap)Resources.tdk;//正常状态时背景图片
             if (this.StopState != StopStates.NoStop)
             {
                 // A stop state pins the drawn state whatever the mouse does. The cast relies on
                 // StopStates and ControlState sharing values for the same states.
                 this.mouseState = (ControlState)this.StopState;
             }
-            // With no DownBack set, the pressed state reuses the hover image, which may itself be
+            // With no DownBack set, the pressed state reuses the hover normalImage, which may itself be
             // the built-in resource.
-            Bitmap image3 = DownBack ?? image2; //鼠标按下时背景图片
-            // Pressed is checked before Hover. Any other state draws the normal image.
-            Bitmap control = (this.mouseState == ControlState.Pressed) ? image3 : ((this.mouseState == ControlState.Hover) ? image2 : image);//当前状态
-            if (control != null)
+            Bitmap downImage = DownBack ?? hoverImage; //鼠标按下时背景图片
+            // Pressed is checked before Hover. Any other state draws the normal normalImage.
+            Bitmap currentImage = (this.mouseState == ControlState.Pressed) ? downImage : ((this.mouseState == ControlState.Hover) ? hoverImage : normalImage);//当前状态
+            if (currentImage != null)
             {
-                DrawHelper.RendererBackground(graphics, this.ClientRectangle, control, true);
+                DrawHelper.RendererBackground(graphics, this.ClientRectangle, currentImage, true);
             }
             // The built-in images are loaded anew for each paint, so they are released here.
             if (MouseBack == null)
-                image2.Dispose();
+                hoverImage.Dispose();
             if (NormlBack == null)
-                image.Dispose();
+                normalImage.Dispose();
 
             //将按钮的显示图片添加上 在窗体显示
             if (Icon != null)
