@@ -15,7 +15,7 @@ namespace CCWin.SkinControl
     /// </summary>
     public partial class FrmCapture : Form
     {
-        private void OnSaveClick(object a, EventArgs b)
+        private void OnSaveClick(object sender, EventArgs e)
         {
             SaveFileDialog svDia = new SaveFileDialog();
             svDia.Filter = "UNREADABLE";
@@ -46,13 +46,13 @@ namespace CCWin.SkinControl
             this.Close();
         }
 
-        private void OnCloseClick(object a, EventArgs b)
+        private void OnCloseClick(object sender, EventArgs e)
         {
             this.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.Close();
         }
 
-        private void OnEditClick(object a, EventArgs b)
+        private void OnEditClick(object sender, EventArgs e)
         {
             // The editing window receives a clone, so disposing captureBitmap here does not affect
             // it.
@@ -63,7 +63,7 @@ namespace CCWin.SkinControl
             this.Close();
         }
 
-        private void OnConfirmClick(object a, EventArgs b)
+        private void OnConfirmClick(object sender, EventArgs e)
         {
             this.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.Close();
