@@ -31,8 +31,8 @@ namespace CCWin
 		{
 			try
 			{
-				int num;
-				for (int i = listHbitmap.Count; i > 0; i = num)
+				int count;
+				for (int i = listHbitmap.Count; i > 0; i = count)
 				{
 					IntPtr intPtr = listHbitmap[0];
 					// Each handle from GetHbitmap is deleted here and removed from the front, so
@@ -40,7 +40,7 @@ namespace CCWin
 					CCWin.Win32.NativeMethods.DeleteObject(intPtr);
 					intPtr = IntPtr.Zero;
 					listHbitmap.RemoveAt(0);
-					num = listHbitmap.Count;
+					count = listHbitmap.Count;
 				}
 			}
 			catch

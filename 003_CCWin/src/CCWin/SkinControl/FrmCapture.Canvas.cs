@@ -45,16 +45,16 @@ namespace CCWin.SkinControl
             {
                 // Pen width follows the size buttons: 1 by default, 3 for btnLine, 5 for btnBrush;
                 // btnBrush wins when both are selected.
-                int num = 1;
+                int penWidth = 1;
                 if (this.btnLine.IsSelected)
                 {
-                    num = 3;
+                    penWidth = 3;
                 }
                 if (this.btnBrush.IsSelected)
                 {
-                    num = 5;
+                    penWidth = 5;
                 }
-                using (Pen pen = new Pen(this.colorBox.SelectedColor, (float) num))
+                using (Pen pen = new Pen(this.colorBox.SelectedColor, penWidth))
                 {
                     graphics.SmoothingMode = SmoothingMode.HighQuality;
                     Rectangle selection = this.imageProcessBox.SelectedRectangle;

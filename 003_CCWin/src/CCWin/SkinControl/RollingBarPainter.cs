@@ -67,14 +67,14 @@ namespace CCWin.SkinControl
                     pen.EndCap = LineCap.Round;
                     for (int j = 0; j < spokeNum; j++)
                     {
-                        double num = startAngle + d * j;
+                        double angle = startAngle + d * j;
                         // The radius values are halved in integer arithmetic, so an odd value
                         // loses its half pixel; for example 25 gives 12, not 12.5. Each spoke runs
                         // from radius1/2 to radius2/2 along the same angle.
-                        pointF.X = point.X + (float)(radius1 / 2 * Math.Cos(num));
-                        pointF.Y = point.Y + (float)(radius1 / 2 * Math.Sin(num));
-                        pointF2.X = point.X + (float)(radius2 / 2 * Math.Cos(num));
-                        pointF2.Y = point.Y + (float)(radius2 / 2 * Math.Sin(num));
+                        pointF.X = point.X + (float)(radius1 / 2 * Math.Cos(angle));
+                        pointF.Y = point.Y + (float)(radius1 / 2 * Math.Sin(angle));
+                        pointF2.X = point.X + (float)(radius2 / 2 * Math.Cos(angle));
+                        pointF2.Y = point.Y + (float)(radius2 / 2 * Math.Sin(angle));
                         // The pen is reused for every spoke and only its colour changes, so it is
                         // created once per call.
                         pen.Color = colorArray[j];
@@ -147,10 +147,10 @@ namespace CCWin.SkinControl
             pointF.X = point.X + (float)(Math.Cos(startAngle) * radius / 2.0);
             pointF.Y = point.Y + (float)(Math.Sin(startAngle) * radius / 2.0);
             Rectangle rectangle = new Rectangle(rect.X + (rect.Width - radius) / 2, rect.Y + (rect.Height - radius) / 2, radius, radius);
-            float num = 4f;
+            float dotSize = 4f;
             // The dot is a 4-pixel circle centred on the ring at startAngle, so it sits half
             // inside and half outside the outline.
-            RectangleF rectF = new RectangleF(pointF.X - num / 2f, pointF.Y - num / 2f, num, num);
+            RectangleF rectF = new RectangleF(pointF.X - dotSize / 2f, pointF.Y - dotSize / 2f, dotSize, dotSize);
             using (SmoothingModeGraphics smoothGraphics = new SmoothingModeGraphics(g, SmoothingMode.AntiAlias))
             {
                 using (Pen pen = new Pen(baseColor))

@@ -636,10 +636,9 @@ namespace CCWin.SkinControl
 
         private string GetSaveFilePath(string title, string fileName, string initialDirectory)
         {
-            string text = default(string);
-            text = Path.GetExtension(fileName);
+            string extension = Path.GetExtension(fileName);
             SaveFileDialog saveFileDialog = new SaveFileDialog();
-            saveFileDialog.Filter = string.Format(ResourceAccess.ResourceLoader.GetString(4124), text);
+            saveFileDialog.Filter = string.Format(ResourceAccess.ResourceLoader.GetString(4124), extension);
             saveFileDialog.FileName = fileName;
             saveFileDialog.InitialDirectory = initialDirectory;
             // No overwrite prompt: an existing file with the chosen name is replaced without
