@@ -34,19 +34,19 @@ namespace CCWin.SkinClass
 				DisposeRegion(newClip);
 			}
 		}
-        internal static object GetClip(object a)
+        internal static object GetClip(object graphics)
         {
-            return ((System.Drawing.Graphics)a).Clip;
+            return ((System.Drawing.Graphics)graphics).Clip;
         }
 
-        internal static void SetClip(object a, object b)
+        internal static void SetClip(object graphics, object region)
         {
-            ((System.Drawing.Graphics)a).Clip = (System.Drawing.Region)b;
+            ((System.Drawing.Graphics)graphics).Clip = (System.Drawing.Region)region;
         }
 
-        internal static void DisposeRegion(object a)
+        internal static void DisposeRegion(object region)
         {
-            ((System.Drawing.Region)a).Dispose();
+            ((System.Drawing.Region)region).Dispose();
         }
     }
 }

@@ -148,10 +148,10 @@ namespace CCWin.SkinControl
             }
             return null;
         }
-        private Control FindtheControl(string a)
+        private Control FindtheControl(string name)
         {
             // Looks only at direct children. Returns null if no child has that name.
-            return this.Controls[a];
+            return this.Controls[name];
         }
         private void LableDay_MouseEnter(object sender, EventArgs e)
         {
