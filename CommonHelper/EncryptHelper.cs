@@ -122,47 +122,47 @@ namespace CommonHelper
         /// PEM格式 获取RSAParameters
         /// 参考：http://stackoverflow.com/questions/19623394/pem-format-to-rsacryptoserviceprovider
         /// </summary>
-        private static RSAParameters ParseRsaFromPem(object e)
+        private static RSAParameters ParseRsaFromPem(object pem)
         {
-            byte[] p;
-            RSAParameters o = new RSAParameters();
-            p = ConvertPemToBytes(e);
-            if (p[0] != 0x30)
-                throw new Exception("tag v:" + p[0].ToString("x"));
-            int x = 1;
-            GetLength(p, ref x);
-            int y = x + 1;
-            x = y + 16;
-            GetLength(p, ref x);
-            int ao = x + 1;
-            x = ao + 2;
-            GetLength(p, ref x);
-            x = x + 1;
-            o.Modulus = GetIntegerBytes(p, ref x);
-            o.Exponent = GetIntegerBytes(p, ref x);
-            return o;
+            byte[] der;
+            RSAParameters parameters = new RSAParameters();
+            der = ConvertPemToBytes(pem);
+            if (der[0] != 0x30)
+                throw new Exception("tag v:" + der[0].ToString("x"));
+            int index = 1;
+            GetLength(der, ref index);
+            int algorithmStart = index + 1;
+            index = algorithmStart + 16;
+            GetLength(der, ref index);
+            int bitStringStart = index + 1;
+            index = bitStringStart + 2;
+            GetLength(der, ref index);
+            index = index + 1;
+            parameters.Modulus = GetIntegerBytes(der, ref index);
+            parameters.Exponent = GetIntegerBytes(der, ref index);
+            return parameters;
         }
 
         /// <summary>
         /// 获得长度
         /// </summary>
-        private static int GetLength(object e, ref int o)
+        private static int GetLength(object data, ref int index)
         {
-            byte[] bytes = (byte[])e;
-            int p = bytes[o];
-            if (p == 0)
+            byte[] bytes = (byte[])data;
+            int length = bytes[index];
+            if (length == 0)
                 throw new System.ArgumentOutOfRangeException("x", "该示例不支持为big-endian整数");
 
-            if ((p & 0x80) != 0x80)
-                return p;
+            if ((length & 0x80) != 0x80)
+                return length;
 
-            p &= 0x7F;
+            length &= 0x7F;
 
             int result = 0;
-            for (int x = p - 1; x >= 0; x--)
+            for (int shift = length - 1; shift >= 0; shift--)
             {
-                o += 1;
-                result += bytes[o] << x * 8;
+                index += 1;
+                result += bytes[index] << shift * 8;
             }
 
             return result;
@@ -172,46 +172,46 @@ namespace CommonHelper
         ///  PEM格式 读取Key串并转换为字节
         ///  参考：http://stackoverflow.com/questions/19623394/pem-format-to-rsacryptoserviceprovider
         /// </summary>
-        private static byte[] ConvertPemToBytes(object e)
+        private static byte[] ConvertPemToBytes(object key)
         {
-            string o = (string)e;
-            string p, r, x;
-            r = "-----BEGIN PUBLIC KEY-----";
-            x = "-----END PUBLIC KEY-----";
-            p = o;
-            int y = o.IndexOf(r) + r.Length;
-            int ao = o.IndexOf(x, y);
-            if (ao > 0 && y > 0 && ao - y > 0)
-                p = o.Substring(y, ao - y);
+            string pem = (string)key;
+            string base64, header, footer;
+            header = "-----BEGIN PUBLIC KEY-----";
+            footer = "-----END PUBLIC KEY-----";
+            base64 = pem;
+            int start = pem.IndexOf(header) + header.Length;
+            int end = pem.IndexOf(footer, start);
+            if (end > 0 && start > 0 && end - start > 0)
+                base64 = pem.Substring(start, end - start);
 
-            return Convert.FromBase64String(p);
+            return Convert.FromBase64String(base64);
         }
 
         /// <summary>
         /// 从二进制区域获取正确的字节以解码大整数.
         /// 见：http://msdn2.microsoft.com/en-us/library/n1z1s9z1(VS.71).aspx 
         /// </summary>
-        private static byte[] GetIntegerBytes(object e, ref int o)
+        private static byte[] GetIntegerBytes(object data, ref int position)
         {
-            byte[] bytes = (byte[])e;
+            byte[] bytes = (byte[])data;
 
-            if (bytes[o++] != 0x02) // expect integer
+            if (bytes[position++] != 0x02) // expect integer
                 throw new Exception("System.Exception");
 
-            int p = GetLength(bytes, ref o);
+            int length = GetLength(bytes, ref position);
 
-            int start = o + 1;
-            int end = start + p - 1;
-            o = start;
+            int start = position + 1;
+            int end = start + length - 1;
+            position = start;
 
-            while (bytes[o] == 0x00)
-                o += 1;
+            while (bytes[position] == 0x00)
+                position += 1;
 
-            if (bytes[o] > 127)
-                start = o;
+            if (bytes[position] > 127)
+                start = position;
 
             byte[] result = bytes.Where((key, index) => index >= start && index <= end).ToArray();
-            o = end + 1;
+            position = end + 1;
             return result;
         }
 

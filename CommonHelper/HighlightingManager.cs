@@ -158,7 +158,7 @@ namespace CommonHelper
         /// Each tick draws the same area again, toggling the frame on and off. When there is no
         /// area, the timer stops itself.
         /// </summary>
-        private void tmpTimer_Tick(object e, EventArgs o)
+        private void tmpTimer_Tick(object sender, EventArgs e)
         {
             // перерисовываем текущую область (мерцание)
             //---------------------------------------------------

@@ -298,13 +298,13 @@ namespace CCWin.Imaging
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static double HueToChannel(double lower, double upper, double hue)
         {
-            // The shifted hue can be up to 1/3 outside 0..1. For hues within 0..360, lower single add
+            // The shifted hue can be up to 1/3 outside 0..1. For hues within 0..360, a single add
             // or subtract is enough to bring it back into range.
             if (hue < 0.0)
                 ++hue;
             if (hue > 1.0)
                 --hue;
-            // This is lower piecewise channel curve. It ramps from lower to upper over the first sixth, holds
+            // This is a piecewise channel curve. It ramps from lower to upper over the first sixth, holds
             // at upper until one half, ramps back down to lower by two thirds, and then stays at lower.
             if (6.0 * hue < 1.0)
                 return lower + (upper - lower) * 6.0 * hue;
@@ -319,7 +319,7 @@ namespace CCWin.Imaging
         private static byte CalculateGray(object rgb, object weights)
         {
             // The weighted sum uses integers, and the division truncates. For instance, weights
-            // {1,1,1,3} would turn (30,60,90) into 60. The result is cast to rgb byte, so rgb weight
+            // {1,1,1,3} would turn (30,60,90) into 60. The result is cast to a byte, so a weight
             // set whose sum can exceed 255 times the divisor would wrap.
             return (byte)(((int)ColorConverterEx.GetRed(rgb) * ((int[])weights)[0] + (int)ColorConverterEx.GetGreen(rgb) * ((int[])weights)[1] + (int)ColorConverterEx.GetBlue(rgb) * ((int[])weights)[2]) / ((int[])weights)[3]);
         }

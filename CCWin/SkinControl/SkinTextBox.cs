@@ -617,10 +617,10 @@ namespace CCWin.SkinControl
                 // StopStates and ControlState sharing values for the same states.
                 this.mouseState = (ControlState)this.StopState;
             }
-            // With no DownBack set, the pressed state reuses the hover normalImage, which may itself be
+            // With no DownBack set, the pressed state reuses the hover image, which may itself be
             // the built-in resource.
             Bitmap downImage = DownBack ?? hoverImage; //鼠标按下时背景图片
-            // Pressed is checked before Hover. Any other state draws the normal normalImage.
+            // Pressed is checked before Hover. Any other state draws the normal image.
             Bitmap currentImage = (this.mouseState == ControlState.Pressed) ? downImage : ((this.mouseState == ControlState.Hover) ? hoverImage : normalImage);//当前状态
             if (currentImage != null)
             {
