@@ -188,23 +188,23 @@ namespace GlobalParams
         /// 转换Char为Key
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static Keys ConvertShortKey(object d)
+        private static Keys ConvertShortKey(object text)
         {
             string key;
             Keys rkey;
             // The cast requires a string argument; any other type throws InvalidCastException.
-            if (string.IsNullOrWhiteSpace((string)d))
+            if (string.IsNullOrWhiteSpace((string)text))
                 return Keys.None;
-            d = d.ToString().ToUpper().Trim();
+            text = text.ToString().ToUpper().Trim();
             // "RETURN" gives Keys.Enter (Keys.Return has the same value).
-            if ((string)d == "Return".ToUpper())
+            if ((string)text == "Return".ToUpper())
                 return Keys.Enter;
 
             // Matching is by upper-cased enum name, so numeric text such as "65" matches nothing
             // and yields Keys.None; unknown names also give Keys.None.
             foreach (var ekey in Enum.GetValues(typeof(Keys)))
             {
-                if ((key = ekey.ToString().ToUpper().Trim()) == (string)d)
+                if ((key = ekey.ToString().ToUpper().Trim()) == (string)text)
                 {
                     rkey = (Keys)ekey;
                     return rkey;

@@ -41,20 +41,19 @@ namespace CCWin.SkinControl
             get { return this._hBmp; }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void init(int a, int b, IntPtr c)
+        private void init(int width, int height, IntPtr hBmp)
         {
-            IntPtr hDC = IntPtr.Zero;
-            hDC = (IntPtr)NativeMethods.CreateDCA("DISPLAY", "", "", 0);
+            IntPtr hDC = NativeMethods.CreateDCA("DISPLAY", "", "", 0);
             this._hdc = NativeMethods.CreateCompatibleDC(hDC);
-            if (c == IntPtr.Zero)
+            if (hBmp == IntPtr.Zero)
             {
-                this._hBmp = NativeMethods.CreateCompatibleBitmap(hDC, a, b);
+                this._hBmp = NativeMethods.CreateCompatibleBitmap(hDC, width, height);
             }
             else
             {
                 // A bitmap passed in by the caller becomes owned by this object, and release
                 // deletes it along with the DC.
-                this._hBmp = c;
+                this._hBmp = hBmp;
             }
             this._holdbmp = NativeMethods.SelectObject(_hdc, _hBmp);
             if (_holdbmp == IntPtr.Zero)
@@ -64,8 +63,8 @@ namespace CCWin.SkinControl
             }
             else
             {
-                this.Width = a;
-                this.Height = b;
+                this.Width = width;
+                this.Height = height;
             }
             // The display DC is needed only to create compatible objects, so it is deleted on both
             // paths.
