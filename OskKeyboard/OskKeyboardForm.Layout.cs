@@ -81,7 +81,7 @@ namespace OskKeyboard
                 SetTabStop(key, false);
                 SetTabIndex(key, i);
                 SetUseMnemonic(key, false);
-                SetSecondaryFlag(key, code == 0x10 || code == 0x11 || code == 0x12 || code == 0x5B || code == 0x14 || code == 0x90 || code == 0x91);
+                SetSecondaryFlag(key, code == KeyCodes.KeyCodeTable.ShiftKey || code == KeyCodes.KeyCodeTable.ControlKey || code == KeyCodes.KeyCodeTable.AltKey || code == KeyCodes.KeyCodeTable.LeftWinKey || code == 0x14 || code == 0x90 || code == 0x91);
                 AddClickHandler(key, new EventHandler(HandleKeyActivity));
                 AddControl(GetControls(this), key);
             }
@@ -170,7 +170,8 @@ namespace OskKeyboard
             foreach (var key in keys)
             {
                 var table = key.Level == 0x14 || key.Level == 0x90 || key.Level == 0x91 ? buttonsByKeyCode
-                    : key.Level == 0x10 || key.Level == 0x11 || key.Level == 0x12 || key.Level == 0x5B ? buttonsByGroup : null;
+                    : key.Level == KeyCodes.KeyCodeTable.ShiftKey || key.Level == KeyCodes.KeyCodeTable.ControlKey
+                        || key.Level == KeyCodes.KeyCodeTable.AltKey || key.Level == KeyCodes.KeyCodeTable.LeftWinKey ? buttonsByGroup : null;
                 if (table == null)
                     continue;
                 if (!table.ContainsKey(key.Level))
